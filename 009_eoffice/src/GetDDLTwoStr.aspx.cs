@@ -1,0 +1,33 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using EOffice.AccountsBLL;
+
+public partial class Email_GetDDLTwoStr : EOffice.Web.BasePage
+{
+    private string mystr;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        EOffice.AccountsBLL.Dept d = new EOffice.AccountsBLL.Dept();
+        DataTable dt = new DataTable();
+        string ddlOneName = Request.QueryString["ddlOneName"];
+        dt = d.GetDept(ddlOneName).Tables[0];
+        if (dt.Rows.Count != 0)
+        {
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                mystr = mystr + "," + dt.Rows[i][2].ToString();
+            }
+            mystr = mystr.Substring(1);
+        }
+        Response.Write(mystr);
+        Response.End();
+
+    }
+}
