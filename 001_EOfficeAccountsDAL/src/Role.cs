@@ -699,5 +699,32 @@ namespace EOffice.AccountsDAL
             return ds;
         }
         #endregion
+
+        #region GetUserNameByRole(int roleID) 获取某角色下的用户
+        /// <summary>
+        /// 获取某角色下的用户
+        /// </summary>
+        /// <param name="roleID">角色ID</param>
+        /// <returns>用户ID与真实姓名</returns>
+        public DataSet GetUserNameByRole(int roleID)
+        {
+            DataSet ds = null;
+            try
+            {
+                SqlParameter[] procParam = new SqlParameter[1];
+                procParam[0] = new SqlParameter("@RoleID", SqlDbType.Int, 4);
+                procParam[0].Value = roleID;
+                ds = RunSqlReturnDs(
+                    "SELECT au.UserID, au.RealName FROM Accounts_Users au INNER JOIN Accounts_UserRoles aur " +
+                    "ON au.UserID = aur.UserID WHERE aur.RoleID = @RoleID", procParam, "Accounts_UserRoles");
+            }
+            catch (SqlException e)
+            {
+                SetError(e.ToString());
+            }
+
+            return ds;
+        }
+        #endregion
     }
 }
