@@ -10,7 +10,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using EOffice.BLL;
 using EOffice.EOfficeBLL;
 using EOffice.Web;
 

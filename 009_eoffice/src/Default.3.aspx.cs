@@ -6,8 +6,6 @@ using System.Web.UI.HtmlControls;
 
 using EOffice;
 using EOffice.Web;
-using EOffice.Workflow;
-using EOffice.BLL;
 using EOffice.Common;
 
 public class _Default : EOffice.Web.BasePage

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using EOffice.Web;
 using EOffice.Common;
-using EOffice.TaskBLL;
 using EOffice.EOfficeBLL;
 public partial class Forum_ForumSet : BasePage
 {

@@ -9,7 +9,6 @@ using Microsoft.Web.UI;
 using EOffice.Web;
 using EOffice.AccountsBLL;
 using EOffice.EOfficeBLL;
-using EOffice.TaskBLL;
 
 public partial class News_NewsBrowse : BasePage
 {

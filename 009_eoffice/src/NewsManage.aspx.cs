@@ -10,7 +10,6 @@ using Microsoft.Web.UI;
 using EOffice.Web;
 using EOffice.AccountsBLL;
 using EOffice.EOfficeBLL;
-using EOffice.TaskBLL;
 public partial class News_NewsManage : BasePage
 {
     protected DropDownList ddlType;

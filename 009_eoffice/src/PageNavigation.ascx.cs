@@ -11,6 +11,8 @@ using System.Data.SqlClient;
 
 public partial class Controls_PageNavigation : System.Web.UI.UserControl
 {
+    private DataSet mDataSet;
+    private int mPageSize, mPageCount, mCurrentPage, mRecordCount;
     public Controls_PageNavigation():base()
     {
        

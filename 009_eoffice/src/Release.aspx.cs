@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 using EOffice.Web;
 using EOffice.EOfficeBLL;
 using EOffice.AccountsBLL;
-using EOffice.TaskBLL;
 using EOffice.Common;
 public partial class News_Release : BasePage
 {

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using WebControlLibrary;
-using EOffice.BLL;
 using EOffice.EOfficeBLL;
 using EOffice.Web;
 /// <summary>

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using WebControlLibrary;
 using EOffice.EOfficeBLL;
-using EOffice.BLL;
 using EOffice.Web;
 
 /// <summary>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CloseWin.aspx.cs" Inherits="CloseWin" %>

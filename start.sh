@@ -1,0 +1,85 @@
+#!/usr/bin/env bash
+# Starts the whole program on this machine: installs what is missing from Debian's packages,
+# builds, starts MariaDB with the schema of db/, the SQL Server stand-in (stubs/SqlServer),
+# fastcgi-mono-server4 and nginx on 127.0.0.1, and prints the address.
+#   bash start.sh          start (the database is loaded from db/ when it does not exist yet)
+#   bash start.sh --reset  start with the database loaded anew from db/
+#   bash start.sh stop     stop what this script started
+set -euo pipefail
+ROOT=$(cd "$(dirname "$0")" && pwd)
+RUN=/tmp/eoffice-run
+WEB="$ROOT/009_eoffice/web"
+PORT=${EOFFICE_PORT:-8088}
+SQLPORT=1433
+FCGIPORT=9000
+mkdir -p "$RUN"
+
+stop() {
+    for name in nginx fastcgi sqlserver; do
+        if [ -f "$RUN/$name.pid" ]; then
+            kill "$(cat "$RUN/$name.pid")" 2>/dev/null || true
+            rm -f "$RUN/$name.pid"
+        fi
+    done
+    pkill -f "fastcgi-mono-server4.exe.*$FCGIPORT" 2>/dev/null || true
+}
+
+if [ "${1:-}" = "stop" ]; then
+    stop
+    mysqladmin -uroot shutdown 2>/dev/null || true
+    exit 0
+fi
+
+# 1. Packages
+need=""
+command -v mono >/dev/null || need="$need mono-complete"
+command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
+command -v nginx >/dev/null || need="$need nginx"
+command -v mariadbd >/dev/null || need="$need mariadb-server"
+if [ -n "$need" ]; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
+fi
+
+# 2. Build
+dotnet build "$ROOT/EOffice.sln" -c Release -v q -nologo
+dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -v q -nologo -o "$RUN/sqlserver"
+
+# 3. MariaDB, case-insensitive utf8mb4 and lower_case_table_names=1
+if ! mysqladmin -uroot ping >/dev/null 2>&1; then
+    [ -d /var/lib/mysql/mysql ] || mariadb-install-db --user=mysql --datadir=/var/lib/mysql >/dev/null
+    mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
+    mariadbd-safe --lower_case_table_names=1 --character-set-server=utf8mb4 \
+        --collation-server=utf8mb4_general_ci --bind-address=127.0.0.1 >/dev/null 2>&1 &
+    for i in $(seq 60); do mysqladmin -uroot ping >/dev/null 2>&1 && break; sleep 1; done
+fi
+if [ "${1:-}" = "--reset" ] || ! mysql -uroot -e "USE eoffice" 2>/dev/null; then
+    mysql -uroot -e "DROP DATABASE IF EXISTS eoffice; CREATE DATABASE eoffice CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
+        CREATE USER IF NOT EXISTS 'eoffice'@'localhost' IDENTIFIED BY 'eoffice';
+        CREATE USER IF NOT EXISTS 'eoffice'@'127.0.0.1' IDENTIFIED BY 'eoffice';
+        GRANT ALL ON eoffice.* TO 'eoffice'@'localhost'; GRANT ALL ON eoffice.* TO 'eoffice'@'127.0.0.1';"
+    for f in "$ROOT"/db/*.sql; do
+        mysql -uroot --default-character-set=utf8mb4 eoffice < "$f"
+    done
+fi
+
+# 4. The SQL Server stand-in, the ASP.NET host and nginx
+stop
+nohup dotnet "$RUN/sqlserver/SqlServer.dll" $SQLPORT >"$RUN/sqlserver.log" 2>&1 &
+echo $! > "$RUN/sqlserver.pid"
+export MONO_IOMAP=all
+nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FCGIPORT \
+    >"$RUN/fastcgi.log" 2>&1 &
+echo $! > "$RUN/fastcgi.pid"
+sed -e "s|@PORT@|$PORT|g; s|@FCGIPORT@|$FCGIPORT|g; s|@RUN@|$RUN|g; s|@WEB@|$WEB|g" \
+    "$ROOT/nginx.conf.in" > "$RUN/nginx.conf"
+nginx -c "$RUN/nginx.conf"
+
+# 5. Wait for the first page (Mono compiles the markup on its first request)
+for i in $(seq 120); do
+    code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/Login.aspx" || true)
+    [ "$code" = "200" ] && break
+    sleep 1
+done
+[ "$code" = "200" ] || { echo "the site did not answer: see $RUN/*.log" >&2; exit 1; }
+echo "EOffice is running at http://127.0.0.1:$PORT/"

@@ -1,0 +1,88 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace EOffice.Tests;
+
+/// <summary>
+/// A browser session against the running site: cookies kept, forms posted back with their hidden
+/// fields, the way a Web Forms page expects them.
+/// </summary>
+public class Browser
+{
+    public static readonly string Site = Environment.GetEnvironmentVariable("EOFFICE_URL") ?? "http://127.0.0.1:8088/";
+    public readonly CookieContainer Cookies = new CookieContainer();
+    private readonly HttpClient client;
+    public string Html { get; private set; } = "";
+    public Uri Url { get; private set; }
+
+    public Browser()
+    {
+        client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = true })
+        { BaseAddress = new Uri(Site), Timeout = TimeSpan.FromMinutes(3) };
+    }
+
+    public async Task<string> Get(string path)
+    {
+        var response = await client.GetAsync(path);
+        return await Read(response);
+    }
+
+    public async Task<byte[]> GetBytes(string path) => await client.GetByteArrayAsync(path);
+
+    /// <summary>Posts the current page's form back: its inputs and selects, changed by <paramref name="fields"/>.</summary>
+    public async Task<string> Post(IDictionary<string, string> fields, string eventTarget = null)
+    {
+        var form = FormFields(Html);
+        foreach (var f in fields) form[f.Key] = f.Value;
+        if (eventTarget != null) form["__EVENTTARGET"] = eventTarget;
+        var action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase).Groups[1].Value;
+        var target = new Uri(Url, WebUtility.HtmlDecode(action));
+        var response = await client.PostAsync(target, new FormUrlEncodedContent(form));
+        return await Read(response);
+    }
+
+    /// <summary>Logs in through Login.aspx with the check code that CheckCode.aspx set in its cookie.</summary>
+    public async Task<string> Login(string name, string password, string checkCode = null)
+    {
+        await Get("Login.aspx");
+        var login = Html;
+        await client.GetByteArrayAsync("CheckCode.aspx");
+        Html = login;
+        var code = checkCode ?? Cookies.GetCookies(new Uri(Site))["CheckCode"].Value;
+        return await Post(new Dictionary<string, string>
+        { ["txtName"] = name, ["txtPassword"] = password, ["txtCheckCode"] = code, ["btnLogin"] = "登 录" });
+    }
+
+    private async Task<string> Read(HttpResponseMessage response)
+    {
+        Url = response.RequestMessage.RequestUri;
+        Html = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode} at {Url}: {Html}");
+        Assert.DoesNotContain("exceptionMessage", Html);
+        return Html;
+    }
+
+    /// <summary>The values a browser would send for the form's inputs (checkboxes only when checked).</summary>
+    public static Dictionary<string, string> FormFields(string html)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(html, "<input[^>]*>", RegexOptions.IgnoreCase))
+        {
+            string Attr(string a) => WebUtility.HtmlDecode(Regex.Match(m.Value, a + "=\"([^\"]*)\"", RegexOptions.IgnoreCase).Groups[1].Value);
+            var type = Attr("type").ToLowerInvariant();
+            var name = Attr("name");
+            if (name == "" || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+            if ((type == "checkbox" || type == "radio") && !Regex.IsMatch(m.Value, "checked", RegexOptions.IgnoreCase)) continue;
+            form[name] = Attr("value");
+        }
+        foreach (Match m in Regex.Matches(html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+        {
+            var selected = Regex.Match(m.Groups[2].Value, "<option[^>]*selected[^>]*value=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+            if (!selected.Success) selected = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+            if (selected.Success) form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(selected.Groups[1].Value);
+        }
+        foreach (Match m in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+            form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        return form;
+    }
+}
