@@ -41,6 +41,19 @@ public class Browser
         return await Read(response);
     }
 
+    /// <summary>Posts the current page's form back as multipart/form-data, with files: field name -> (file name, bytes).</summary>
+    public async Task<string> PostFiles(IDictionary<string, string> fields, IDictionary<string, (string Name, byte[] Bytes)> files)
+    {
+        var form = FormFields(Html);
+        foreach (var f in fields) form[f.Key] = f.Value;
+        var content = new MultipartFormDataContent();
+        foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
+        foreach (var f in files) content.Add(new ByteArrayContent(f.Value.Bytes), f.Key, f.Value.Name);
+        var action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase).Groups[1].Value;
+        var response = await client.PostAsync(new Uri(Url, WebUtility.HtmlDecode(action)), content);
+        return await Read(response);
+    }
+
     /// <summary>Logs in through Login.aspx with the check code that CheckCode.aspx set in its cookie.</summary>
     public async Task<string> Login(string name, string password, string checkCode = null)
     {
