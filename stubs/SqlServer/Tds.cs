@@ -72,7 +72,7 @@ namespace SqlServerStandIn
     }
 
     /// <summary>The column and parameter types the stand-in sends back.</summary>
-    enum Col { Int, BigInt, Bit, Float, Real, Decimal, DateTime, NVarChar, NVarCharMax, VarBinary, VarBinaryMax, Guid }
+    enum Col { TinyInt, SmallInt, Int, BigInt, Bit, Float, Real, Decimal, DateTime, NVarChar, NVarCharMax, VarBinary, VarBinaryMax, Guid }
 
     /// <summary>Builds a reply: a little-endian byte buffer with the TDS tokens.</summary>
     sealed class TdsWriter
@@ -133,6 +133,8 @@ namespace SqlServerStandIn
         {
             switch (c)
             {
+                case Col.TinyInt: B(0x26); B(1); break;
+                case Col.SmallInt: B(0x26); B(2); break;
                 case Col.Int: B(0x26); B(4); break;
                 case Col.BigInt: B(0x26); B(8); break;
                 case Col.Bit: B(0x68); B(1); break;
@@ -165,6 +167,8 @@ namespace SqlServerStandIn
             bool isNull = v == null || v is DBNull;
             switch (c)
             {
+                case Col.TinyInt: if (isNull) B(0); else { B(1); B(Convert.ToByte(v)); } break;
+                case Col.SmallInt: if (isNull) B(0); else { B(2); U16(Convert.ToInt16(v)); } break;
                 case Col.Int: if (isNull) B(0); else { B(4); I32(Convert.ToInt32(v)); } break;
                 case Col.BigInt: if (isNull) B(0); else { B(8); I64(Convert.ToInt64(v)); } break;
                 case Col.Bit: if (isNull) B(0); else { B(1); B((byte)(Convert.ToBoolean(v) ? 1 : 0)); } break;
@@ -311,7 +315,7 @@ namespace SqlServerStandIn
                     if (raw.Length == 4)
                         return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(raw, 0)).AddMinutes(BitConverter.ToUInt16(raw, 2));
                     return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(raw, 0))
-                        .AddTicks((long)Math.Round(BitConverter.ToUInt32(raw, 4) * 100000 / 3.0));
+                        .AddTicks((long)Math.Round(BitConverter.ToUInt32(raw, 4) * 100000.0 / 3.0));
                 case 0x24: return new Guid(raw).ToString();
                 case 0x6A: case 0x6C:
                     {
