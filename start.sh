@@ -53,6 +53,8 @@ if ! mysqladmin -uroot ping >/dev/null 2>&1; then
         --collation-server=utf8mb4_general_ci --bind-address=127.0.0.1 >/dev/null 2>&1 &
     for i in $(seq 60); do mysqladmin -uroot ping >/dev/null 2>&1 && break; sleep 1; done
 fi
+# SQL Server converts values where strict MariaDB refuses them ('' into a number): not strict.
+mysql -uroot -e "SET GLOBAL sql_mode='NO_ENGINE_SUBSTITUTION'"
 if [ "${1:-}" = "--reset" ] || ! mysql -uroot -e "USE eoffice" 2>/dev/null; then
     mysql -uroot -e "DROP DATABASE IF EXISTS eoffice; CREATE DATABASE eoffice CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
         CREATE USER IF NOT EXISTS 'eoffice'@'localhost' IDENTIFIED BY 'eoffice';

@@ -10,7 +10,7 @@ namespace EOffice.EOfficeBLL
     /// <summary>
     /// WorkAttendance 
     /// </summary>
-    public sealed class WorkAttendance : BizObject
+    public sealed class Wa : BizObject
     {
         private string onMorning;
         private string offMorning;
@@ -36,7 +36,7 @@ namespace EOffice.EOfficeBLL
         private string holidayCount;
         private string absentCount;
         private string ConnStr;
-        public WorkAttendance()
+        public Wa()
         {
             ConnStr = ConfigurationManager.AppSettings["SQLConnString"];
         }

@@ -1,10 +1,10 @@
 /// <summary>
-/// Document_SelectReceiver class.
+/// Vote_SelectReceiver class.
 /// </summary>
 /// <remarks>
 /// Auto-generated class.
 /// </remarks>
-public partial class Document_SelectReceiver {
+public partial class Vote_SelectReceiver {
     protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
     protected global::System.Web.UI.WebControls.DropDownList ddlUnits;
     protected global::System.Web.UI.WebControls.DropDownList listAccount;
