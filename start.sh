@@ -42,8 +42,8 @@ if [ -n "$need" ]; then
 fi
 
 # 2. Build
-dotnet build "$ROOT/EOffice.sln" -c Release -v q -nologo
-dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -v q -nologo -o "$RUN/sqlserver"
+flock /tmp/eoffice-build.lock dotnet build "$ROOT/EOffice.sln" -c Release -v q -nologo
+flock /tmp/eoffice-build.lock dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -v q -nologo -o "$RUN/sqlserver"
 
 # 3. MariaDB, case-insensitive utf8mb4 and lower_case_table_names=1
 if ! mysqladmin -uroot ping >/dev/null 2>&1; then

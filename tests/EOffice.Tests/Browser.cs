@@ -12,7 +12,7 @@ public class Browser
     public static readonly string Site = Environment.GetEnvironmentVariable("EOFFICE_URL") ?? "http://127.0.0.1:8088/";
     public readonly CookieContainer Cookies = new CookieContainer();
     private readonly HttpClient client;
-    public string Html { get; private set; } = "";
+    public string Html { get; set; } = "";
     public Uri Url { get; private set; }
 
     public Browser()
