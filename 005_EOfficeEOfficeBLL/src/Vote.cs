@@ -185,10 +185,10 @@ namespace EOffice.EOfficeBLL
             return _vote.VoteResult(Vote_ID);
         }
 
-        public DataSet SelectItemID(string strSelect)
+        public DataSet SelectItemID(string strSelect, string Vote_ID)
         {
             IVote _vote = new EOffice.EOfficeDAL.Vote(ConnStr);
-            return _vote.SelectItemID(strSelect);
+            return _vote.SelectItemID(strSelect, Vote_ID);
         }
         public DataSet SelectItemPeople(string ItemID)
         {

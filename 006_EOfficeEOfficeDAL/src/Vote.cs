@@ -530,14 +530,13 @@ namespace EOffice.EOfficeDAL
 			return dr;
 		}
 
-		public DataSet SelectItemID(string strSelect)
+		public DataSet SelectItemID(string strSelect,string Vote_ID)
 		{
-			// Matches option text across all polls, since no poll id restricts it.
-			string SqlText="SELECT * FROM Vote_Topic WHERE Vote_Item='"+SafeSql(strSelect)+"'";
+			string SqlText="SELECT * FROM Vote_Topic WHERE Vote_Item='"+SafeSql(strSelect)+"' AND VID=@VID";
 			DataSet ds=null;
 			try
 			{
-				ds=base.RunSqlReturnDs(SqlText,new SqlParameter[0] {},"mytable");
+				ds=base.RunSqlReturnDs(SqlText,new SqlParameter[] {new SqlParameter("@VID",Vote_ID)},"mytable");
 
 			}
 			catch(SqlException ex)

@@ -93,11 +93,11 @@ public partial class Resource_AddressListEdit : BasePage
 
       if (Request.QueryString["sel"] == "1")
       {
-        Response.Redirect("AddresslistComm.aspx");
+        Response.Redirect("AddressListComm.aspx");
       }
       else
       {
-        Response.Redirect("AddresslistPersonal.aspx");
+        Response.Redirect("AddressListPersonal.aspx");
       }
     }
 

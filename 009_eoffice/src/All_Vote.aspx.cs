@@ -27,7 +27,8 @@ public partial class Management_All_Vote : BasePage
         vb = new Vote();
         date = DateTime.Now.ToShortDateString(); //得到当前时间
         dateNow = DateTime.Parse(date);
-       
+        receiverUserIDs = Request.Form["txtUserID"];
+        receiverRealNames = Request.Form["txtUserName"];
         databind();
         databind2();
     }
@@ -97,8 +98,8 @@ public partial class Management_All_Vote : BasePage
 
     protected void LinkButton2_Click(object sender, EventArgs e)
     {
-        receiverUserIDs = Request.QueryString["txtUserID"];
-        receiverRealNames = Request.QueryString["txtUserName"];
+        receiverUserIDs = Request.Form["txtUserID"];
+        receiverRealNames = Request.Form["txtUserName"];
 
         Button2.Visible = true;
         Button1.Visible = true;
@@ -184,8 +185,8 @@ public partial class Management_All_Vote : BasePage
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        receiverUserIDs = Request.QueryString["txtUserID"];
-        receiverRealNames = Request.QueryString["txtUserName"];
+        receiverUserIDs = Request.Form["txtUserID"];
+        receiverRealNames = Request.Form["txtUserName"];
 
         if (Theme_text.Text == "" || Session["Vote_ID"] == null)
         {

@@ -243,7 +243,7 @@ public class Document_DocumentDelegate : BasePage ,System.Web.SessionState.IRequ
     {
         str = System.Convert.ToDateTime(str).ToShortDateString();
         string returnStr = "";
-        if (str.Trim() == "1900-1-1")
+        if (str.Trim() == new DateTime(1900, 1, 1).ToShortDateString())
         {
             returnStr = "<font color='#cccc99'>长期</font>";
         }
@@ -299,7 +299,7 @@ public class Document_DocumentDelegate : BasePage ,System.Web.SessionState.IRequ
         DateTime EndDateStr = dc.EndDate;
 
         //先判断是不是已经超期，如果超期即不能改变任何状态
-        if (EndDateStr.ToShortDateString() != "1900-1-1")
+        if (EndDateStr.ToShortDateString() != new DateTime(1900, 1, 1).ToShortDateString())
         {
             if (DateTime.Compare(EndDateStr.AddDays(1), DateTime.Now) < 0)
             {

@@ -39,7 +39,7 @@ public partial class Document_DocumentDelegateUpdate : EOffice.Web.BasePage
             txtDelegate.Text = u.GetRealNameByUserID(delegateUserID);
             string beginDateTime = dc.BeginDate.ToShortDateString();
             string endDateTime = dc.EndDate.ToShortDateString();
-            if (beginDateTime == "1900-1-1" || endDateTime == "1900-1-1")
+            if (beginDateTime == new DateTime(1900, 1, 1).ToShortDateString() || endDateTime == new DateTime(1900, 1, 1).ToShortDateString())
             {
                 cbDate.Checked = true;
             }

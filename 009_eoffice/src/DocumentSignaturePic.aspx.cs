@@ -71,7 +71,7 @@ public partial class Document_DocumentSignaturePicSet : EOffice.Web.BasePage, IR
                     }
                     else
                     {
-                        string password = EOffice.Components.Utility.EncryptDES("aaaaaa", "KEY_HERE");
+                        string password = EOffice.Components.Utility.EncryptDES("aaaaaa", "CHANGEME");
                         if (dc.AppendSignaturePic(Convert.ToInt32(Request.QueryString["userid"]), password, mybyte) > 0)
                         {
                             ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('签名保存成功！')</script>");

@@ -13,7 +13,7 @@ public partial class News_DownLoad : System.Web.UI.Page
         bool insideBase = false;
         try
         {
-            insideBase = System.IO.Path.GetFullPath(fileName).StartsWith(basePath.TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase);
+            insideBase = System.IO.Path.GetFullPath(fileName).StartsWith(basePath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
         }
         catch (Exception)
         {

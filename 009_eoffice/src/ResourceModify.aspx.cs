@@ -92,8 +92,8 @@ public partial class Resource_ResourceModify : BasePage
       int classid= Convert.ToInt32(r.RChildClass);
       dv.RowFilter="ChildID="+classid;
       DataTable dt = dv.ToTable();
-      ddlClassName.SelectedItem.Text = dt.Rows[0][2].ToString() ;//显示类名
       ddlClassName.SelectedValue = classid.ToString();//设置类编号
+      ddlClassName.SelectedItem.Text = dt.Rows[0][2].ToString() ;//显示类名
       //获取已经附件
         SqlDataReader ret = r.GetResourceAttachFile(auotID);
         try

@@ -56,6 +56,8 @@ public partial class Resource_ResourceTypeSet : EOffice.Web.BasePage, IRequiresS
             txtParent.Text = className;
             txtModify.Text = className;
             txtParentID.Text = childID;
+            InitRootNodeDataTable();
+            InitTreeRootNode(TreeView1.Nodes);
         }
         GvBind();
     }
@@ -256,6 +258,7 @@ public partial class Resource_ResourceTypeSet : EOffice.Web.BasePage, IRequiresS
     protected void btnDelete_Click(object sender, EventArgs e)
     {
         DelChecked(TreeView1.Nodes);
+        Response.Redirect("ResourceTypeSet.aspx");
     }
     /// <summary>
     /// 删除选中的类别
@@ -279,7 +282,6 @@ public partial class Resource_ResourceTypeSet : EOffice.Web.BasePage, IRequiresS
                 DelChecked(tn.ChildNodes);
             }
         }
-        Response.Redirect("ResourceTypeSet.aspx");
     }
 
 

@@ -185,7 +185,7 @@ public partial class Users_UserMesCommModify :BasePage
     protected void btnDept_Click(object sender, EventArgs e)
     {
         //设置单位管理员密码
-        byte[] DeptPWD  = Utility.EncryptPassword("<DEPT_ADMIN_PASSWORD>");
+        byte[] DeptPWD  = Utility.EncryptPassword("DEPT_MANAGER_PASSWORD_PLACEHOLDER");
         //设置单位管理员私有密码
         byte[] DeptPrivatePWD = Utility.EncryptPassword("000000");
         //取出单位
@@ -207,7 +207,7 @@ public partial class Users_UserMesCommModify :BasePage
     protected void btnSuper_Click(object sender, EventArgs e)
     {
         //设置超级管理员密码
-        byte[] SuperPWD  = Utility.EncryptPassword("<SUPER_ADMIN_PASSWORD>");
+        byte[] SuperPWD  = Utility.EncryptPassword("SUPER_MANAGER_PASSWORD_PLACEHOLDER");
         //设置超级管理员私有密码
         byte[] SuperPrivatePWD = Utility.EncryptPassword("000000");
         if (newUser.SetSuperManager(userid, SuperPWD, SuperPrivatePWD) > 0)

@@ -176,7 +176,7 @@ public partial class Users_UsersManage : EOffice.Web.BasePage
 
         string NickName = u.GetNickNameByUserID(id);
 
-        byte[] password = Utility.EncryptPassword("SUPER_MANAGER_PASSWORD");
+        byte[] password = Utility.EncryptPassword("SUPER_MANAGER_PASSWORD_PLACEHOLDER");
 
         if (u.IsSuperManager(NickName, password) > 0)
         {

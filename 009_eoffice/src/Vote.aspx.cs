@@ -70,7 +70,7 @@ public partial class Vote_Vote : BasePage
                 string ItemName = RadioButtonList1.SelectedValue.ToString();
                 if (vb.UpdateVote(ItemName, Vote_ID) > 0 && vb.InsertCheck(Vote_ID, userid, Vote_Name) > 0)
                 {
-                    DataSet ds = vb.SelectItemID(ItemName);
+                    DataSet ds = vb.SelectItemID(ItemName, Vote_ID);
                     string strid = ds.Tables[0].Rows[0]["ID"].ToString();
                     if (vb.InsertPeople(strid, Vote_ID, Vote_Name) > 0)
                     {
@@ -101,7 +101,7 @@ public partial class Vote_Vote : BasePage
                     if (item.Selected)
                     {
                         string itemname = item.Value.ToString();
-                        DataSet dss = vb.SelectItemID(itemname);
+                        DataSet dss = vb.SelectItemID(itemname, Vote_ID);
                         string str = dss.Tables[0].Rows[0]["ID"].ToString();
                         vb.UpdateVote(itemname, Vote_ID);
                         vb.InsertPeople(str, Vote_ID, Vote_Name);

@@ -226,6 +226,8 @@ public partial class Vote_Add_Vote : BasePage
     //当改变listbox的内容时，触发事件
     public void Index_Changed(object sender, EventArgs e) // Occurs when the user selects an item in the list.
     {
+        receiverRealNames = Request.Form["txtUserName"];
+        receiverUserIDs = Request.Form["txtUserID"];
        foreach( ListItem li in ListBox1.Items)
         {
             if (li.Selected)

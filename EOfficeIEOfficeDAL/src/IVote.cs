@@ -35,7 +35,7 @@ namespace EOffice.IEOfficeDAL
         DataSet SelectVID();
         DataSet SelectNum(string Vote_ID);
         SqlDataReader VoteResult(string Vote_ID);
-        DataSet SelectItemID(string strSelect);
+        DataSet SelectItemID(string strSelect,string Vote_ID);
         DataSet SelectItemPeople(string ItemID);
         DataSet SelectVoteOver(DateTime dateNow);
         int DeleteVoteItem(string VID,string Vote_Item);

@@ -1,0 +1,18 @@
+using System.Text.RegularExpressions;
+
+namespace EOffice.Components
+{
+    /// <summary>
+    /// 正则表达式验证
+    /// </summary>
+    public class RegTools
+    {
+        /// <summary>
+        /// 是否为电子邮件地址
+        /// </summary>
+        public bool isEmail(string text)
+        {
+            return text != null && Regex.IsMatch(text, @"^[\w\.\-]+@[\w\-]+(\.[\w\-]+)+$");
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ReadImage.aspx.cs" Inherits="Archives_ReadImage" %>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DocumentAreadySend.aspx.cs" Inherits="DocumentFlow_DocumentAreadySend" %>
+<%@ Register Src="~/Controls/FpAdvice.ascx" TagName="FpAdvice" TagPrefix="uc1" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>已发公文</title>
+</head>
+<body style="font-size:12px">
+    <form id="form1" runat="server">
+    <div>已发公文</div>
+    <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" Width="100%">
+        <Columns>
+            <asp:BoundField DataField="Subject" HeaderText="主题" />
+            <asp:BoundField DataField="Author" HeaderText="拟稿人" />
+            <asp:BoundField DataField="FileDate" HeaderText="日期" />
+            <asp:TemplateField HeaderText="内容">
+                <ItemTemplate><asp:LinkButton ID="lbContent" runat="server" CommandArgument='<%# Container.DataItemIndex %>' OnCommand="lbContent_Command">内容</asp:LinkButton></ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="发文单">
+                <ItemTemplate><asp:LinkButton ID="lbFp" runat="server" CommandArgument='<%# Container.DataItemIndex %>' OnCommand="lbFp_Command">发文单</asp:LinkButton></ItemTemplate>
+            </asp:TemplateField>
+        </Columns>
+    </asp:GridView>
+    <uc:PageNavigation ID="PageNavigation1" runat="server" />
+    <asp:Panel ID="Panel1" runat="server"><uc1:FpAdvice ID="FpAdvice1" runat="server" /></asp:Panel>
+    </form>
+</body>
+</html>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DocumentSave.aspx.cs" Inherits="DocumentFlow_DocumentSave" %>

@@ -1,0 +1,51 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="EmailSearch.aspx.cs" Inherits="Email_EmailSearch" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>邮件查询</title>
+</head>
+<body style="font-size:12px">
+    <form id="form1" runat="server">
+    <table cellspacing="1" cellpadding="3" width="100%" border="0" bgcolor="#cccccc">
+        <tr bgcolor="#ffffff">
+            <td>邮箱：<asp:DropDownList ID="ddlBox" runat="server">
+                    <asp:ListItem Value="1">收件箱</asp:ListItem>
+                    <asp:ListItem Value="2">发件箱</asp:ListItem>
+                    <asp:ListItem Value="3">废件箱</asp:ListItem>
+                </asp:DropDownList>
+                发件人：<asp:TextBox ID="txtSend" runat="server" Width="80"></asp:TextBox>
+                收件人：<asp:TextBox ID="txtReceiver" runat="server" Width="80"></asp:TextBox>
+                主题：<asp:TextBox ID="txtTitle" runat="server" Width="120"></asp:TextBox>
+                日期：<asp:TextBox ID="txtBeginDate" runat="server" Width="80"></asp:TextBox>至<asp:TextBox ID="txtEndDate" runat="server" Width="80"></asp:TextBox>(yyyy-mm-dd)
+                <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+                <a href="Default.aspx?FolderType=<%=mailBox%>">返回</a></td>
+        </tr>
+    </table>
+    <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="False" Width="100%" EmptyDataText="没有符合条件的邮件">
+        <Columns>
+            <asp:TemplateField HeaderText="选择">
+                <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="重要性">
+                <ItemTemplate><%# RetStr(Eval("Importance").ToString()) %></ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="状态">
+                <ItemTemplate><%# Convert.ToInt32(Eval("ReadFlag")) == 0 ? "<font color='red'>未读</font>" : "已读" %></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="Sender" HeaderText="发件人" />
+            <asp:BoundField DataField="Receiver" HeaderText="收件人" />
+            <asp:TemplateField HeaderText="主题">
+                <ItemTemplate><a href='ReadEmail.aspx?mailid=<%# Eval("MailID") %>&folderType=<%# mailBox %>'><%# Eval("Subject") %></a></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="SendDate" HeaderText="发送时间" />
+            <asp:BoundField DataField="attnumber" HeaderText="附件数" />
+        </Columns>
+    </asp:GridView>
+    <uc:PageNavigation ID="PageNavigation1" runat="server" />
+    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:Button ID="Button2" runat="server" Text="取回" OnClick="Button2_Click" />
+    <asp:Button ID="Button1" runat="server" Text="彻底删除" OnClick="Button1_Click1" OnClientClick="return confirm('确定要彻底删除选中的邮件吗？');" />
+    </form>
+</body>
+</html>

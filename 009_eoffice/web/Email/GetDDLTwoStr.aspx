@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="GetDDLTwoStr.aspx.cs" Inherits="Email_GetDDLTwoStr" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="GetRoleUsers.aspx.cs" Inherits="Email_GetRoleUsers" %>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Default.aspx.cs" Inherits="Vote_Default" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>投票结果</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <div style="font-size:12px">
+    <table width="98%" border="0" cellpadding="3" cellspacing="0" align="center">
+        <tr><td bgcolor="#e8f4ff"><b>投票主题：<%=Vote_Theme %></b>　共 <asp:Label ID="NumAll_label" runat="server"></asp:Label> 票</td></tr>
+    </table>
+    <%=GetResult() %>
+    <br />
+    <b>评论</b>
+    <asp:DataList ID="DataList1" runat="server" Width="98%" OnSelectedIndexChanged="DataList1_SelectedIndexChanged">
+        <ItemTemplate>
+            <div style="border-bottom:1px dashed #ccc;padding:3px">
+                第<%# Eval("floor") %>楼　<%# Eval("NickName") %>　<%# Eval("Indate", "{0:yyyy-MM-dd HH:mm}") %><br />
+                <%# Eval("Content") %>
+            </div>
+        </ItemTemplate>
+    </asp:DataList>
+    <uc:PageNavigation ID="PageNavigation1" runat="server" />
+    <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" Rows="4" Width="400px"></asp:TextBox><br />
+    <asp:Button ID="btnSubmit" runat="server" Text="发表评论" OnClick="btnSubmit_Click" />
+    <a href="All_Vote.aspx">返回</a>
+    </div>
+    </form>
+</body>
+</html>

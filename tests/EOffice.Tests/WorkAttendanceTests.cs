@@ -1,0 +1,202 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace EOffice.Tests;
+
+/// <summary>Work attendance (issue 14): registering, the unit's settings, leave requests and the search.</summary>
+public class WorkAttendanceTests
+{
+    private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
+
+    private static string Today => DateTime.Now.ToString("yyyy-MM-dd");
+
+    private static async Task<Browser> As(string name, string password)
+    {
+        var b = new Browser();
+        await b.Login(name, password);
+        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
+        return b;
+    }
+
+    /// <summary>A new user of the administrator's unit made on Users/NewUser.aspx (password aaaaaa), logged in.</summary>
+    private static async Task<(Browser B, string RealName)> NewUser(Browser admin)
+    {
+        var nick = Unique("wa");
+        var realName = Unique("考勤");
+        await admin.Get("Users/NewUser.aspx");
+        await admin.Post(new Dictionary<string, string> { ["txtusername"] = nick, ["txtrealname"] = realName, ["btnsubmint"] = "提交" });
+        Assert.Contains("用户注册成功", admin.Html);
+        return (await As(nick, "aaaaaa"), realName);
+    }
+
+    /// <summary>A time of day some minutes from now, kept inside today.</summary>
+    private static string At(int minutes)
+    {
+        var t = DateTime.Now.AddMinutes(minutes);
+        if (t.Date < DateTime.Today) t = DateTime.Today;
+        if (t.Date > DateTime.Today) t = DateTime.Today.AddMinutes(23 * 60 + 59);
+        return t.ToString("H:mm");
+    }
+
+    private static int Minutes(string hm) => (int)TimeSpan.Parse(hm).TotalMinutes;
+
+    /// <summary>Saves the unit's duty times on Set.aspx (registering limits of 30 minutes).</summary>
+    private static async Task SetTimes(Browser admin, string onAM, string offAM, string onPM, string offPM)
+    {
+        await admin.Get("WorkAttendance/Set.aspx");
+        await admin.Post(new Dictionary<string, string>
+        {
+            ["ddlUnits"] = "总公司", ["tbx_OnDutyTime"] = onAM, ["tbx_OffDutyTime"] = offAM, ["txtOnDuty"] = onPM,
+            ["txtOffDuty"] = offPM, ["txtOnDutyLimit"] = "30", ["txtOffDutyLimit"] = "30", ["btn_SetTime"] = "保存"
+        });
+        Assert.Contains("您的修改已经保存", admin.Html);
+    }
+
+    private static string Row(string html, string text) =>
+        Regex.Matches(html, "<tr.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).FirstOrDefault(r => r.Contains(text)) ?? "";
+
+    /// <summary>Clicks the n-th postback link of the row that holds the text.</summary>
+    private static async Task Click(Browser b, string text, int n = 0)
+    {
+        var links = Regex.Matches(Row(b.Html, text), "__doPostBack\\((?:'|&#39;)([^'&]*)(?:'|&#39;)");
+        Assert.True(links.Count > n, "no link in the row of " + text);
+        await b.Post(new Dictionary<string, string>(), links[n].Groups[1].Value);
+    }
+
+    private static async Task AskLeave(Browser b, string reason, string begin, string end)
+    {
+        await b.Get("WorkAttendance/Default.aspx?FolderType=2");
+        await b.Post(new Dictionary<string, string>
+        { ["ddlName"] = "1", ["tbReason"] = reason, ["tbBeginDate"] = begin, ["tbEndDate"] = end, ["btnQj"] = "请假" });
+    }
+
+    [Fact]
+    public async Task SignInLateAndOutEarlyByTheUnitsTimes_SecondSignInRefused()
+    {
+        var admin = await As("admin", "admin");
+        string onAM = At(-10), offPM = At(20);
+        await SetTimes(admin, onAM, At(60), At(-60), offPM);
+        var (user, _) = await NewUser(admin);
+        await user.Get("WorkAttendance/Default.aspx");
+        Assert.Contains(">登记</a>", user.Html);
+
+        await user.Post(new Dictionary<string, string>(), "lbOnAM");
+        var late = Regex.Match(user.Html, "(\\d+:\\d\\d)\\( 迟到 (\\d+)分钟\\)");
+        Assert.True(late.Success, "no late registration shown");
+        Assert.Equal(Minutes(late.Groups[1].Value) - Minutes(onAM), int.Parse(late.Groups[2].Value));
+        Assert.Contains("id=\"lbOnAM\" class=\"aspNetDisabled\"", user.Html);
+        await user.Post(new Dictionary<string, string>(), "lbOnAM");
+        Assert.Contains(late.Value, user.Html);
+
+        await user.Post(new Dictionary<string, string>(), "lbOffPM");
+        var early = Regex.Match(user.Html, "(\\d+:\\d\\d)\\( 早退 (\\d+)分钟\\)");
+        Assert.True(early.Success, "no early leaving shown");
+        Assert.InRange(Minutes(offPM) - Minutes(early.Groups[1].Value) - int.Parse(early.Groups[2].Value), 0, 1);
+    }
+
+    [Fact]
+    public async Task SignInOutsideTheTimesIsRefused_BeforeTheOnTimeIsNotLate()
+    {
+        var admin = await As("admin", "admin");
+        await SetTimes(admin, At(120), At(180), At(-60), At(60));
+        var (user, _) = await NewUser(admin);
+        await user.Get("WorkAttendance/Default.aspx");
+        await user.Post(new Dictionary<string, string>(), "lbOnAM");
+        Assert.Contains("不在考勤的时间范围内！", user.Html);
+        Assert.Contains(">登记</a>", user.Html);
+
+        await SetTimes(admin, At(10), At(60), At(-60), At(60));
+        await user.Get("WorkAttendance/Default.aspx");
+        await user.Post(new Dictionary<string, string>(), "lbOnAM");
+        Assert.Contains("id=\"lbOnAM\" class=\"aspNetDisabled\"", user.Html);
+        Assert.DoesNotContain("迟到 ", user.Html);
+    }
+
+    [Fact]
+    public async Task SettingsSaveTheTimesAndTheLeaveTypes()
+    {
+        var admin = await As("admin", "admin");
+        await SetTimes(admin, "8:15", "11:45", "13:15", "17:45");
+        Assert.Equal("8:15", Browser.FormFields(await admin.Get("WorkAttendance/Set.aspx"))["tbx_OnDutyTime"]);
+
+        var type = Unique("假");
+        await admin.Post(new Dictionary<string, string> { ["tbName"] = type, ["btnAppend"] = "添加" });
+        Assert.Contains(type, Row(admin.Html, type));
+        await admin.Post(new Dictionary<string, string> { ["tbName"] = type, ["btnAppend"] = "添加" });
+        Assert.Contains("请假类型已存在！", admin.Html);
+        await admin.Post(new Dictionary<string, string> { ["tbName"] = "", ["btnAppend"] = "添加" });
+        Assert.Contains("请假类型不能为空!", admin.Html);
+        await Click(admin, type);
+        Assert.DoesNotContain(type, admin.Html);
+    }
+
+    [Fact]
+    public async Task LeaveIsAskedListedAndTakenBack()
+    {
+        var admin = await As("admin", "admin");
+        var (user, _) = await NewUser(admin);
+        var (kept, taken) = (Unique("事由"), Unique("事由"));
+        await AskLeave(user, kept, Today, Today);
+        Assert.Contains("FolderType=3", user.Url.Query);
+        Assert.Contains("系统管理员", Row(user.Html, kept));
+        await AskLeave(user, taken, Today, Today);
+        await Click(user, taken);
+        Assert.DoesNotContain(taken, await user.Get("WorkAttendance/Default.aspx?FolderType=3"));
+        Assert.Contains(kept, user.Html);
+
+        await AskLeave(user, Unique("事由"), Today, DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+        Assert.Contains("结束时间必须大于开始时间！", user.Html);
+        await AskLeave(user, Unique("事由"), DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), Today);
+        Assert.Contains("请假日期必须大于当前日期！", user.Html);
+        await AskLeave(user, "", Today, Today);
+        Assert.Contains("请假原因必须填写!", user.Html);
+    }
+
+    [Fact]
+    public async Task ManagerAgrees_TheDayCountsAsLeave_ARefusalIsOnlyAnswered()
+    {
+        var admin = await As("admin", "admin");
+        var (user, name) = await NewUser(admin);
+        var (agreed, refused) = (Unique("同意的"), Unique("不同意的"));
+        await AskLeave(user, refused, DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"), DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"));
+        await admin.Get("Document/MyWork.aspx");
+        await Click(admin, name, 1);
+        await AskLeave(user, agreed, Today, Today);
+        await admin.Get("Document/MyWork.aspx");
+        await Click(admin, name, 0);
+
+        await user.Get("WorkAttendance/Default.aspx?FolderType=4");
+        Assert.Contains("同意", Row(user.Html, agreed));
+        Assert.Contains("不同意", Row(user.Html, refused));
+        await user.Get("WorkAttendance/Default.aspx");
+        Assert.Contains("id=\"lbOnAM\" class=\"aspNetDisabled\"", user.Html);
+        Assert.Equal(2, Regex.Matches(user.Html, ">请假</span>").Count);
+        Assert.Contains("id=\"lblHoliday\">1</span>", user.Html);
+    }
+
+    [Fact]
+    public async Task SearchSumsAUnitsAttendance_AndShowsOnePersonsDays()
+    {
+        var admin = await As("admin", "admin");
+        await SetTimes(admin, At(-10), At(60), At(-60), At(60));
+        var (user, name) = await NewUser(admin);
+        await user.Get("WorkAttendance/Default.aspx");
+        await user.Post(new Dictionary<string, string>(), "lbOnAM");
+
+        var (first, last) = (DateTime.Today.AddDays(1 - DateTime.Today.Day), DateTime.Today.AddDays(1 - DateTime.Today.Day).AddMonths(1).AddDays(-1));
+        await admin.Get("WorkAttendance/SearchData.aspx");
+        await admin.Post(new Dictionary<string, string> { ["txtbegintime"] = Today, ["txtendtime"] = first.AddDays(-1).ToString("yyyy-MM-dd"), ["btnSearch"] = "查询" });
+        Assert.Contains("结束日期比开始日期小!", admin.Html);
+        await admin.Post(new Dictionary<string, string>
+        { ["ddlDept"] = "全部人员", ["txtbegintime"] = first.ToString("yyyy-MM-dd"), ["txtendtime"] = last.ToString("yyyy-MM-dd"), ["btnSearch"] = "查询" });
+        var row = Row(admin.Html, name);
+        var counts = Regex.Matches(row, ">(\\d+)</a>").Select(m => m.Groups[1].Value).ToList();
+        Assert.Equal(new[] { "1", "1", "0", "0" }, counts.Take(4));
+
+        var late = WebUtility.HtmlDecode(Regex.Matches(row, "href =(PersonalWaDetails.aspx[^>]*)>")[1].Groups[1].Value);
+        await admin.Get("WorkAttendance/" + late);
+        Assert.Contains(name, admin.Html);
+        Assert.Contains(Today, Row(admin.Html, Today));
+        Assert.Contains("id=\"lblLate\">1</span>", admin.Html);
+    }
+}
