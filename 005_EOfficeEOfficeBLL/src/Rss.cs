@@ -526,6 +526,7 @@ namespace EOffice.EOfficeBLL
 			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
 		
 			int i=0;
+			childids.Length=0;	//清空此前GetChild留下的节点号
 			// GetChild returns IDs each followed by a comma, so nodes always ends with ",". For
 			// example, "5,8,9," splits into "5","8","9","". The loop therefore stops before the
 			// last, empty element.

@@ -98,7 +98,7 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
             String _title = "";
             String _link = "";
             String _descr = "";
-            string _RssID = rb.SelectRssID();
+            string _RssID = ID;
             for (int i = 0; i < items.Count; i++)
             {
                 XmlNode xn = items.Item(i).SelectSingleNode("title");

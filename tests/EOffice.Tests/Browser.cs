@@ -86,7 +86,8 @@ public class Browser
             var name = Attr("name");
             if (name == "" || type == "submit" || type == "button" || type == "image" || type == "file") continue;
             if ((type == "checkbox" || type == "radio") && !Regex.IsMatch(m.Value, "checked", RegexOptions.IgnoreCase)) continue;
-            form[name] = Attr("value");
+            var value = Attr("value");
+            form[name] = value == "" && (type == "checkbox" || type == "radio") ? "on" : value;
         }
         foreach (Match m in Regex.Matches(html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
         {

@@ -27,7 +27,7 @@ public class MailTests
         var user = new User(Unique("mail"), Unique("收件人"), "", "");
         var html = await admin.Get("Users/NewUser.aspx");
         user = user with { Units = Selected(html, "ddlUnits"), Dept = Selected(html, "ddlDept") };
-        await admin.Post(new Dictionary<string, string> { ["txtusername"] = user.Nick, ["txtrealname"] = user.RealName, ["btnsubmint"] = "提交" });
+        await admin.Post(new Dictionary<string, string> { ["txtusername"] = user.Nick, ["txtrealname"] = user.RealName, ["btnsubmint"] = "注 册" });
         Assert.Contains("用户注册成功", admin.Html);
         return user;
     }

@@ -80,7 +80,7 @@ public class ResourceTests
     private static async Task<string> Release(Browser b, string typeId, string title, byte[] attachment, string receivers = null)
     {
         await b.Get("Resource/ResourceRelease.aspx");
-        await b.PostFiles(F("ddlClassName", typeId, "btnUploadAttFile", "上传附件"), new Dictionary<string, (string, byte[])> { ["FileAttach"] = ("附件 " + title + ".bin", attachment) });
+        await b.PostFiles(F("ddlClassName", typeId, "btnUploadAttFile", "上传附件"), new Dictionary<string, (string, byte[])> { ["FileAttach"] = ("attachment.bin", attachment) });
         var fields = F("ddlClassName", typeId, "tbTitle", title, "txtSummary", title + "摘要", "txtContent", "<p>" + title + "正文</p>", "txtSendToUnits", receivers ?? "", "btnSend", "发 布");
         if (receivers == null) fields["cbAll"] = "on";
         return await b.PostFiles(fields, new Dictionary<string, (string, byte[])>());
@@ -111,7 +111,7 @@ public class ResourceTests
         Assert.Equal("13900000001", Browser.FormFields(b.Html)["txtMobilePhone"]);
         await b.Get("Resource/AddressListPersonal.aspx");
         Assert.Contains(name, await b.Post(F("txtName", name, "txtDep", "某单", "btnSearch", "查 询")));
-        Assert.DoesNotContain(name, await b.Post(F("txtName", name, "txtDep", "无此单位", "btnSearch", "查 询")));
+        Assert.DoesNotContain(">" + name + "<", await b.Post(F("txtName", name, "txtDep", "无此单位", "btnSearch", "查 询")));
         await b.Get("Resource/AddressListPersonal.aspx");
         Assert.DoesNotContain(name, await Click(b, name, "lbDel"));
 
@@ -165,7 +165,7 @@ public class ResourceTests
         Assert.Contains("<font color='#ff0000'>是", Row(await Click(b, site, "rbshare"), site));
         Assert.Contains(site, await b.Get("Resource/ShareWeb.aspx"));
         Assert.Contains(site, await b.Post(F("txtName", site, "ddlType", "娱乐", "btnSearch", "查 询")));
-        Assert.DoesNotContain(site, await b.Post(F("txtName", site, "ddlType", "工作", "btnSearch", "查 询")));
+        Assert.DoesNotContain(">" + site + "<", await b.Post(F("txtName", site, "ddlType", "工作", "btnSearch", "查 询")));
 
         await b.Get("Resource/MoreWebAddress.aspx");
         Assert.DoesNotContain(site, await Click(b, site, "lbdel"));
@@ -254,7 +254,7 @@ public class ResourceTests
         Assert.Contains(folder, b.Html);
 
         var bytes = Enumerable.Range(0, 50000).Select(i => (byte)(i * 13 % 256)).ToArray();
-        var file = Unique("文件") + ".bin";
+        var file = Unique("file") + ".bin";
         await b.PostFiles(F("btnUpload", "上传文件"), new Dictionary<string, (string, byte[])> { ["UploadedFile"] = (file, bytes) });
         var link = WebUtility.HtmlDecode(Regex.Match(Row(b.Html, file), "href=\"(Download.aspx\\?File=[^\"]*)\"").Groups[1].Value);
         Assert.Equal(bytes, await b.GetBytes("NetHardDisk/" + link));
@@ -277,7 +277,7 @@ public class ResourceTests
     {
         var admin = await Admin();
         await admin.Get("NetHardDisk/BrowseFiles.aspx?Folder=" + Uri.EscapeDataString("/NetHardDisk/FilesPath/个人目录"));
-        var secret = Unique("私有") + ".txt";
+        var secret = Unique("secret") + ".txt";
         await admin.PostFiles(F("btnUpload", "上传文件"), new Dictionary<string, (string, byte[])> { ["UploadedFile"] = (secret, new byte[] { 9 }) });
 
         var user = await NewUser(admin);

@@ -143,4 +143,34 @@ public class VoteTests
         Assert.Contains("删除成功", await b.Post(new Dictionary<string, string>(), Target(manage, renamed, "LinkButton3")));
         Assert.DoesNotContain(renamed, await b.Get("Vote/Management_Vote.aspx"));
     }
+
+    [Fact]
+    public async Task Voters_AreRecordedUnderTheOptionOfTheirOwnVote()
+    {
+        var b = await Admin();
+        var shared = Unique("同意");
+        var first = Unique("同名甲");
+        var second = Unique("同名乙");
+        await CreateOpen(b, first, "单选模式", shared, "反对");
+        await CreateOpen(b, second, "单选模式", shared, "反对");
+        var id = await OpenVoteId(b, second);
+        await b.Get("Vote/Vote.aspx?Vote_ID=" + id);
+        await b.Post(new Dictionary<string, string> { ["RadioButtonList1"] = shared, ["Button1"] = "投票" });
+        var item = Regex.Match(await b.Get("Vote/Result.aspx?Vote_ID=" + id), @"Vote_People\.aspx\?ItemID=(\d+)").Groups[1].Value;
+        Assert.Contains("系统管理员", await b.Get("Vote/Vote_People.aspx?ItemID=" + item));
+    }
+
+    [Fact]
+    public async Task Manage_EditKeepsWhoMayVote()
+    {
+        var b = await Admin();
+        var theme = Unique("对象");
+        await Create(b, theme, new[] { "甲" }, new Dictionary<string, string> { ["CheckBox1"] = "on", ["txtUserID"] = ",1,", ["txtUserName"] = "系统管理员," });
+        Assert.NotEqual("", await OpenVoteId(b, theme));
+        var manage = await b.Get("Vote/Management_Vote.aspx");
+        await b.Post(new Dictionary<string, string>(), Target(manage, theme, "LinkButton2"));
+        await b.Post(new Dictionary<string, string> { ["Item_text"] = "乙", ["ListBox1"] = "", ["CheckBox1"] = "on", ["Button1"] = "增加选项" });
+        Assert.Contains("更新成功", await b.Post(new Dictionary<string, string> { ["ListBox1"] = "", ["CheckBox1"] = "on", ["Update_bt"] = "更新投票" }));
+        Assert.NotEqual("", await OpenVoteId(b, theme));
+    }
 }
