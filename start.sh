@@ -4,6 +4,7 @@
 # fastcgi-mono-server4 and nginx on 127.0.0.1, and prints the address.
 #   bash start.sh          start (the database is loaded from db/ when it does not exist yet)
 #   bash start.sh --reset  start with the database loaded anew from db/
+#   bash start.sh --mail   also start a local SMTP/POP3 server with the test mailbox (combinable)
 #   bash start.sh stop     stop what this script started
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
@@ -55,7 +56,7 @@ if ! mysqladmin -uroot ping >/dev/null 2>&1; then
 fi
 # SQL Server converts values where strict MariaDB refuses them ('' into a number): not strict.
 mysql -uroot -e "SET GLOBAL sql_mode='NO_ENGINE_SUBSTITUTION'"
-if [ "${1:-}" = "--reset" ] || ! mysql -uroot -e "USE eoffice" 2>/dev/null; then
+if [[ " $* " == *" --reset "* ]] || ! mysql -uroot -e "USE eoffice" 2>/dev/null; then
     mysql -uroot -e "DROP DATABASE IF EXISTS eoffice; CREATE DATABASE eoffice CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
         CREATE USER IF NOT EXISTS 'eoffice'@'localhost' IDENTIFIED BY 'eoffice';
         CREATE USER IF NOT EXISTS 'eoffice'@'127.0.0.1' IDENTIFIED BY 'eoffice';
@@ -63,6 +64,25 @@ if [ "${1:-}" = "--reset" ] || ! mysql -uroot -e "USE eoffice" 2>/dev/null; then
     for f in "$ROOT"/db/*.sql; do
         mysql -uroot --default-character-set=utf8mb4 eoffice < "$f"
     done
+fi
+
+# 3b. --mail: SMTP (exim4) and POP3 (dovecot) on 127.0.0.1 only, delivering to the local test
+#     mailbox eofficetest@eoffice.test (system user eofficetest, password eofficetest)
+if [[ " $* " == *" --mail "* ]]; then
+    if ! command -v exim4 >/dev/null || ! command -v dovecot >/dev/null; then
+        apt-get update -qq
+        DEBIAN_FRONTEND=noninteractive apt-get install -y -qq exim4-daemon-light dovecot-pop3d >/dev/null
+    fi
+    id eofficetest >/dev/null 2>&1 || useradd -m eofficetest
+    echo 'eofficetest:eofficetest' | chpasswd
+    sed -i "s/^dc_eximconfig_configtype=.*/dc_eximconfig_configtype='local'/; s/^dc_other_hostnames=.*/dc_other_hostnames='eoffice.test'/;
+        s/^dc_local_interfaces=.*/dc_local_interfaces='127.0.0.1'/" /etc/exim4/update-exim4.conf.conf
+    update-exim4.conf
+    sed -i 's/^ssl_\(cert\|key\) =/#&/' /etc/dovecot/conf.d/10-ssl.conf
+    printf '%s\n' 'protocols = pop3' 'listen = 127.0.0.1' 'ssl = no' 'disable_plaintext_auth = no' \
+        'auth_username_format = %Ln' 'log_path = /var/log/dovecot.log' > /etc/dovecot/local.conf
+    pidof exim4 >/dev/null || exim4 -bd -q5m
+    if pidof dovecot >/dev/null; then dovecot reload; else dovecot; fi
 fi
 
 # 4. The SQL Server stand-in, the ASP.NET host and nginx

@@ -1,5 +1,5 @@
--- 公文：模板（样式、类别、字段）、流程（类别、说明、步骤）、委托、监控、签名与印章；
--- 以及 Document.cs 全部用到的公文表（起草、发送、签批由 31_documents_send.sql 接着做）
+-- 公文设置：模板（样式、类别、字段）、流程（类别、说明、步骤）、委托、监控、签名与印章
+-- （起草、发送、签批的表与过程由 31_documents_send.sql 接着做）
 -- (DocumentSettings module; MariaDB dialect, re-runnable)
 
 -- 模板类别
@@ -27,33 +27,6 @@ CREATE TABLE Document_StyleDescription (
   Position INT NOT NULL DEFAULT 0,
   Example VARCHAR(100) NOT NULL DEFAULT '',
   KEY IX_StyleDescription_Style (Style_ID)
-);
-
--- 签批意见
-DROP TABLE IF EXISTS Document_Postil;
-CREATE TABLE Document_Postil (
-  Postil_ID INT AUTO_INCREMENT PRIMARY KEY,
-  DocID INT NOT NULL,
-  Step INT NOT NULL DEFAULT 0,
-  PostilerID INT NOT NULL,
-  PostilDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  PostilContent TEXT NULL,
-  PrivateSeal LONGBLOB NULL,
-  PublicSeal LONGBLOB NULL
-);
-
--- 公文附件：FileAttribute 1 成品文档，2 底稿，3 资料
-DROP TABLE IF EXISTS Document_AttachFile;
-CREATE TABLE Document_AttachFile (
-  ID INT AUTO_INCREMENT PRIMARY KEY,
-  DocID INT NOT NULL,
-  FileName VARCHAR(255) NOT NULL,
-  FileSize INT NOT NULL DEFAULT 0,
-  FileAttribute INT NOT NULL DEFAULT 0,
-  FileVisualPath VARCHAR(255) NOT NULL DEFAULT '',
-  FileAuthor VARCHAR(20) NULL,
-  FileCatlog VARCHAR(30) NULL,
-  FileAddedDate DATETIME NULL
 );
 
 -- 流程类别
@@ -225,7 +198,7 @@ BEGIN
          b.Doc_ID, DATE_FORMAT(b.Doc_Added_Date, '%Y-%m-%d') AS AddedDate,
          CASE b.Doc_Status WHEN 0 THEN '未签' WHEN 1 THEN '会签中' ELSE '已办结' END AS Status,
          b.StyleID, (SELECT COALESCE(MAX(e.Step), 0) FROM Document_Status e WHERE e.DocID = b.Doc_ID) AS Step,
-         (SELECT MAX(e.DocExprieDate) FROM Document_Status e WHERE e.DocID = b.Doc_ID) AS DocExprieDate,
+         COALESCE((SELECT MAX(e.DocExprieDate) FROM Document_Status e WHERE e.DocID = b.Doc_ID), CAST('1900-01-01' AS DATETIME)) AS DocExprieDate,
          c.Doc_ID AS flowid, COALESCE(d.FlowIDAttach, 0) AS FlowIDAttach
     FROM Document_File b
     INNER JOIN Accounts_Users a ON a.UserID = b.Doc_Builder_ID
@@ -245,7 +218,7 @@ BEGIN
          (SELECT wu.RealName FROM Accounts_Users wu WHERE wu.UserID = b.Doc_Builder_ID) AS WriterName,
          b.StyleID, (SELECT COALESCE(MAX(e.Step), 0) FROM Document_Status e WHERE e.DocID = b.Doc_ID) AS Step,
          CASE b.Doc_Status WHEN 0 THEN '未签' WHEN 1 THEN '会签中' ELSE '已办结' END AS Status,
-         (SELECT MAX(e.DocExprieDate) FROM Document_Status e WHERE e.DocID = b.Doc_ID) AS DocExprieDate,
+         COALESCE((SELECT MAX(e.DocExprieDate) FROM Document_Status e WHERE e.DocID = b.Doc_ID), CAST('1900-01-01' AS DATETIME)) AS DocExprieDate,
          b.Doc_ID AS flowid, d.FlowIDAttach
     FROM Document_File b
     INNER JOIN Document_StyleList d ON d.Style_ID = b.StyleID

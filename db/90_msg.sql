@@ -2,6 +2,12 @@
 -- the modem's registration code, and the provinces and cities of the registration form.
 -- (Short messages between users live in EOffice_Msg of 02_eofficer.sql.)
 
+-- MsgDetails.aspx reads the message's number, time and source under these names
+ALTER TABLE EOffice_Msg
+    ADD COLUMN IF NOT EXISTS MsgID INT AS (AutoID) VIRTUAL,
+    ADD COLUMN IF NOT EXISTS SendTime DATETIME AS (SendDate) VIRTUAL,
+    ADD COLUMN IF NOT EXISTS ApplicationFrom VARCHAR(100) AS (sType) VIRTUAL;
+
 -- Sent text messages; ReceiverIDs holds the mobile numbers, comma-separated
 DROP TABLE IF EXISTS Sms_Send;
 CREATE TABLE Sms_Send (

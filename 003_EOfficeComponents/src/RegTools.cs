@@ -14,5 +14,13 @@ namespace EOffice.Components
         {
             return text != null && Regex.IsMatch(text, @"^[\w\.\-]+@[\w\-]+(\.[\w\-]+)+$");
         }
+
+        /// <summary>
+        /// 是否为数字
+        /// </summary>
+        public bool isNum(string text)
+        {
+            return text != null && Regex.IsMatch(text, @"^\d+$");
+        }
     }
 }

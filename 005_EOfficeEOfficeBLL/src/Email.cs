@@ -563,7 +563,7 @@ namespace EOffice.EOfficeBLL
 			}
 			else
 			{
-				string pswd = Utility.EncryptDES(password,"XXXXXXXX");
+				string pswd = Utility.EncryptDES(password,"CHANGEME");
 				ret = email.AddEmailExtList(userID,emailName,popServer,smtpServer,loginType,pswd,popPort,smtpPort,sender,isDel);
 			}
 
@@ -618,7 +618,7 @@ namespace EOffice.EOfficeBLL
 					}
 					if(!Convert.IsDBNull(dr["Password"]))
 					{
-                        this.password = Utility.DecryptDES((string)dr["Password"], "XXXXXXXX");
+                        this.password = Utility.DecryptDES((string)dr["Password"], "CHANGEME");
 					}
 					else
 					{
@@ -708,7 +708,7 @@ namespace EOffice.EOfficeBLL
 					}
 					if(!Convert.IsDBNull(dr["Password"]))
 					{
-                        this.password = Utility.DecryptDES((string)dr["Password"], "XXXXXXXX");
+                        this.password = Utility.DecryptDES((string)dr["Password"], "CHANGEME");
 					}
 					else
 					{

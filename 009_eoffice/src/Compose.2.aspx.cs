@@ -80,7 +80,7 @@ public partial class Email_ExtEmail_Compose : EOffice.Web.BasePage
         em.GetEmailExtDetails(mailID);
         string strBody = "<br/>" + em.BodyExt;
         strBody = strBody.Replace("<br/>", "\r\n>");
-        this.txtSubject.Text = "转:" + em.Subject;
+        this.txtSubject.Text = "转:" + em.SubjectExt;
         this.txtBody.Text = "你好!\n\n";
         this.txtBody.Text += "=======下面是转发邮件=======\n";
         this.txtBody.Text += "原邮件发件人姓名:" + em.SenderExt + "\n";

@@ -294,7 +294,7 @@ public partial class Email_ExtEmail_Default : EOffice.Web.BasePage
                         em.FromWhereExt = msg.From;
                         em.BodyExt = msg.Body;
                         em.MailSizeExt = msg.Size;
-                        em.SendDateExt = Convert.ToDateTime(msg.MailData);
+                        em.SendDateExt = msg.Date;
                         em.MailGuIDExt = mailguid;
                         int mailid = em.EmailExtInsert();
                         //邮件附件入库

@@ -36,7 +36,7 @@ public partial class Email_ExtEmail_DownLoad : System.Web.UI.Page
     {
         try
         {
-            string root = Path.GetFullPath(folder).TrimEnd('\\') + "\\";
+            string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
         catch

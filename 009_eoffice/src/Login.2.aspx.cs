@@ -89,7 +89,7 @@ public partial class Email_ExtEmail_Login : EOffice.Web.BasePage
         }
     }
     #region 收取新邮件
-    private void ReceiveEmail(string emailname, string pwd)
+    private void ReceiveEmail(string loginName, string pwd)
     {
         #region 获取用户信息
         GetPartUserMes();
@@ -107,7 +107,7 @@ public partial class Email_ExtEmail_Login : EOffice.Web.BasePage
         {
             #region 收取邮件
 
-            oPOP3.Connect(emailname, pwd, popserver, popPort);
+            oPOP3.Connect(loginName, pwd, popserver, popPort);
             //收件箱是否有邮件
             if (oPOP3.Count < 1)
             {

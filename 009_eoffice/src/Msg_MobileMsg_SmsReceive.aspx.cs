@@ -62,6 +62,6 @@ public partial class Msg_MobileMsg_SmsReceive : BasePage
          
 
         }
-
+        this.PageNavigation1.DataSource = s.GetSmsReplay();
     }
 }

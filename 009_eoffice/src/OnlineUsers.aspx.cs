@@ -38,6 +38,6 @@ public partial class OnlineUsers : EOffice.Web.BasePage
     {
         int index = System.Convert.ToInt32(e.CommandArgument);
         string rID = System.Convert.ToString(this.GridView1.DataKeys[index]["UserID"]);
-        Response.Redirect("MsgSend.aspx?sel=1&Senderid=" + senderid + "&receiverid=" + rID);
+        Response.Redirect("Msg/msgSend.aspx?sel=1&Senderid=" + senderid + "&receiverid=" + rID);
     }
 }

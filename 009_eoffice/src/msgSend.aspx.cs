@@ -34,11 +34,11 @@ public partial class MsgSend : BasePage
     {
         if (Request.QueryString["sel"] == "1")
         {
-            Response.Redirect("onlineUsers.aspx");//在线人员页面
+            Response.Redirect("../OnlineUsers.aspx");//在线人员页面
         }
         else
         {
-            Response.Redirect("Msg/MsgList.aspx?FolderType=3");//已发送页面
+            Response.Redirect("MsgList.aspx?FolderType=3");//已发送页面
         }
     }
     #endregion

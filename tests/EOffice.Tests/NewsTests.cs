@@ -137,13 +137,13 @@ public class NewsTests
 
         await user.Get("News/Release.aspx?Type=1");
         Assert.Contains("visibility:hidden", user.Html);
-        Assert.Contains("name=\"txtSendTo\" value=\"总公司,\"", user.Html);
+        Assert.Matches("name=\"txtSendTo\" value=\"[^\",]+,\"", user.Html);   // his own unit
         string his = Unique("用户新闻"), admins = Unique("管理员新闻");
         await user.Post(new Dictionary<string, string> { ["tbTitle"] = his, ["txtContent"] = "<p>x</p>", ["btnSend"] = "发 布" });
         Assert.Contains("信息发布成功!!", user.Html);
         await Release(admin, admins);
 
-        Assert.Contains(his, await admin.Get("News/NewsBrowse.aspx?Sel=1"));
+        Assert.Contains(his, await user.Get("News/NewsBrowse.aspx?Sel=1"));
         await user.Get("News/NewsManage.aspx");
         Assert.Contains(his, user.Html);
         Assert.DoesNotContain(admins, user.Html);

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DownLoad.4.aspx.cs" Inherits="Document_DownLoad" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="OfficeServer.aspx.cs" Inherits="DocumentFlow_OfficeServer" %>
