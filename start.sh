@@ -81,7 +81,7 @@ if [[ " $* " == *" --mail "* ]]; then
     sed -i 's/^ssl_\(cert\|key\) =/#&/' /etc/dovecot/conf.d/10-ssl.conf
     printf '%s\n' 'protocols = pop3' 'listen = 127.0.0.1' 'ssl = no' 'disable_plaintext_auth = no' \
         'auth_username_format = %Ln' 'log_path = /var/log/dovecot.log' > /etc/dovecot/local.conf
-    pidof exim4 >/dev/null || exim4 -bd -q5m
+    if kill -0 "$(cat /run/exim4/exim.pid 2>/dev/null)" 2>/dev/null; then kill -HUP "$(cat /run/exim4/exim.pid)"; else exim4 -bd -q5m; fi
     if pidof dovecot >/dev/null; then dovecot reload; else dovecot; fi
 fi
 

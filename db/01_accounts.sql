@@ -260,6 +260,8 @@ BEGIN
         INSERT INTO Accounts_UserDepartment (Units, Dept) VALUES (Units, Dept);
         IF NOT EXISTS (SELECT 1 FROM Accounts_UnitsPower p WHERE p.Units = Units) THEN
             INSERT INTO Accounts_UnitsPower (Units, UnitsPower) VALUES (Units, 0);
+            -- a new unit starts with the default duty times of work attendance (db/85)
+            INSERT IGNORE INTO WorkAttendence_DutyTime (Units) VALUES (Units);
         END IF;
         SET @ReturnValue = 1;
     END IF;

@@ -1,5 +1,5 @@
--- 公文设置：模板（样式、类别、字段）、流程（类别、说明、步骤）、委托、监控、签名与印章
--- （起草、发送、签批的表与过程由 31_documents_send.sql 接着做）
+-- 公文设置：模板（样式、类别、字段）、流程（类别、说明、步骤）、委托、监控、签名与印章；
+-- 以及签批意见与附件两表，31_documents_send.sql 的起草、发送、签批过程用它们
 -- (DocumentSettings module; MariaDB dialect, re-runnable)
 
 -- 模板类别
@@ -27,6 +27,33 @@ CREATE TABLE Document_StyleDescription (
   Position INT NOT NULL DEFAULT 0,
   Example VARCHAR(100) NOT NULL DEFAULT '',
   KEY IX_StyleDescription_Style (Style_ID)
+);
+
+-- 签批意见
+DROP TABLE IF EXISTS Document_Postil;
+CREATE TABLE Document_Postil (
+  Postil_ID INT AUTO_INCREMENT PRIMARY KEY,
+  DocID INT NOT NULL,
+  Step INT NOT NULL DEFAULT 0,
+  PostilerID INT NOT NULL,
+  PostilDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PostilContent TEXT NULL,
+  PrivateSeal LONGBLOB NULL,
+  PublicSeal LONGBLOB NULL
+);
+
+-- 公文附件：FileAttribute 1 成品文档，2 底稿，3 资料
+DROP TABLE IF EXISTS Document_AttachFile;
+CREATE TABLE Document_AttachFile (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  DocID INT NOT NULL,
+  FileName VARCHAR(255) NOT NULL,
+  FileSize INT NOT NULL DEFAULT 0,
+  FileAttribute INT NOT NULL DEFAULT 0,
+  FileVisualPath VARCHAR(255) NOT NULL DEFAULT '',
+  FileAuthor VARCHAR(20) NULL,
+  FileCatlog VARCHAR(30) NULL,
+  FileAddedDate DATETIME NULL
 );
 
 -- 流程类别

@@ -6,12 +6,14 @@
 DELIMITER //
 
 -- 起草公文：p_SQL 为页面拼好的 "insert into Document_StyleDetails (...) values (...)"，
--- 其自增 Doc_ID 即公文ID；公文登记为草稿（IsRunning 0），返回公文ID
+-- 其自增 Doc_ID 即公文ID；公文登记为草稿（IsRunning 0），返回公文ID。
+-- 页面按 T-SQL 拼写字符串（反斜杠不是转义符），故以 NO_BACKSLASH_ESCAPES 执行
 DROP PROCEDURE IF EXISTS sp_Document_AddDocument //
 CREATE PROCEDURE sp_Document_AddDocument(IN UserID INT, IN StyleID INT, IN p_SQL LONGTEXT,
   IN PrivateSeal LONGBLOB, IN PublicSeal LONGBLOB)
 BEGIN
   SET @sp_Document_SQL = p_SQL;
+  SET SESSION sql_mode = CONCAT(@@SESSION.sql_mode, ',NO_BACKSLASH_ESCAPES');
   PREPARE stmt FROM @sp_Document_SQL;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;
@@ -21,11 +23,12 @@ BEGIN
   SET @ReturnValue = @sp_Document_DocID;
 END //
 
--- 修改公文：执行页面拼好的 "update Document_StyleDetails set ... where Doc_ID = n"
+-- 修改公文：执行页面拼好的 "update Document_StyleDetails set ... where Doc_ID = n"（同上，反斜杠不转义）
 DROP PROCEDURE IF EXISTS sp_Document_UpdateDocument //
 CREATE PROCEDURE sp_Document_UpdateDocument(IN MySql LONGTEXT)
 BEGIN
   SET @sp_Document_SQL = MySql;
+  SET SESSION sql_mode = CONCAT(@@SESSION.sql_mode, ',NO_BACKSLASH_ESCAPES');
   PREPARE stmt FROM @sp_Document_SQL;
   EXECUTE stmt;
   SET @ReturnValue = ROW_COUNT();

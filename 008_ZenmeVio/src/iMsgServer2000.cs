@@ -142,8 +142,8 @@ namespace ZenmeVio
             {
                 TempIndex = 0;
 
-                TempWH = FMsgText.Length;
-                TempWE = FError.Length;
+                TempWH = StringToByte(FMsgText).Length;
+                TempWE = StringToByte(FError).Length;
                 TempFS = FFileSize;
 
                 // The capacity is only a starting size. For example, 120 text characters, no error

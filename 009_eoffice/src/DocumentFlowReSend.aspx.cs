@@ -50,8 +50,8 @@ public partial class Document_DocumentFlowReSend : EOffice.Web.BasePage
 
         if (!IsPostBack)
         {
-            lbStep.Text = Convert.ToString(stepID + 1);
-            dc.GetFlowStepMesByStepID(flowID, stepID + 1);             //取到下步骤的接收人
+            lbStep.Text = Convert.ToString(stepID + 2);
+            dc.GetFlowStepMesByStepID(flowID, stepID + 2);             //取到下步骤的接收人
 
             string[] cells = System.Text.RegularExpressions.Regex.Split(dc.ReceiverIDs, ",");
             for (int i = 0; i < cells.Length - 1; i++)

@@ -52,7 +52,7 @@ public partial class Document_DocumentFlowSend : EOffice.Web.BasePage
         {
             int currStep = dc.GetDocumentMaxStep(docID);        //取到当前步骤
             lbStep.Text = Convert.ToString(currStep + 1);
-            dc.GetFlowStepMesByStepID(flowID, currStep);        //取到下步骤的接收人
+            dc.GetFlowStepMesByStepID(flowID, currStep + 1);        //取到下步骤的接收人
 
             string[] cells=System.Text.RegularExpressions.Regex.Split(dc.ReceiverIDs, ",");
             for (int i = 0; i < cells.Length - 1; i++)                     

@@ -75,7 +75,7 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
             showName = "固定流程";
             int maxStep = dc.GetFlowMaxStep(flowIDAttach);
 
-            if (StepID == maxStep)
+            if (StepID + 1 == maxStep)
             {
                 cmdSend.Visible = false;
                 Button2.Visible = false;

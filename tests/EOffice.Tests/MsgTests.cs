@@ -162,6 +162,8 @@ public class MsgTests
         var sent = Row(await admin.Get("Msg/MobileMsg/SmsManage.aspx"), text);
         Assert.Contains(u.Mobile + "," + contactMobile, sent);
         Assert.Contains("系统管理员", sent);
+        Assert.Contains(text, await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司", ["txtName"] = "系统管理", ["btnSearch"] = "查询" }));
+        Assert.DoesNotContain(text, await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司", ["txtName"] = Unique("无人"), ["btnSearch"] = "查询" }));
 
         var answer = Unique("收到");
         File.AppendAllText(Inbox(), "10657\t" + u.Mobile + "\t" + answer + "\t" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + Environment.NewLine);

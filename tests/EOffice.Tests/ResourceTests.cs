@@ -17,12 +17,14 @@ public class ResourceTests
         return b;
     }
 
-    /// <summary>A new user (password aaaaaa, no roles) made on Users/NewUser.aspx, logged in; the id as the receiver picker gets it.</summary>
+    /// <summary>A new user of the administrator's unit (password aaaaaa, no roles) made on Users/NewUser.aspx, logged in;
+    /// the id as the receiver picker gets it.</summary>
     private static async Task<User> NewUser(Browser admin)
     {
         var nick = Unique("res");
         var real = Unique("资源");
-        var form = Browser.FormFields(await admin.Get("Users/NewUser.aspx"));
+        await admin.Get("Users/NewUser.aspx");
+        var form = Browser.FormFields(await admin.Post(F("ddlUnits", "总公司"), "ddlUnits"));
         await admin.Post(new Dictionary<string, string> { ["txtusername"] = nick, ["txtrealname"] = real, ["btnsubmint"] = "提交" });
         Assert.Contains("用户注册成功", admin.Html);
         var list = await admin.Get("Resource/GetUserNameStr.aspx?ddlOneName=" + Uri.EscapeDataString(form["ddlUnits"]) + "&ddlTwoName=" + Uri.EscapeDataString(form["ddlDept"]));
