@@ -22,10 +22,7 @@ public partial class Document_NewFile : EOffice.Web.BasePage
         units = this.Units;
         dc = new Document();
 
-        if (!this.Page.IsPostBack)
-        {
-            Bangding();
-        }
+        Bangding();
 
         if (!IsPostBack)
         {

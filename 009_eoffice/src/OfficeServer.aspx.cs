@@ -8,8 +8,9 @@ using ZenmeVio;
 /// </summary>
 public partial class DocumentFlow_OfficeServer : EOffice.Web.BasePage
 {
-    protected void Page_Load(object sender, EventArgs e)
+    protected override void OnLoad(EventArgs e)
     {
+        base.OnLoad(e);//先经 BasePage 的身份验证
         iMsgServer2000 msgObj = new iMsgServer2000();
         msgObj.MsgVariant(Request.BinaryRead(Request.TotalBytes));
         string option = msgObj.GetMsgByName("OPTION");

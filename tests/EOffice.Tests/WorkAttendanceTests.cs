@@ -24,6 +24,7 @@ public class WorkAttendanceTests
         var nick = Unique("wa");
         var realName = Unique("考勤");
         await admin.Get("Users/NewUser.aspx");
+        await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司" }, "ddlUnits");
         await admin.Post(new Dictionary<string, string> { ["txtusername"] = nick, ["txtrealname"] = realName, ["btnsubmint"] = "提交" });
         Assert.Contains("用户注册成功", admin.Html);
         return (await As(nick, "aaaaaa"), realName);
