@@ -61,7 +61,16 @@ public class CheckCode : System.Web.UI.Page
         return checkCode;
     }
 
+    // Mono's drawing library (libgdiplus with pango) crashes when two requests draw text at once.
+    private static readonly object DrawLock = new object();
+
     private void CreateCheckCodeImage(String checkCode)
+    {
+        lock (DrawLock)
+            CreateCheckCodeImageLocked(checkCode);
+    }
+
+    private void CreateCheckCodeImageLocked(String checkCode)
     {
         if (checkCode == null || checkCode.Trim() == String.Empty)
             return;

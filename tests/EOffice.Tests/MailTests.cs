@@ -25,7 +25,8 @@ public class MailTests
     private static async Task<User> NewUser(Browser admin)
     {
         var user = new User(Unique("mail"), Unique("收件人"), "", "");
-        var html = await admin.Get("Users/NewUser.aspx");
+        await admin.Get("Users/NewUser.aspx");
+        var html = await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司" }, "ddlUnits");
         user = user with { Units = Selected(html, "ddlUnits"), Dept = Selected(html, "ddlDept") };
         await admin.Post(new Dictionary<string, string> { ["txtusername"] = user.Nick, ["txtrealname"] = user.RealName, ["btnsubmint"] = "注 册" });
         Assert.Contains("用户注册成功", admin.Html);

@@ -44,13 +44,20 @@ public class WorkAttendanceTests
     /// <summary>Saves the unit's duty times on Set.aspx (registering limits of 30 minutes).</summary>
     private static async Task SetTimes(Browser admin, string onAM, string offAM, string onPM, string offPM)
     {
-        await admin.Get("WorkAttendance/Set.aspx");
+        await SetPage(admin);
         await admin.Post(new Dictionary<string, string>
         {
-            ["ddlUnits"] = "总公司", ["tbx_OnDutyTime"] = onAM, ["tbx_OffDutyTime"] = offAM, ["txtOnDuty"] = onPM,
+            ["tbx_OnDutyTime"] = onAM, ["tbx_OffDutyTime"] = offAM, ["txtOnDuty"] = onPM,
             ["txtOffDuty"] = offPM, ["txtOnDutyLimit"] = "30", ["txtOffDutyLimit"] = "30", ["btn_SetTime"] = "保存"
         });
         Assert.Contains("您的修改已经保存", admin.Html);
+    }
+
+    /// <summary>Set.aspx with the administrator's unit chosen, as the unit list's own postback does.</summary>
+    private static async Task<string> SetPage(Browser admin)
+    {
+        await admin.Get("WorkAttendance/Set.aspx");
+        return await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司" }, "ddlUnits");
     }
 
     private static string Row(string html, string text) =>
@@ -118,7 +125,7 @@ public class WorkAttendanceTests
     {
         var admin = await As("admin", "admin");
         await SetTimes(admin, "8:15", "11:45", "13:15", "17:45");
-        Assert.Equal("8:15", Browser.FormFields(await admin.Get("WorkAttendance/Set.aspx"))["tbx_OnDutyTime"]);
+        Assert.Equal("8:15", Browser.FormFields(await SetPage(admin))["tbx_OnDutyTime"]);
 
         var type = Unique("假");
         await admin.Post(new Dictionary<string, string> { ["tbName"] = type, ["btnAppend"] = "添加" });
@@ -186,6 +193,7 @@ public class WorkAttendanceTests
 
         var (first, last) = (DateTime.Today.AddDays(1 - DateTime.Today.Day), DateTime.Today.AddDays(1 - DateTime.Today.Day).AddMonths(1).AddDays(-1));
         await admin.Get("WorkAttendance/SearchData.aspx");
+        await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司" }, "ddlUnits");
         await admin.Post(new Dictionary<string, string> { ["txtbegintime"] = Today, ["txtendtime"] = first.AddDays(-1).ToString("yyyy-MM-dd"), ["btnSearch"] = "查询" });
         Assert.Contains("结束日期比开始日期小!", admin.Html);
         await admin.Post(new Dictionary<string, string>
