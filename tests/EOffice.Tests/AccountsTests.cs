@@ -32,10 +32,11 @@ public class AccountsTests
     private static string Target(string html, string text, string linkId) =>
         Regex.Match(WebUtility.HtmlDecode(Row(html, text)), @"__doPostBack\('([^']*" + linkId + ")'").Groups[1].Value;
 
-    /// <summary>A new unit with the department 一部 and the duty 职员, made by the administrator.</summary>
+    /// <summary>A new unit with the department 一部 and the duty 职员, made by the administrator; its name sorts
+    /// after 总公司, which unit lists show first and other tests pick.</summary>
     private static async Task<string> NewUnit(Browser admin)
     {
-        var unit = Unique("单位");
+        var unit = Unique("试验单位");
         await admin.Get("Switch.aspx?Action=Departments&ClassID=608");
         Assert.Contains("单位部门添加成功", await admin.Post(F("txtName", unit, "txtDept", "一部", "btnSubmint", "添 加")));
         await admin.Get("Switch.aspx?Action=Departments&ClassID=609");

@@ -22,6 +22,7 @@ public class DocumentFlowTests
         var nick = Unique("flow");
         var realName = Unique("办理");
         await admin.Get("Users/NewUser.aspx");
+        await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司" }, "ddlUnits");
         await admin.Post(new Dictionary<string, string> { ["txtusername"] = nick, ["txtrealname"] = realName, ["btnsubmint"] = "提交" });
         Assert.Contains("用户注册成功", admin.Html);
         return (await As(nick, "aaaaaa"), realName);
