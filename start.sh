@@ -46,7 +46,12 @@ fi
 flock /tmp/eoffice-build.lock dotnet build "$ROOT/EOffice.sln" -c Release -v q -nologo
 flock /tmp/eoffice-build.lock dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -v q -nologo -o "$RUN/sqlserver"
 
-# 3. MariaDB, case-insensitive utf8mb4 and lower_case_table_names=1
+# 3. MariaDB, case-insensitive utf8mb4 and lower_case_table_names=1 (one started otherwise, as
+#    by the package's own install, is restarted with these settings)
+if [ "$(mysql -uroot -N -e 'SELECT @@lower_case_table_names' 2>/dev/null)" = "0" ]; then
+    mysqladmin -uroot shutdown
+    for i in $(seq 30); do mysqladmin -uroot ping >/dev/null 2>&1 || break; sleep 1; done
+fi
 if ! mysqladmin -uroot ping >/dev/null 2>&1; then
     [ -d /var/lib/mysql/mysql ] || mariadb-install-db --user=mysql --datadir=/var/lib/mysql >/dev/null
     mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld

@@ -95,7 +95,6 @@ INSERT INTO EOffice_Class (ClassID, ClassName, ClassParentID, RootID, ImageType,
     (1202,  '签名图片设置',     120,  101, 15, 'Users',       2),
     (1203,  '印章密码修改',     120,  101, 22, 'Users',       3),
     (1204,  '工作监控人员设置', 120,  101, 82, 'Document',    4),
-    (4,     '个人信息',         120,  101, 12, 'Personal',    5),
     -- 电子邮件
     (110,   '电子邮件',         110,  110, 4,  'No',          2),
     (115,   '内部邮件',         110,  110, 4,  'No',          1),
@@ -151,7 +150,6 @@ INSERT INTO EOffice_Class (ClassID, ClassName, ClassParentID, RootID, ImageType,
     -- 档案管理
     (301,   '档案管理',         301,  301, 17, 'No',          6),
     (302,   '档案查询',         301,  301, 47, 'Archives',    1),
-    (2,     '新建档案',         301,  301, 17, 'Archives',    2),
     -- 辅助工具
     (401,   '辅助工具',         401,  401, 49, 'No',          7),
     (403,   '个人收藏',         401,  401, 51, 'Personal',    1),
