@@ -47,7 +47,7 @@ public partial class Document_MyWork : EOffice.Web.BasePage
     protected string GetExprieStatus(string expriedate)
     {
         expriedate = string.Format("{0:d}", Convert.ToDateTime(expriedate));
-        if (string.Compare("1900-1-1", expriedate) == 0)
+        if (string.Compare(new DateTime(1900, 1, 1).ToShortDateString(), expriedate) == 0)
         {
             return "无";
         }
