@@ -23,6 +23,11 @@ stop() {
         fi
     done
     pkill -f "fastcgi-mono-server4.exe.*$FCGIPORT" 2>/dev/null || true
+    # wait until the ports are free again
+    for i in $(seq 30); do
+        pgrep -f "fastcgi-mono-server4.exe.*$FCGIPORT|SqlServer.dll $SQLPORT|nginx -c $RUN" >/dev/null || break
+        sleep 0.5
+    done
 }
 
 if [ "${1:-}" = "stop" ]; then
