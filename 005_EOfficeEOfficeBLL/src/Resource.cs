@@ -58,9 +58,24 @@ namespace EOffice.EOfficeBLL
             errorLog.Log(ex.ToString() + "/n/r");
         }
 
-        private static string EscapeSql(string value)
+        private static SqlParameter Param(string name, object value)
         {
-            return value == null ? null : value.Replace("'", "''");
+            return new SqlParameter(name, value ?? (object)DBNull.Value);
+        }
+
+        /// <summary>
+        /// 类别及其全部子孙类别的编号，作为参数@C0,@C1…写进IN ( )
+        /// </summary>
+        private string ChildClassIn(int childID, System.Collections.Generic.List<SqlParameter> paras)
+        {
+            StringBuilder names = new StringBuilder();
+            foreach (string id in (childID + "," + GetChild(childID)).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string name = "@C" + paras.Count;
+                paras.Add(Param(name, int.Parse(id)));
+                names.Append(names.Length > 0 ? "," : "").Append(name);
+            }
+            return names.ToString();
         }
 
         private static string GetStr(SqlDataReader dr, string field)
@@ -252,9 +267,8 @@ namespace EOffice.EOfficeBLL
         public DataSet GetWebAddress(string webName, string sType)
         {
             IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            string mySql = "SELECT * FROM EOffice_WebAddress WHERE isRelease=1 AND WebName LIKE '%" + EscapeSql(webName) +
-                "%' AND sType='" + EscapeSql(sType) + "' ORDER BY AutoID DESC";
-            return _resource.GetWebAddress(mySql);
+            return _resource.execSqlReturnDs("SELECT * FROM EOffice_WebAddress WHERE isRelease=1 AND WebName LIKE @WebName" +
+                " AND sType=@sType ORDER BY AutoID DESC", new SqlParameter[] { Param("@WebName", "%" + webName + "%"), Param("@sType", sType) });
         }
 
         public int InsertWebAddress(int userID, string webAddress, string webName, string sType)
@@ -489,7 +503,8 @@ namespace EOffice.EOfficeBLL
         public DataSet GetResourceUserMes(int childID)
         {
             IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnDs("SELECT u.UserID,u.NickName,u.RealName,u.Units,u.Dept FROM Resource_Users r INNER JOIN Accounts_Users u ON r.UserID=u.UserID WHERE r.ChildID=" + childID + " ORDER BY u.UserID");
+            return _resource.execSqlReturnDs("SELECT u.UserID,u.NickName,u.RealName,u.Units,u.Dept FROM Resource_Users r INNER JOIN Accounts_Users u ON r.UserID=u.UserID WHERE r.ChildID=@ChildID ORDER BY u.UserID",
+                new SqlParameter[] { Param("@ChildID", childID) });
         }
 
         /// <summary>
@@ -508,13 +523,15 @@ namespace EOffice.EOfficeBLL
         public int SetResourceUsers(int childID, int userID)
         {
             IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnInt("INSERT INTO Resource_Users (ChildID,UserID) VALUES (" + childID + "," + userID + ")");
+            return _resource.execSqlReturnInt("INSERT INTO Resource_Users (ChildID,UserID) VALUES (@ChildID,@UserID)",
+                new SqlParameter[] { Param("@ChildID", childID), Param("@UserID", userID) });
         }
 
         public bool DelResourceUser(int childID, int userID)
         {
             IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnInt("DELETE FROM Resource_Users WHERE ChildID=" + childID + " AND UserID=" + userID) > 0;
+            return _resource.execSqlReturnInt("DELETE FROM Resource_Users WHERE ChildID=@ChildID AND UserID=@UserID",
+                new SqlParameter[] { Param("@ChildID", childID), Param("@UserID", userID) }) > 0;
         }
         #endregion
 
@@ -569,13 +586,37 @@ namespace EOffice.EOfficeBLL
         }
 
         /// <summary>
+        /// 本单位的资源：readerID不为0时只取发给全部人员或发给他的，ownerID不为0时只取他发布的，
+        /// childClass不为0时只取该类别及其子类中的
+        /// </summary>
+        private DataSet GetResourceDetails(string units, int readerID, int ownerID, int childClass)
+        {
+            System.Collections.Generic.List<SqlParameter> paras = new System.Collections.Generic.List<SqlParameter>();
+            paras.Add(Param("@Units", units));
+            StringBuilder sql = new StringBuilder("SELECT * FROM Resource_Details WHERE Units=@Units");
+            if (readerID != 0)
+            {
+                sql.Append(" AND (ReceiverIDs='all' OR ReceiverIDs LIKE @Reader)");
+                paras.Add(Param("@Reader", "%," + readerID + ",%"));
+            }
+            if (ownerID != 0)
+            {
+                sql.Append(" AND UserID=@UserID");
+                paras.Add(Param("@UserID", ownerID));
+            }
+            if (childClass != 0)
+                sql.Append(" AND ChildClass IN (" + ChildClassIn(childClass, paras) + ")");
+            sql.Append(" ORDER BY AutoID DESC");
+            IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
+            return _resource.execSqlReturnDs(sql.ToString(), paras.ToArray());
+        }
+
+        /// <summary>
         /// 可查看的资源：发给全部人员或发给本人
         /// </summary>
         public DataSet GetResourceMes(string units, int userID)
         {
-            IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnDs("SELECT * FROM Resource_Details WHERE Units='" + EscapeSql(units) + "'" +
-                " AND (ReceiverIDs='all' OR ReceiverIDs LIKE '%," + userID + ",%') ORDER BY AutoID DESC");
+            return GetResourceDetails(units, userID, 0, 0);
         }
 
         /// <summary>
@@ -583,9 +624,7 @@ namespace EOffice.EOfficeBLL
         /// </summary>
         public DataSet GetResourceMes(string units, int userID, int isManager)
         {
-            IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnDs("SELECT * FROM Resource_Details WHERE Units='" + EscapeSql(units) + "'" +
-                (isManager == 1 ? "" : " AND UserID=" + userID) + " ORDER BY AutoID DESC");
+            return GetResourceDetails(units, 0, isManager == 1 ? 0 : userID, 0);
         }
 
         /// <summary>
@@ -593,10 +632,7 @@ namespace EOffice.EOfficeBLL
         /// </summary>
         public DataSet GetResourceMesBySearch(string units, int userID, int childClass)
         {
-            IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnDs("SELECT * FROM Resource_Details WHERE Units='" + EscapeSql(units) + "'" +
-                " AND (ReceiverIDs='all' OR ReceiverIDs LIKE '%," + userID + ",%')" +
-                " AND ChildClass IN (" + (childClass + "," + GetChild(childClass)).TrimEnd(',') + ") ORDER BY AutoID DESC");
+            return GetResourceDetails(units, userID, 0, childClass);
         }
 
         /// <summary>
@@ -604,10 +640,7 @@ namespace EOffice.EOfficeBLL
         /// </summary>
         public DataSet GetResourceMesBySearch(string units, int userID, int childClass, int isManager)
         {
-            IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnDs("SELECT * FROM Resource_Details WHERE Units='" + EscapeSql(units) + "'" +
-                (isManager == 1 ? "" : " AND UserID=" + userID) +
-                " AND ChildClass IN (" + (childClass + "," + GetChild(childClass)).TrimEnd(',') + ") ORDER BY AutoID DESC");
+            return GetResourceDetails(units, 0, isManager == 1 ? 0 : userID, childClass);
         }
 
         /// <summary>
@@ -615,8 +648,10 @@ namespace EOffice.EOfficeBLL
         /// </summary>
         public DataSet GetResourceMesByChildID(int childID)
         {
+            System.Collections.Generic.List<SqlParameter> paras = new System.Collections.Generic.List<SqlParameter>();
+            string sql = "SELECT AutoID FROM Resource_Details WHERE ChildClass IN (" + ChildClassIn(childID, paras) + ")";
             IResource _resource = new EOffice.EOfficeDAL.Resource(ConnStr);
-            return _resource.execSqlReturnDs("SELECT AutoID FROM Resource_Details WHERE ChildClass IN (" + (childID + "," + GetChild(childID)).TrimEnd(',') + ")");
+            return _resource.execSqlReturnDs(sql, paras.ToArray());
         }
 
         public void AttSend(int resourceID, ResourceAttachFile att)

@@ -82,6 +82,40 @@ namespace EOffice.EOfficeDAL
         }
 
         /// <summary>
+        /// 根据带参数的SQL语句返回DataSet
+        /// </summary>
+        public DataSet execSqlReturnDs(string mySql, SqlParameter[] parameters)
+        {
+            DataSet myDs = null;
+            try
+            {
+                myDs = RunSqlReturnDs(mySql, parameters, "myTable");
+            }
+            catch (SqlException ex)
+            {
+                SetError(ex.ToString());
+            }
+            return myDs;
+        }
+
+        /// <summary>
+        /// 根据带参数的SQL语句执行非查询
+        /// </summary>
+        public int execSqlReturnInt(string mySql, SqlParameter[] parameters)
+        {
+            int returnInt = 0;
+            try
+            {
+                returnInt = RunSqlRowsAffected(mySql, parameters);
+            }
+            catch (SqlException ex)
+            {
+                SetError(ex.ToString());
+            }
+            return returnInt;
+        }
+
+        /// <summary>
         /// 根据人员编号查找常用联系人(非共享)
         /// </summary>
         /// <param name="userID">人员编号</param>

@@ -9,8 +9,8 @@ namespace EOffice.IEOfficeDAL
     /// </summary>
     public interface IResource
     {
-        DataSet execSqlReturnDs(string mySql);
-        int execSqlReturnInt(string mySql);
+        DataSet execSqlReturnDs(string mySql, SqlParameter[] parameters);
+        int execSqlReturnInt(string mySql, SqlParameter[] parameters);
         DataSet GetContactMesByUserID(int userID);
         int DelContactMesByUserID(int autoID);
         DataSet GetContactMesBySearch(int userID, string sName, string sDep);
@@ -27,7 +27,6 @@ namespace EOffice.IEOfficeDAL
         bool IsContacterRelease(int autoID);
         bool ShareContacter(int autoID, byte bitType);
         DataSet GetWebAddress(int userID,string webType,string selType);
-        DataSet GetWebAddress(string mySql);
         int InsertWebAddress(int userID,string webAddress,string webName,string sType);
         bool IsRelease(int autoID);
         int ShareWebAddress(int autoID,byte bitType);
