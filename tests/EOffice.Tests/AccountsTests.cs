@@ -10,13 +10,6 @@ public class AccountsTests
 
     private static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-    private static async Task<Browser> LoggedIn(string name, string password)
-    {
-        var b = new Browser();
-        await b.Login(name, password);
-        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
-        return b;
-    }
 
     private static Dictionary<string, string> F(params string[] kv)
     {
@@ -63,7 +56,7 @@ public class AccountsTests
     [Fact]
     public async Task Departments_AddListDelete_DuplicateAndOccupiedRefused()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var unit = await NewUnit(admin);
         var page = await admin.Get("Switch.aspx?Action=Departments&ClassID=608");
         Assert.Contains(unit + " / 一部", page);
@@ -82,7 +75,7 @@ public class AccountsTests
     [Fact]
     public async Task Duties_AddListDelete()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var unit = await NewUnit(admin);
         var page = await admin.Get("Switch.aspx?Action=Departments&ClassID=609");
         await admin.Post(F("txtName", unit, "txtDept", "科长", "btnSubmint", "添 加"));
@@ -97,7 +90,7 @@ public class AccountsTests
     [Fact]
     public async Task Users_CreateListEditLogInDelete()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var unit = await NewUnit(admin);
         var nick = Unique("u");
         var id = await NewUser(admin, unit, nick);
@@ -110,7 +103,7 @@ public class AccountsTests
         Assert.Contains(unit, row);
         Assert.Contains(">女<", row);
 
-        var user = await LoggedIn(nick, "aaaaaa");
+        var user = await As(nick, "aaaaaa");
         Assert.Contains("名" + nick, await user.Get("Left.aspx"));
 
         var list = await admin.Get("Users/UsersManage.aspx?sel=1&sunits=" + WebUtility.UrlEncode(unit) + "&sdept=" + WebUtility.UrlEncode("全部人员"));
@@ -121,12 +114,12 @@ public class AccountsTests
     [Fact]
     public async Task Managers_UnitManagerCannotDeleteSelf_SuperManagerCannotBeDeleted()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var unit = await NewUnit(admin);
         var nick = Unique("m");
         Assert.Contains("单位管理员设置成功", await MakeUnitManager(admin, await NewUser(admin, unit, nick)));
 
-        var manager = await LoggedIn(nick, "aaaaaa");
+        var manager = await As(nick, "aaaaaa");
         Assert.Contains(">系统管理</span>", await manager.Get("Left.aspx"));
         var list = await manager.Get("Switch.aspx?Action=Users&ClassID=602");
         Assert.Contains("不能删除用户自己", await manager.Post(F(), Target(list, nick + " |", "lbdel")));
@@ -139,22 +132,22 @@ public class AccountsTests
     [Fact]
     public async Task OwnDetails_OldPasswordChecked_NewPasswordLogsIn()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var nick = Unique("p");
         await NewUser(admin, await NewUnit(admin), nick);
-        var user = await LoggedIn(nick, "aaaaaa");
+        var user = await As(nick, "aaaaaa");
         await user.Get("Switch.aspx?Action=Users&ClassID=1201");
         Assert.Contains("原密码错误", await user.Post(F("txtPassword", "wrong", "txtEmail", "a@b.cn", "btnModify", "修 改")));
         Assert.Contains("新密码不一致", await user.Post(F("txtPassword", "aaaaaa", "txtNewPassword", "n1", "txtCheckPassword", "n2", "btnModify", "修 改")));
         Assert.Contains("用户更新信息成功", await user.Post(F("txtPassword", "aaaaaa", "txtPhone", "12345", "txtNewPassword", "n1", "txtCheckPassword", "n1", "btnModify", "修 改")));
-        var again = await LoggedIn(nick, "n1");
+        var again = await As(nick, "n1");
         Assert.Contains("12345", await again.Get("Users/UserMesPersonalModify.aspx"));
     }
 
     [Fact]
     public async Task SignatureAndSealPasswords_SetByDocumentPages_OldPasswordChecked()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var nick = Unique("s");
         var id = await NewUser(admin, await NewUnit(admin), nick);
         var bmp = Convert.FromHexString("424d46000000000000003600000028000000020000000200000001001800000000001000000000000000000000000000000000000000ff0000ff00000000ff0000ff00000000");
@@ -163,7 +156,7 @@ public class AccountsTests
         await admin.Get("Switch.aspx?Action=Document&ClassID=13066");
         await admin.PostFiles(F("txtSealName", "章" + nick, "txtUserID", id + ",", "btnSubmint", "添加印章"), new Dictionary<string, (string, byte[])> { ["File1"] = ("s.bmp", bmp) });
 
-        var user = await LoggedIn(nick, "aaaaaa");
+        var user = await As(nick, "aaaaaa");
         await user.Get("Switch.aspx?Action=Users&ClassID=1202");
         Assert.Contains("原密码不正确", await user.Post(F("txtOldPwd", "bad", "txtNewPwd", "q1", "txtCompPwd", "q1", "btnSubmint", "修 改")));
         Assert.Contains("密码更新成功", await user.Post(F("txtOldPwd", "aaaaaa", "txtNewPwd", "q1", "txtCompPwd", "q1", "btnSubmint", "修 改")));
@@ -178,7 +171,7 @@ public class AccountsTests
     [Fact]
     public async Task Roles_PermissionsAndTreeNodesOfARole_LimitItsUsersTree()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var unit = await NewUnit(admin);
         var managerNick = Unique("m");
         await MakeUnitManager(admin, await NewUser(admin, unit, managerNick));
@@ -186,7 +179,7 @@ public class AccountsTests
         await NewUser(admin, unit, nick);
         var role = Unique("角色");
 
-        var m = await LoggedIn(managerNick, "aaaaaa");
+        var m = await As(managerNick, "aaaaaa");
         await m.Get("Switch.aspx?Action=Users&ClassID=603");
         var page = await m.Post(F("txtRole", role, "btnAppendRole", "添加角色"));
         Assert.Contains("角色已经存在", await m.Post(F("txtRole", role, "btnAppendRole", "添加角色")));
@@ -207,7 +200,7 @@ public class AccountsTests
         string Box(string node) => Regex.Match(page, "<input name=\"(TreeView1_cs_[0-9_]+)\" type=\"checkbox\"[^>]*/><a[^>]*><span[^>]*>" + node + "</span>").Groups[1].Value;
         await m.Post(F(Box("个人办公"), "on", Box("考勤登记"), "on", Box("网络硬盘"), "on", "Button1", "保 存"));
 
-        var user = await LoggedIn(nick, "aaaaaa");
+        var user = await As(nick, "aaaaaa");
         var tree = await user.Get("Left.aspx");
         foreach (var node in new[] { "个人办公", "考勤登记", "网络硬盘" }) Assert.Contains(">" + node + "</span>", tree);
         foreach (var node in new[] { "考勤查询", "电子邮件", "系统管理" }) Assert.DoesNotContain(">" + node + "</span>", tree);
@@ -220,11 +213,11 @@ public class AccountsTests
     [Fact]
     public async Task OnlineUsersAndLog_SearchByUnitAndDate_ExportAndDeleteADay()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var unit = await NewUnit(admin);
         var nick = Unique("l");
         await NewUser(admin, unit, nick);
-        var user = await LoggedIn(nick, "aaaaaa");
+        var user = await As(nick, "aaaaaa");
         Assert.Contains("名" + nick, await user.Get("OnlineUsers.aspx"));
 
         var today = DateTime.Now.ToString("yyyy-MM-dd");
@@ -245,7 +238,7 @@ public class AccountsTests
     [Fact]
     public async Task LoginPicture_SetForToday_ShownByLoginPage()
     {
-        var admin = await LoggedIn("admin", "admin");
+        var admin = await As("admin", "admin");
         var month = DateTime.Now.Month.ToString();
         var day = DateTime.Now.Day.ToString();
         await admin.Get("Switch.aspx?Action=Users&ClassID=613");

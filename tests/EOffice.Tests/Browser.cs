@@ -54,6 +54,15 @@ public class Browser
         return await Read(response);
     }
 
+    /// <summary>A new browser logged in as the user, landed in the main frame.</summary>
+    public static async Task<Browser> As(string name, string password)
+    {
+        var b = new Browser();
+        await b.Login(name, password);
+        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
+        return b;
+    }
+
     /// <summary>Logs in through Login.aspx with the check code that CheckCode.aspx set in its cookie.</summary>
     public async Task<string> Login(string name, string password, string checkCode = null)
     {

@@ -8,13 +8,6 @@ public class DocumentFlowTests
 {
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
 
-    private static async Task<Browser> As(string name, string password)
-    {
-        var b = new Browser();
-        await b.Login(name, password);
-        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
-        return b;
-    }
 
     /// <summary>A new user made by the administrator on Users/NewUser.aspx (password aaaaaa), logged in.</summary>
     private static async Task<(Browser B, string RealName)> NewUser(Browser admin)

@@ -9,13 +9,6 @@ public class DocumentSettingsTests
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
     private static string Today(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
 
-    private static async Task<Browser> As(string name, string password)
-    {
-        var b = new Browser();
-        await b.Login(name, password);
-        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
-        return b;
-    }
 
     /// <summary>A new user of 总公司/办公室 made on Users/NewUser.aspx (password aaaaaa): nick name, real name, UserID.</summary>
     private static async Task<(string Nick, string RealName, string ID)> NewUser(Browser admin)

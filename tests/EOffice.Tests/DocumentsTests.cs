@@ -20,13 +20,6 @@ public class DocumentsTests
         return output;
     }
 
-    private static async Task<Browser> As(string name, string password)
-    {
-        var b = new Browser();
-        await b.Login(name, password);
-        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
-        return b;
-    }
 
     /// <summary>A new user of 总公司/办公室 made on Users/NewUser.aspx (password aaaaaa), logged in.</summary>
     private static async Task<(Browser B, string Name, string ID)> NewUser(Browser admin)

@@ -16,12 +16,6 @@ public class ExtMailTests
 
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "admin");
-        return b;
-    }
 
     private static string Alert(string html) => Regex.Match(html, @"alert\('([^']*)'\)").Groups[1].Value;
 
@@ -86,7 +80,7 @@ public class ExtMailTests
     [Fact]
     public async Task Accounts_AddEditDelete()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         await b.Get("Email/ExtEmail/NewEmailList.aspx");
         await b.Post(AccountForm("", false));
         Assert.Equal("不是有效的电子邮件！", Alert(b.Html));
@@ -115,7 +109,7 @@ public class ExtMailTests
     [Fact]
     public async Task Accounts_RefuseDuplicateAddressBadPortAndPasswordMismatch()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var address = await NewAccount(b);
         await b.Post(AccountForm(address, false));
         Assert.Equal("邮箱重复！", Alert(b.Html));
@@ -138,7 +132,7 @@ public class ExtMailTests
         var subject = Unique("外部来信");
         var content = Encoding.UTF8.GetBytes("附件内容 " + subject);
         Deliver(subject, "说明.txt", content);
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var address = await NewAccount(b);
 
         await AccountCommand(b, address, "lbLogin");
@@ -166,7 +160,7 @@ public class ExtMailTests
         var subject = Unique("FetchAndDelete");
         Deliver(subject, "a.txt", new byte[] { 1, 2, 3 });
         Assert.Contains("Subject: " + subject, Mailbox());
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var address = await NewAccount(b, deleteFromServer: true);
         await AccountCommand(b, address, "lbLogin");
         await b.Post(new Dictionary<string, string> { ["txtPwd"] = BoxPassword, ["btnsubmint"] = "登录" });
@@ -177,7 +171,7 @@ public class ExtMailTests
     [Fact]
     public async Task Receive_WrongMailboxPasswordFetchesNothing()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var address = await NewAccount(b);
         await AccountCommand(b, address, "lbLogin");
         await b.Post(new Dictionary<string, string> { ["txtPwd"] = "not-the-password", ["btnsubmint"] = "登录" });
@@ -188,7 +182,7 @@ public class ExtMailTests
     [Fact]
     public async Task Send_WithAttachmentArrivesInTheLocalMailbox()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var address = await NewAccount(b);
         var subject = Unique("ExtSend");
         var file = subject + ".txt";

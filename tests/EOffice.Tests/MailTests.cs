@@ -10,13 +10,6 @@ public class MailTests
 
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
 
-    private static async Task<Browser> As(string nick, string password)
-    {
-        var b = new Browser();
-        await b.Login(nick, password);
-        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
-        return b;
-    }
 
     private static string Selected(string html, string name) =>
         WebUtility.HtmlDecode(Browser.FormFields(html).GetValueOrDefault(name, ""));

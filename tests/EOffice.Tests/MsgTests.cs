@@ -12,12 +12,6 @@ public class MsgTests
 
     private static string Number() => "139" + Random.Shared.Next(10000000, 99999999);
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "admin");
-        return b;
-    }
 
     /// <summary>A new user with a mobile number (password aaaaaa) made on Users/NewUser.aspx, logged in; the id as the receiver picker gets it.</summary>
     private static async Task<User> NewUser(Browser admin)
@@ -55,7 +49,7 @@ public class MsgTests
     [Fact]
     public async Task ShortMessage_SendReadReplyDelete()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         var a = await NewUser(admin);
         var r = await NewUser(admin);
         var text = Unique("你好");
@@ -83,7 +77,7 @@ public class MsgTests
     [Fact]
     public async Task ShortMessage_ToAnOnlineUser()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         var r = await NewUser(admin);
         // where the 发短信 link of OnlineUsers.aspx leads
         await admin.Get("Msg/msgSend.aspx?sel=1&receiverid=" + r.Id);
@@ -99,7 +93,7 @@ public class MsgTests
     [Fact]
     public async Task ShortMessage_RefusesMissingReceiverOrContentOrSelection()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         var r = await NewUser(admin);
         Assert.Contains("请选择接收人员", await Send(admin, "", "", Unique("无人")));
         Assert.Contains("短信内容不能为空", await Send(admin, r.RealName + ",", r.Id + ",", ""));
@@ -137,7 +131,7 @@ public class MsgTests
     [Fact]
     public async Task Sms_RegisterChangePasswordSendReceiveManage()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         var snh = Unique("SN");
         Assert.Contains("注册成功", await Register(admin, snh, "pw1"));
         await admin.Get("Msg/MobileMsg/pwdChange.aspx");
@@ -174,7 +168,7 @@ public class MsgTests
     [Fact]
     public async Task Sms_RefusesWithoutNumberOrRegistration()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         Assert.Contains("注册失败", await Register(admin, "", "pw"));
         await admin.Get("Msg/MobileMsg/pwdChange.aspx");
         Assert.Contains("用户密码更改失败", await admin.Post(new Dictionary<string, string> { ["Snh"] = Unique("未注册"), ["txtNewPwd"] = "x", ["btnPwdChange"] = "修改密码" }));

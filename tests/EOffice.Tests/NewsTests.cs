@@ -12,12 +12,6 @@ public class NewsTests
 
     private static string Unique(string what) => what + Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "admin");
-        return b;
-    }
 
     /// <summary>Fills in Release.aspx (the editor's hidden field holds the body) and presses 发布, optionally with an attachment uploaded first.</summary>
     private static async Task<string> Release(Browser b, string title, string sendTo = "总公司,", string type = "新闻", string body = null, bool attach = false)
@@ -46,7 +40,7 @@ public class NewsTests
     [Fact]
     public async Task ReleaseNewsWithPictureAndAttachment()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         await b.Get("News/imgupload.aspx");
         await b.PostFiles(new Dictionary<string, string> { ["Button1"] = "上传并插入" },
             new Dictionary<string, (string, byte[])> { ["iFile"] = ("p.gif", Gif) });
@@ -68,7 +62,7 @@ public class NewsTests
     [Fact]
     public async Task ReleaseRefusesAnEmptyTitleAndAPictureOfAnotherType()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         await Release(b, "");
         Assert.Contains("标题和内容不能为空!", b.Html);
 
@@ -82,7 +76,7 @@ public class NewsTests
     [Fact]
     public async Task BrowseOpenAndDownloadABulletin()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var title = Unique("公告");
         await Release(b, title, type: "公告", attach: true);
 
@@ -109,7 +103,7 @@ public class NewsTests
     [Fact]
     public async Task OnlyTheChosenUnitsSeeAnItem()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         string mine = Unique("本单位"), other = Unique("外单位"), similar = Unique("相近单位");
         await Release(b, mine, sendTo: "其他单位,总公司,");
         await Release(b, other, sendTo: Unique("其他单位") + ",");
@@ -127,7 +121,7 @@ public class NewsTests
     [Fact]
     public async Task AUserWithoutTheRightReleasesToHisUnitAndManagesOnlyHisNews()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         var nick = Unique("news");
         await admin.Get("Users/NewUser.aspx");
         await admin.Post(new Dictionary<string, string> { ["txtusername"] = nick, ["txtrealname"] = Unique("发布人"), ["btnsubmint"] = "提交" });
@@ -152,7 +146,7 @@ public class NewsTests
     [Fact]
     public async Task ManageEditsAndDeletesOnesNews()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         string title = Unique("待改"), changed = Unique("已改");
         await Release(b, title);
 
@@ -165,7 +159,7 @@ public class NewsTests
 
         await b.Get("News/NewsManage.aspx");
         Assert.DoesNotContain(title + "<", b.Html);
-        var other = await Admin();   // the same list open in a second window
+        var other = await As("admin", "admin");   // the same list open in a second window
         await other.Get("News/NewsManage.aspx");
         await b.Post(new Dictionary<string, string>(), RowButton(b.Html, changed, "lbDel"));
         Assert.DoesNotContain(changed, b.Html);
@@ -176,7 +170,7 @@ public class NewsTests
     [Fact]
     public async Task TheForumPagesShowTheirForms()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         Assert.Contains("论坛首页", await b.Get("Forum/Default.aspx"));
         Assert.Contains("主题列表", await b.Get("Forum/SubjectList.aspx"));
         Assert.Contains("name=\"txtTitle\"", await b.Get("Forum/Announce.aspx"));

@@ -10,12 +10,6 @@ public class ResourceTests
 
     private static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 6);
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "admin");
-        return b;
-    }
 
     /// <summary>A new user of the administrator's unit (password aaaaaa, no roles) made on Users/NewUser.aspx, logged in;
     /// the id as the receiver picker gets it.</summary>
@@ -94,7 +88,7 @@ public class ResourceTests
     [Fact]
     public async Task PersonalAddressList_GroupsAndContacts()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var group = Unique("组");
         await b.Get("Resource/GroupManage.aspx");
         await b.Post(F("txtGroupName", group, "btnSave", "添 加"));
@@ -124,7 +118,7 @@ public class ResourceTests
     [Fact]
     public async Task CommonAddressList_AddDetailsSearchShareManage()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var name = Unique("公共");
         await b.Get("Resource/AddressListComm.aspx");
         await b.Post(F("btnNew", "新建联系人"));
@@ -145,17 +139,17 @@ public class ResourceTests
     [Fact]
     public async Task CommonAddressList_NewAndManageNeedTheirPermissions()
     {
-        var user = await NewUser(await Admin());
+        var user = await NewUser(await As("admin", "admin"));
         var html = await user.B.Get("Resource/AddressListComm.aspx");
         Assert.DoesNotContain("name=\"btnNew\"", html);
         Assert.DoesNotContain("name=\"btnManage\"", html);
-        Assert.Contains("name=\"btnNew\"", await (await Admin()).Get("Resource/AddressListComm.aspx"));
+        Assert.Contains("name=\"btnNew\"", await (await As("admin", "admin")).Get("Resource/AddressListComm.aspx"));
     }
 
     [Fact]
     public async Task WebAddresses_KeepShareSearchDelete()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var site = Unique("网站");
         await b.Get("Resource/PersonalWeb.aspx");
         Assert.Contains("网站地址不能为空", await b.Post(F("txtWeb", "http://a.cn", "txtName", site, "btnAppend", "添 加")));
@@ -176,7 +170,7 @@ public class ResourceTests
     [Fact]
     public async Task Resources_TypesReleaseBrowseDownloadModifyDelete()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var top = Unique("类");
         var sub = Unique("子类");
         var typeId = await NewType(b, top, sub);
@@ -220,7 +214,7 @@ public class ResourceTests
     [Fact]
     public async Task Resources_TypePermissionsAndReceiversDecideWhoSeesWhat()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         var typeId = await NewType(admin, Unique("类"), Unique("子类"));
         var author = await NewUser(admin);
         var other = await NewUser(admin);
@@ -246,7 +240,7 @@ public class ResourceTests
     [Fact]
     public async Task NetDrive_FolderUploadDownloadRenameDelete()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var top = await b.Get("NetHardDisk/BrowseFiles.aspx");
         var personal = WebUtility.HtmlDecode(Regex.Match(top, "href=\"(BrowseFiles.aspx\\?Folder=[^\"]*)\">个人目录<").Groups[1].Value);
         await b.Get("NetHardDisk/" + personal);
@@ -277,7 +271,7 @@ public class ResourceTests
     [Fact]
     public async Task NetDrive_OwnFolderOnlyAndSharedFolderNeedsPermissions()
     {
-        var admin = await Admin();
+        var admin = await As("admin", "admin");
         await admin.Get("NetHardDisk/BrowseFiles.aspx?Folder=" + Uri.EscapeDataString("/NetHardDisk/FilesPath/个人目录"));
         var secret = Unique("secret") + ".txt";
         await admin.PostFiles(F("btnUpload", "上传文件"), new Dictionary<string, (string, byte[])> { ["UploadedFile"] = (secret, new byte[] { 9 }) });

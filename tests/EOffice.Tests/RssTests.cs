@@ -17,12 +17,6 @@ public class RssTests
         return d;
     }
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "admin");
-        return b;
-    }
 
     /// <summary>Serves the given paths (path -> text) on 127.0.0.1 until disposed; the texts may be changed meanwhile.</summary>
     private sealed class LocalServer : IDisposable
@@ -132,7 +126,7 @@ public class RssTests
     [Fact]
     public async Task Categories_AddRenameAndDeleteWithChildren()
     {
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var top = Unique("顶");
         var topId = await NewCategory(b, top);
         var child = Unique("子");
@@ -153,7 +147,7 @@ public class RssTests
     public async Task Feeds_AddUpdateListAndRead()
     {
         using var server = new LocalServer();
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var categoryId = await NewCategory(b, Unique("源"));
         var first = Unique("第一条");
         var url = server.Feed("feed.xml", (first, new DateTime(2024, 1, 1, 12, 0, 0)));
@@ -176,7 +170,7 @@ public class RssTests
     {
         using var server = new LocalServer();
         lock (server.Files) server.Files["page.html"] = "<html><body>保存的网页</body></html>";
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var categoryId = await NewCategory(b, Unique("页"));
         await b.Get("Rss/Add_Html.aspx");
         Assert.Contains("添加成功", await b.Post(F("TextBox1", server.Address + "page.html", "ddlClassName", categoryId, "Button1", "添 加")));
@@ -191,7 +185,7 @@ public class RssTests
     public async Task Search_FindsStoredItemsByTitle()
     {
         using var server = new LocalServer();
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var categoryId = await NewCategory(b, Unique("搜"));
         var word = Unique("词");
         var url = server.Feed("feed.xml", (word + "新闻", new DateTime(2024, 1, 2, 12, 0, 0)), (Unique("其它"), new DateTime(2024, 1, 1, 12, 0, 0)));
@@ -209,7 +203,7 @@ public class RssTests
     public async Task Feeds_UnreachableFeedIsRefusedAndUpdateAddsOnlyNewItemsToItsOwnFeed()
     {
         using var server = new LocalServer();
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var categoryId = await NewCategory(b, Unique("更"));
         await b.Get("Rss/Rss_Management.aspx");
         var missing = server.Address + Unique("none") + ".xml";
@@ -236,7 +230,7 @@ public class RssTests
     {
         using var server = new LocalServer();
         lock (server.Files) server.Files["p.html"] = "<html><body>p</body></html>";
-        var b = await Admin();
+        var b = await As("admin", "admin");
         var top = Unique("留");
         var topId = await NewCategory(b, top);
         var child = Unique("子");

@@ -10,13 +10,6 @@ public class WorkAttendanceTests
 
     private static string Today => DateTime.Now.ToString("yyyy-MM-dd");
 
-    private static async Task<Browser> As(string name, string password)
-    {
-        var b = new Browser();
-        await b.Login(name, password);
-        Assert.EndsWith("/Default.aspx", b.Url.AbsolutePath);
-        return b;
-    }
 
     /// <summary>A new user of the administrator's unit made on Users/NewUser.aspx (password aaaaaa), logged in.</summary>
     private static async Task<(Browser B, string RealName)> NewUser(Browser admin)
