@@ -23,9 +23,11 @@ stop() {
         fi
     done
     pkill -f "fastcgi-mono-server4.exe.*$FCGIPORT" 2>/dev/null || true
-    # wait until the ports are free again
-    for i in $(seq 30); do
-        pgrep -f "fastcgi-mono-server4.exe.*$FCGIPORT|SqlServer.dll $SQLPORT|nginx -c $RUN" >/dev/null || break
+    # wait until the ports are free again; Mono's host may not end on TERM, so KILL what is left
+    local ours="fastcgi-mono-server4.exe.*$FCGIPORT|SqlServer.dll $SQLPORT|nginx -c $RUN"
+    for i in $(seq 60); do
+        pgrep -f "$ours" >/dev/null || break
+        [ "$i" = 20 ] && pkill -9 -f "$ours"
         sleep 0.5
     done
 }
