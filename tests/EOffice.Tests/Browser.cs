@@ -105,7 +105,7 @@ public class Browser
             if (selected.Success) form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(selected.Groups[1].Value);
         }
         foreach (Match m in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
-            form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            form[WebUtility.HtmlDecode(m.Groups[1].Value)] = Regex.Replace(WebUtility.HtmlDecode(m.Groups[2].Value), "^\r?\n", ""); // as a browser, less the leading line break
         return form;
     }
 }

@@ -116,6 +116,7 @@ public class DocumentsTests
         await Press(user, "cmdSave", new Dictionary<string, string> { ["txta"] = title + "改" });
         await user.Get("Document/DraftList.aspx");
         Assert.Contains(title + "改", user.Html);
+        Assert.Equal(@"正文\\内容", Sql($"SELECT b FROM Document_StyleDetails WHERE a = '{title}改'")); // saved twice, unchanged (mysql prints the backslash doubled)
 
         await Click(user, title + "改", "leDe");
         Assert.DoesNotContain(title, user.Html);

@@ -22,6 +22,12 @@ namespace EOffice.Web
         {
         }
 
+        // No indent string: the host's writer would indent a multi-line box's text after its line break.
+        protected override HtmlTextWriter CreateHtmlTextWriter(System.IO.TextWriter tw)
+        {
+            return new HtmlTextWriter(tw, string.Empty);
+        }
+
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
