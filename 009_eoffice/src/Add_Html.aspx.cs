@@ -60,7 +60,7 @@ public partial class Rss_Add_Html :  EOffice.Web.BasePage
             objMessage.Configuration = cfg;
             objMessage.CreateMHTMLBody(link, CdoMHTMLFlags.cdoSuppressAll, "", "");
             dt = System.DateTime.Now;
-            string fileName = dt.ToString("yyyyMMdd-hhmmss") + ".mht";
+            string fileName = dt.ToString("yyyyMMdd-HHmmssfffffff") + ".mht";
             string shortFilePath = AppDomain.CurrentDomain.BaseDirectory.ToString() + @"Rss\Files\";
             string savepath = @"Files/" + fileName;
             objMessage.GetStream().SaveToFile(shortFilePath + fileName, ADODB.SaveOptionsEnum.adSaveCreateOverWrite);

@@ -27,6 +27,11 @@ public partial class Rss_Rss_Details : BasePage
             Uints = Units;
             databind();
         }
+        else
+        {
+            PageNavigation1.PageSize = 18;
+            PageNavigation1.DataSource = rb.SelectRss_Details(Units);
+        }
     }
     public string GetShortTitle(string str_title, int str_lenth)
     {
@@ -70,7 +75,7 @@ public partial class Rss_Rss_Details : BasePage
 
     protected void Page_LoadComplete(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!checkAllPosted)
         {
             databind();
         }
@@ -95,7 +100,9 @@ public partial class Rss_Rss_Details : BasePage
             e.Row.Cells[2].HorizontalAlign = HorizontalAlign.Left;
         }
     }
+    private bool checkAllPosted;
     protected void checkAll(object sender, EventArgs e) {
+        checkAllPosted = true;
         CheckBox cbAll = (CheckBox)sender;
         if (cbAll.Text == "全选") {
             foreach (GridViewRow gvr in GridView1.Rows) {

@@ -100,7 +100,7 @@ public partial class Rss_RSS_Management : BasePage
                 System.IO.Stream s = webPonce.GetResponseStream();
                 XmlDocument xDoc = new XmlDocument();
                 xDoc.XmlResolver = null;
-                xDoc.Load(s);
+                using (webPonce) xDoc.Load(s);
                 XmlNodeList xnl = xDoc.SelectNodes("rss/channel/item");
                 string itemTitle = "";
                 string itemLink = "";
@@ -159,7 +159,7 @@ public partial class Rss_RSS_Management : BasePage
                     msg.CreateMHTMLBody(itemLink, CdoMHTMLFlags.cdoSuppressAll, "", "");
                    
                     DateTime systime = DateTime.Now;
-                    string fileName = systime.ToString("yyyyMMdd-hhmmss")+j.ToString()+".mht";            
+                    string fileName = systime.ToString("yyyyMMdd-HHmmssfffffff")+j.ToString()+".mht";            
                     string path1 = AppDomain.CurrentDomain.BaseDirectory.ToString() + "Rss\\Files\\";
                     string path2 = "Files/" + fileName;
                    

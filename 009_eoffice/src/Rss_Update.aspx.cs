@@ -92,7 +92,7 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
             Stream teStream = tempWP.GetResponseStream();  //存储下载的资讯
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(teStream);
+            using (tempWP) doc.Load(teStream);
 
             XmlNodeList items = doc.SelectNodes("rss/channel/item");
             String _title = "";
@@ -157,7 +157,7 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
                 objMessage.Configuration = cfg;
                 objMessage.CreateMHTMLBody(_link, CdoMHTMLFlags.cdoSuppressAll, "", "");
                 dtDate = System.DateTime.Now;      
-                string fileName = dtDate.ToString("yyyyMMdd-hhmmss") + i.ToString() + ".mht";   //设置文件名字
+                string fileName = dtDate.ToString("yyyyMMdd-HHmmssfffffff") + i.ToString() + ".mht";   //设置文件名字
                 string shortFilePath = AppDomain.CurrentDomain.BaseDirectory.ToString() + @"Rss\Files\"; //设置文件路径
                 string savepath = @"Files/" + fileName;
                 objMessage.GetStream().SaveToFile(shortFilePath + fileName, ADODB.SaveOptionsEnum.adSaveCreateOverWrite);

@@ -154,15 +154,24 @@ public class RssTests
         await b.Get("Rss/Rss_Management.aspx");
         Assert.Contains("添加成功", await AddFeed(b, url, categoryId));
 
-        var second = Unique("第二条");
-        server.Feed("feed.xml", (second, new DateTime(2024, 1, 2, 12, 0, 0)), (first, new DateTime(2024, 1, 1, 12, 0, 0)));
-        Assert.Contains("更新成功", await Update(b, url));
+        // three updates, each with one new item (every read of the feed's server must be closed for the next)
+        var titles = new List<(string, DateTime)> { (first, new DateTime(2024, 1, 1, 12, 0, 0)) };
+        for (var day = 2; day <= 4; day++)
+        {
+            titles.Insert(0, (Unique("第" + day + "条"), new DateTime(2024, 1, day, 12, 0, 0)));
+            server.Feed("feed.xml", titles.ToArray());
+            Assert.Contains("更新成功", await Update(b, url));
+        }
 
         var items = await Items(b, categoryId);
-        Assert.Equal(new[] { second, first }, items.Keys);
-        var (location, page) = await ReadMht(b, items[second]);
+        Assert.Equal(titles.Select(t => t.Item1), items.Keys);
+        Assert.Equal(items.Count, items.Values.Distinct().Count());
+        var (location, page) = await ReadMht(b, items[titles[0].Item1]);
         Assert.StartsWith(server.Address, location);
-        Assert.Contains("page of " + second, page);
+        Assert.Contains("page of " + titles[0].Item1, page);
+        lock (server.Files) server.Files["page.html"] = "<html><body>p</body></html>";
+        await b.Get("Rss/Add_Html.aspx");
+        Assert.Contains("添加成功", await b.Post(F("TextBox1", server.Address + "page.html", "ddlClassName", categoryId, "Button1", "添 加")));
     }
 
     [Fact]
