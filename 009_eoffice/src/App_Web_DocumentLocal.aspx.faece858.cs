@@ -107,7 +107,7 @@ public class DocumentFlow_DocumentLocal: EOffice.Web.BasePage
         }
         else
         {
-            mRecordID=DateTime.Now.ToString("yyyyMMddhhmmss");    
+            mRecordID=DateTime.Now.ToString("yyyyMMddHHmmss");    
             mTemplate=mTemplate;
             mSubject="请输入主题";
             mAuthor=mUserName;

@@ -29,13 +29,11 @@ public partial class Document_DocumentFlowEdit : EOffice.Web.BasePage
             {
                 ddlUnits.DataSource = d.GetDistinctUnits();
                 ddlUnits.DataBind();
-                GetFlowType();
             }
             else
             {
                 ddlUnits.Items.Add(personalUnits);
                 ddlUnits.Text = personalUnits;
-                GetFlowType();
             }
         }
         if (!IsPostBack)
@@ -43,6 +41,7 @@ public partial class Document_DocumentFlowEdit : EOffice.Web.BasePage
             dc.GetFlowDescription(autoid);
             txtFlowName.Text = dc.Title;
             ddlUnits.SelectedIndex = ddlUnits.Items.IndexOf(ddlUnits.Items.FindByText(dc.Units));
+            GetFlowType();
             ddlType.SelectedIndex = ddlType.Items.IndexOf(ddlType.Items.FindByText(dc.SType));
             string userids = dc.UserIDs;
             txtUserID.Text = userids;

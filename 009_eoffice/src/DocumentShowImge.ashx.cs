@@ -10,7 +10,7 @@ public class Document_DocumentShowImge : IHttpHandler, System.Web.SessionState.I
     {
         EOffice.EOfficeBLL.Document dc = new EOffice.EOfficeBLL.Document();
         dc.GetSignaturePic(Convert.ToInt32(context.Request.QueryString["UserID"]));
-        context.Response.ContentType = "image/gif";
+        context.Response.ContentType = "image/jpeg";
         if (dc.SingnaturePic != null)
             context.Response.BinaryWrite(dc.SingnaturePic);
     }

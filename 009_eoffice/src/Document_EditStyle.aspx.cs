@@ -31,28 +31,24 @@ public partial class Document_EditStyle : EOffice.Web.BasePage
         d = new Dept();
         dc = new EOffice.EOfficeBLL.Document();
         FlowID = Request.QueryString["FlowID"] != null ? int.Parse(Request.QueryString["FlowID"]) : 0;
-        if (this.IsSuperManager())
+        if (!IsPostBack)
         {
-            ddlUnits.DataTextField = "Units";
-            ddlUnits.DataValueField = "Units";
-            ddlUnits.DataSource = d.GetDistinctUnits();
-            ddlUnits.DataBind();
-        }
-        else
-        {
-            ddlUnits.Items.Clear();
-            ddlUnits.Items.Add(units);
-            ddlUnits.Text = units;
+            if (this.IsSuperManager())
+            {
+                ddlUnits.DataTextField = "Units";
+                ddlUnits.DataValueField = "Units";
+                ddlUnits.DataSource = d.GetDistinctUnits();
+                ddlUnits.DataBind();
+            }
+            else
+            {
+                ddlUnits.Items.Clear();
+                ddlUnits.Items.Add(units);
+                ddlUnits.Text = units;
+            }
         }
         styleID = Request.QueryString["StyleID"] != null ? int.Parse(Request.QueryString["StyleID"].ToString()) : 0;
 
-        if (styleID > 0 && !this.Page.IsPostBack)
-            Bangding();
-        else
-        {
-            Template.Visible = false;
-            cbClear.Visible = false;
-        }
         if (!IsPostBack)
         {
            ddlFlowType.DataSource = dc.GetFlowDescriptionView(units);
@@ -104,6 +100,13 @@ public partial class Document_EditStyle : EOffice.Web.BasePage
            }
             
        }
+        if (styleID > 0 && !this.Page.IsPostBack)
+            Bangding();
+        else
+        {
+            Template.Visible = false;
+            cbClear.Visible = false;
+        }
     }
     /// <summary>
     /// 修改时对置于页面的值的设置
@@ -116,6 +119,8 @@ public partial class Document_EditStyle : EOffice.Web.BasePage
             if (sdr.Read())
             {
                 txtStyleName.Text = sdr["Style_Name"].ToString();
+                ddlUnits.SelectedIndex = ddlUnits.Items.IndexOf(ddlUnits.Items.FindByValue(sdr["Units"].ToString()));
+                ddlStyleType.SelectedIndex = ddlStyleType.Items.IndexOf(ddlStyleType.Items.FindByValue(sdr["StyleTypeID"].ToString()));
                 txtStyleRemark.Text = sdr["Style_Remark"].ToString();
                 lblTemplate.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(sdr["FileVisualPath"].ToString()) + "'>" + sdr["Template"].ToString().Trim() + "</a>";
                 if ((string)sdr["Template"] == "")

@@ -34,6 +34,7 @@ public partial class Roles_RoleSet : EOffice.Web.BasePage
             {
                 tbSuper.Visible = false;
                 tbRole.Visible = true;
+                ddlRoleUnits.Items.Clear();
                 ddlRoleUnits.Items.Add(personalUnits);
                 ddlRoleUnits.Text = personalUnits;
                 GetRoleDataSet();

@@ -183,6 +183,7 @@ public class AccountsTests
         await m.Get("Switch.aspx?Action=Users&ClassID=603");
         var page = await m.Post(F("txtRole", role, "btnAppendRole", "添加角色"));
         Assert.Contains("角色已经存在", await m.Post(F("txtRole", role, "btnAppendRole", "添加角色")));
+        Assert.Single(Regex.Matches(m.Html, ">" + unit + "</option>")); // the unit stands once after postbacks
         await m.Post(F(), Target(page, role, "lbAppendXk"));
         page = await m.Post(F("ddlRoleType", "4", "ddlPermision", "240", "btnRoleAppend", "添加许可"));
         Assert.Contains(">查询他人考勤</option>", page.Substring(page.IndexOf("lbRolePermission")));

@@ -19,7 +19,7 @@
         
         function YesRead(senderid,receiverid)
         {
-            location.href="/Admin/page/Msg/msgSend.aspx?senderid="+senderid+ "&receiverid="+receiverid;
+            location.href="msgSend.aspx?receiverid="+senderid;
         }
 
     </script>
