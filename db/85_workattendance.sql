@@ -104,6 +104,28 @@ BEGIN
     SET @ReturnValue = 1;
 END //
 
+-- Wa.SetUnitsDayData (ShowDay.aspx): gives each day of the range that has none a row of the unit's
+-- calendar, as a work day; status: the days made.
+DROP PROCEDURE IF EXISTS sp_WA_SetUnitsDayData //
+CREATE PROCEDURE sp_WA_SetUnitsDayData(IN p_BeginTime DATETIME, IN p_EndTime DATETIME, IN p_Units VARCHAR(50))
+BEGIN
+    INSERT INTO WorkAttendence_DaySetting (Units, `DateTime`, Type)
+    SELECT p_Units, DATE(p_BeginTime) + INTERVAL s.seq DAY, 1 FROM seq_0_to_36600 s
+    WHERE s.seq <= DATEDIFF(p_EndTime, p_BeginTime)
+        AND NOT EXISTS (SELECT 1 FROM WorkAttendence_DaySetting d
+                        WHERE d.Units = p_Units AND d.`DateTime` = DATE(p_BeginTime) + INTERVAL s.seq DAY);
+    SET @ReturnValue = ROW_COUNT();
+END //
+
+-- Wa.ChangeDaySetting (ShowDay.aspx): the days whose IDs the comma-separated list names become work
+-- days (Type 1) or rest days (0); status: the days changed.
+DROP PROCEDURE IF EXISTS sp_WA_ChangeDaySetting //
+CREATE PROCEDURE sp_WA_ChangeDaySetting(IN p_datetimestr VARCHAR(8000), IN p_Type TINYINT(1))
+BEGIN
+    UPDATE WorkAttendence_DaySetting d SET d.Type = p_Type WHERE FIND_IN_SET(d.ID, p_datetimestr);
+    SET @ReturnValue = ROW_COUNT();
+END //
+
 -- Wa.IsAttendence: whether today is a work day of the unit.
 DROP PROCEDURE IF EXISTS sp_WA_IsAttendence //
 CREATE PROCEDURE sp_WA_IsAttendence(OUT p_IsTrue TINYINT(1), IN p_Units VARCHAR(50))

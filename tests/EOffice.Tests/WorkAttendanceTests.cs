@@ -176,6 +176,44 @@ public class WorkAttendanceTests
     }
 
     [Fact]
+    public async Task SundaysMadeRestDaysOnShowDay_DropFromTheUsersCounts()
+    {
+        var admin = await As("admin", "admin");
+        var (user, _) = await NewUser(admin);
+        int Count(string html, string label) => int.Parse(Regex.Match(html, "id=\"" + label + "\">(\\d+)</span>").Groups[1].Value);
+        var (total, absent) = (Count(await user.Get("WorkAttendance/Default.aspx"), "lblTotal"), Count(user.Html, "lblAbsent"));
+        var sundays = Enumerable.Range(1 - DateTime.Today.Day, DateTime.Today.Day).Select(d => DateTime.Today.AddDays(d)).Count(d => d.DayOfWeek == DayOfWeek.Sunday);
+
+        await SetPage(admin);
+        var month = Browser.FormFields(await admin.Post(new Dictionary<string, string> { ["month"] = "rbtnthismonth" }, "rbtnthismonth"));
+        var showDay = $"WorkAttendance/ShowDay.aspx?units=总公司&begintime={month["txtbegintime"]}&endtime={month["txtendtime"]}";
+        async Task Mark(string day, string button)
+        {
+            var boxes = Regex.Matches(await admin.Get(showDay), "<tr>.*?</tr>", RegexOptions.Singleline).Where(r => r.Value.Contains(day))
+                .ToDictionary(r => Regex.Match(r.Value, "name=\"([^\"]*cbDay)\"").Groups[1].Value, r => "on");
+            boxes[button] = "x";
+            await admin.Post(boxes);
+        }
+        try
+        {
+            await admin.Get(showDay);
+            Assert.Contains("请选择日期!", await admin.Post(new Dictionary<string, string> { ["btnRest"] = "x" }));
+            await Mark("星期日", "btnRest");
+            Assert.Equal(Regex.Matches(admin.Html, "星期日").Count, Regex.Matches(admin.Html, ">休息日<").Count);
+            await user.Get("WorkAttendance/Default.aspx");
+            Assert.Equal(total - sundays, Count(user.Html, "lblTotal"));
+            Assert.Equal(absent - sundays + (DateTime.Today.DayOfWeek == DayOfWeek.Sunday ? 1 : 0), Count(user.Html, "lblAbsent"));
+            await user.Post(new Dictionary<string, string>(), "LinkButton1");
+            Assert.Equal(sundays > 0, user.Html.Contains(">休息日<"));
+            Assert.DoesNotContain("btnRest", user.Html);
+        }
+        finally
+        {
+            await Mark("星期", "btnWork");
+        }
+    }
+
+    [Fact]
     public async Task SearchSumsAUnitsAttendance_AndShowsOnePersonsDays()
     {
         var admin = await As("admin", "admin");

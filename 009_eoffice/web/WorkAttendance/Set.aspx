@@ -22,7 +22,8 @@
     </table>
     <p>工作日：从 <asp:TextBox ID="txtbegintime" runat="server"></asp:TextBox> 到 <asp:TextBox ID="txtendtime" runat="server"></asp:TextBox>
         <asp:RadioButton ID="rbtnthismonth" runat="server" GroupName="month" Text="本月" AutoPostBack="true" OnCheckedChanged="rbtnthismonth_CheckedChanged" />
-        <asp:RadioButton ID="rbbtnnextmonth" runat="server" GroupName="month" Text="下月" AutoPostBack="true" OnCheckedChanged="rbbtnnextmonth_CheckedChanged" /></p>
+        <asp:RadioButton ID="rbbtnnextmonth" runat="server" GroupName="month" Text="下月" AutoPostBack="true" OnCheckedChanged="rbbtnnextmonth_CheckedChanged" />
+        <input type="button" value="工作日设置" onclick="location.href='ShowDay.aspx?units='+encodeURIComponent(document.getElementById('ddlUnits').value)+'&begintime='+encodeURIComponent(document.getElementById('txtbegintime').value)+'&endtime='+encodeURIComponent(document.getElementById('txtendtime').value)" /></p>
     <table cellspacing="1" cellpadding="3" border="1">
         <tr><th>请假类型</th></tr>
         <tr><td>
