@@ -274,7 +274,8 @@ BEGIN
         p_TypeAM, p_TypePM, NOW());
 END //
 
--- Wa.GetHolidayDetails: a user's own requests, cType '0' 未办理, '1' 已办理.
+-- Wa.GetHolidayDetails: a user's own requests, cType '0' 未办理, '1' 已办理; '2' (GetReferenceNum.aspx's
+-- reminder) the requests waiting for the user's answer, as Document.GetHolidayDetails' '2' (MyWork.aspx).
 DROP PROCEDURE IF EXISTS sp_WA_GetHolidayDetails //
 CREATE PROCEDURE sp_WA_GetHolidayDetails(IN p_UserID INT, IN p_cType VARCHAR(10))
 BEGIN
@@ -283,7 +284,7 @@ BEGIN
         CONCAT(DATE_FORMAT(h.EndDate, '%Y-%m-%d'), IF(h.TypePM = 3, ' 上午', '')) AS EndDate,
         r.RealName AS ReceiveName, h.SendDate, h.AdviceContent, h.AdviceDate
     FROM WorkAttendence_HolidayData h LEFT JOIN Accounts_Users r ON r.UserID = h.ReceiveUserID
-    WHERE h.UserID = p_UserID AND h.Status = p_cType
+    WHERE IF(p_cType = '2', h.ReceiveUserID = p_UserID AND h.Status = 0, h.UserID = p_UserID AND h.Status = p_cType)
     ORDER BY h.ID DESC;
 END //
 
