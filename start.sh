@@ -102,6 +102,8 @@ stop
 nohup dotnet "$RUN/sqlserver/SqlServer.dll" $SQLPORT >"$RUN/sqlserver.log" 2>&1 &
 echo $! > "$RUN/sqlserver.pid"
 export MONO_IOMAP=all
+# The host binds without SO_REUSEADDR: after a restart, wait for its port's TIME-WAIT connections.
+for i in $(seq 90); do ss -Htan state time-wait "( sport = :$FCGIPORT )" 2>/dev/null | grep -q . || break; sleep 1; done
 nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FCGIPORT \
     >"$RUN/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
