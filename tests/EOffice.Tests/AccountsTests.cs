@@ -27,7 +27,7 @@ public class AccountsTests
 
     /// <summary>A new unit with the department 一部 and the duty 职员, made by the administrator; its name sorts
     /// after 总公司, which unit lists show first and other tests pick.</summary>
-    private static async Task<string> NewUnit(Browser admin)
+    internal static async Task<string> NewUnit(Browser admin)
     {
         var unit = Unique("试验单位");
         await admin.Get("Switch.aspx?Action=Departments&ClassID=608");
@@ -38,7 +38,7 @@ public class AccountsTests
     }
 
     /// <summary>Registers a user in the unit's 一部 as 职员 (password aaaaaa) and returns the user's ID.</summary>
-    private static async Task<string> NewUser(Browser admin, string unit, string nick)
+    internal static async Task<string> NewUser(Browser admin, string unit, string nick)
     {
         await admin.Get("Switch.aspx?Action=Users&ClassID=3");
         await admin.Post(F("ddlUnits", unit), "ddlUnits");

@@ -10,7 +10,7 @@ public class DocumentsTests
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
 
     /// <summary>Setup rows (styles, flows, signatures) that the settings pages of issue 7 would make.</summary>
-    private static string Sql(string sql)
+    internal static string Sql(string sql)
     {
         var p = Process.Start(new ProcessStartInfo("mysql", new[] { "-uroot", "-N", "--default-character-set=utf8mb4", "eoffice", "-e", sql })
         { RedirectStandardOutput = true });

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
@@ -17,39 +16,15 @@ public class ReminderTests
         return d;
     }
 
-    private static string Sql(string sql)
-    {
-        var p = Process.Start(new ProcessStartInfo("mysql", new[] { "-uroot", "-N", "--default-character-set=utf8mb4", "eoffice", "-e", sql })
-        { RedirectStandardOutput = true });
-        var output = p.StandardOutput.ReadToEnd().Trim();
-        p.WaitForExit();
-        Assert.Equal(0, p.ExitCode);
-        return output;
-    }
-
     private static string Row(string html, string text) =>
         Regex.Matches(html, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).FirstOrDefault(r => r.Contains(text)) ?? "";
-
-    /// <summary>A new unit (department 一部, duty 职员): a user of it sees only its users online.</summary>
-    private static async Task<string> NewUnit(Browser admin)
-    {
-        var unit = Unique("提醒单位");
-        await admin.Get("Switch.aspx?Action=Departments&ClassID=608");
-        Assert.Contains("单位部门添加成功", await admin.Post(F("txtName", unit, "txtDept", "一部", "btnSubmint", "添 加")));
-        await admin.Get("Switch.aspx?Action=Departments&ClassID=609");
-        Assert.Contains("单位职务添加成功", await admin.Post(F("txtName", unit, "txtDept", "职员", "btnSubmint", "添 加")));
-        return unit;
-    }
 
     /// <summary>A new user of the unit (password aaaaaa), logged in.</summary>
     private static async Task<User> NewUser(Browser admin, string unit)
     {
         var nick = Unique("rem");
-        var real = Unique("提醒");
-        await admin.Get("Users/NewUser.aspx");
-        await admin.Post(F("ddlUnits", unit), "ddlUnits");
-        Assert.Contains("用户注册成功", await admin.Post(F("txtusername", nick, "txtrealname", real, "btnsubmint", "注 册")));
-        return new User(await As(nick, "aaaaaa"), real, Sql($"SELECT UserID FROM Accounts_Users WHERE NickName='{nick}'"));
+        var id = await AccountsTests.NewUser(admin, unit, nick);
+        return new User(await As(nick, "aaaaaa"), "名" + nick, id);
     }
 
     /// <summary>What the top frame's script reads: 公文,主办,传阅,邮件,在线人数,投票,新短信,isClose.</summary>
@@ -59,7 +34,7 @@ public class ReminderTests
     public async Task NewShortMessage_TopFrameShowsAndOpensIt()
     {
         var admin = await As("admin", "admin");
-        var unit = await NewUnit(admin);
+        var unit = await AccountsTests.NewUnit(admin);
         var a = await NewUser(admin, unit);
         var b = await NewUser(admin, unit);
         var top = await a.B.Get("MainLeft.aspx");
@@ -82,7 +57,7 @@ public class ReminderTests
     public async Task Counts_MatchTheMailboxAndOnlineUsers()
     {
         var admin = await As("admin", "admin");
-        var unit = await NewUnit(admin);
+        var unit = await AccountsTests.NewUnit(admin);
         var a = await NewUser(admin, unit);
         var b = await NewUser(admin, unit);
         await b.B.Get("Email/Compose.aspx");
@@ -105,11 +80,11 @@ public class ReminderTests
     public async Task IdleOnlineUser_IsSweptWithAForcedOfflineLog()
     {
         var admin = await As("admin", "admin");
-        var unit = await NewUnit(admin);
+        var unit = await AccountsTests.NewUnit(admin);
         var idle = await NewUser(admin, unit);
         var watcher = await NewUser(admin, unit);
         Assert.Contains(idle.RealName, await watcher.B.Get("OnlineUsers.aspx"));
-        var leave = Sql($"UPDATE EOffice_OnlineUsers SET ActiveTime = NOW() - INTERVAL 31 MINUTE WHERE UserID = {idle.Id};"
+        var leave = DocumentsTests.Sql($"UPDATE EOffice_OnlineUsers SET ActiveTime = NOW() - INTERVAL 31 MINUTE WHERE UserID = {idle.Id};"
             + $" SELECT DATE_FORMAT(ActiveTime, '%H:%i:%s') FROM EOffice_OnlineUsers WHERE UserID = {idle.Id}");
 
         // The site sweeps at most once a minute, at the start of a request.
