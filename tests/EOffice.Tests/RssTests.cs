@@ -47,6 +47,7 @@ public class RssTests
                 c.Response.StatusCode = text == null ? 404 : 200;
                 c.Response.ContentType = "text/html; charset=utf-8";
                 var bytes = Encoding.UTF8.GetBytes(text ?? "not found");
+                c.Response.ContentLength64 = bytes.Length; // kept alive, as a web server serves a file
                 await c.Response.OutputStream.WriteAsync(bytes);
                 c.Response.Close();
             }
@@ -63,7 +64,7 @@ public class RssTests
                 xml.Append("<item><title>" + title + "</title><link>" + Address + page + "</link><description>d</description><pubDate>"
                     + date.ToString("r") + "</pubDate></item>");
             }
-            lock (Files) Files[path] = xml.Append("</channel></rss>").ToString();
+            lock (Files) Files[path] = xml.Append("</channel></rss>\n").ToString();
             return Address + path;
         }
 
@@ -187,7 +188,8 @@ public class RssTests
         var items = await Items(b, categoryId);
         Assert.Equal(new[] { "独立的页面" }, items.Keys);
         Assert.Contains("保存的网页", (await ReadMht(b, items["独立的页面"])).Page);
-        Assert.Contains(items["独立的页面"], await b.Get("Rss/Rss_Details.aspx"));
+        await b.Get("Rss/Rss_Details.aspx");
+        Assert.Contains(items["独立的页面"], await b.Post(F(), "PageNavigation1$PageEnd")); // the newest is on the last page
     }
 
     [Fact]
