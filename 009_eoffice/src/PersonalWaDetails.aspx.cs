@@ -92,6 +92,7 @@ public partial class WorkAttendance_PersonalWaDetails : EOffice.Web.BasePage, Sy
     }
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
-        Server.Transfer("ShowDay.aspx?id=1&begintime=" + Server.UrlEncode(begindate.ToShortDateString()) + "&endtime=" + Server.UrlEncode(enddate.ToShortDateString()) + "");
+        u.GetAllUserMes(staffid);//所查看人员的单位
+        Server.Transfer("ShowDay.aspx?id=1&units=" + Server.UrlEncode(u.Units) + "&begintime=" + Server.UrlEncode(begindate.ToShortDateString()) + "&endtime=" + Server.UrlEncode(enddate.ToShortDateString()) + "");
     }
 }

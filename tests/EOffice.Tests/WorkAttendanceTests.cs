@@ -187,9 +187,9 @@ public class WorkAttendanceTests
         await SetPage(admin);
         var month = Browser.FormFields(await admin.Post(new Dictionary<string, string> { ["month"] = "rbtnthismonth" }, "rbtnthismonth"));
         var showDay = $"WorkAttendance/ShowDay.aspx?units=总公司&begintime={month["txtbegintime"]}&endtime={month["txtendtime"]}";
-        async Task Mark(string day, string button)
+        async Task Mark(string day, string button, string url = null)
         {
-            var boxes = Regex.Matches(await admin.Get(showDay), "<tr>.*?</tr>", RegexOptions.Singleline).Where(r => r.Value.Contains(day))
+            var boxes = Regex.Matches(await admin.Get(url ?? showDay), "<tr>.*?</tr>", RegexOptions.Singleline).Where(r => r.Value.Contains(day))
                 .ToDictionary(r => Regex.Match(r.Value, "name=\"([^\"]*cbDay)\"").Groups[1].Value, r => "on");
             boxes[button] = "x";
             await admin.Post(boxes);
@@ -210,6 +210,21 @@ public class WorkAttendanceTests
         finally
         {
             await Mark("星期", "btnWork");
+        }
+
+        // 应考勤 查看 on a user of another unit, whose Sundays are rest days, shows that unit's days
+        var unit = await AccountsTests.NewUnit(admin);
+        var nick = Unique("wa");
+        var id = await AccountsTests.NewUser(admin, unit, nick);
+        await Mark("星期日", "btnRest", $"WorkAttendance/ShowDay.aspx?units={unit}&begintime={month["txtbegintime"]}&endtime={Today}");
+        await admin.Get($"WorkAttendance/PersonalWaDetails.aspx?Type=0&SelID=1&TitleMes=应考勤&userid={id}&a={month["txtbegintime"]}&b={Today}");
+        var shown = await admin.Post(new Dictionary<string, string>(), "LinkButton1");
+        var own = await As(nick, "aaaaaa");
+        await own.Get("WorkAttendance/Default.aspx");
+        foreach (var html in new[] { shown, await own.Post(new Dictionary<string, string>(), "LinkButton1") })
+        {
+            Assert.Contains(">" + unit + "<", html);
+            Assert.Equal(sundays, Regex.Matches(html, ">休息日<").Count);
         }
     }
 
