@@ -22,6 +22,11 @@ public partial class Document_DocumentMyDelegate : EOffice.Web.BasePage
         {
             PageNavigation1.DataSource = dc.GetMyDelegateMes(userID, Convert.ToByte(0), Convert.ToByte(1));
         }
+        else
+        {
+            // The pager needs the chosen list's rows on its postbacks too.
+            ddlDelegate_SelectedIndexChanged(sender, e);
+        }
     }
     protected void Page_LoadComplete(object sender, EventArgs e)
     { 

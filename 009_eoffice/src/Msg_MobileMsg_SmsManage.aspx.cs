@@ -28,7 +28,6 @@ public partial class Msg_MobileMsg_SmsManage : BasePage
         {
             if (IsSuperManager())
             {
-                this.PageNavigation1.DataSource = s.GetSendMes();
                 ddlUnits.DataTextField = "Units";
                 ddlUnits.DataValueField = "Units";
                 ddlUnits.DataSource = dp.GetDistinctUnits();
@@ -39,19 +38,26 @@ public partial class Msg_MobileMsg_SmsManage : BasePage
             {
                 if (IsDeptManager())
                 {
-                    this.PageNavigation1.DataSource = s.GetSendMes(units);
                     tabSearch.Visible = true;
                 }
                 else
                 {
                   
-                    this.PageNavigation1.DataSource = s.GetSendMes(userID);
                     tabSearch.Visible = false;
                 }
                 ddlUnits.Items.Add(units);
                 ddlUnits.SelectedValue = units;
             }
         }
+        // Every request gives the pager its rows: the search's once one was made, else the list.
+        if (ViewState["Search"] != null)
+            btnSearch_Click(sender, e);
+        else if (IsSuperManager())
+            this.PageNavigation1.DataSource = s.GetSendMes();
+        else if (IsDeptManager())
+            this.PageNavigation1.DataSource = s.GetSendMes(units);
+        else
+            this.PageNavigation1.DataSource = s.GetSendMes(userID);
 
 
     }
@@ -80,6 +86,7 @@ public partial class Msg_MobileMsg_SmsManage : BasePage
     {
         string unit = ddlUnits.Text;
         string realName = txtName.Text.Trim();
+        ViewState["Search"] = true;
         if (IsSuperManager())
         {
             this.PageNavigation1.DataSource = s.GetSmsSendSearch(unit, realName);

@@ -33,6 +33,10 @@ public partial class Controls_PageNavigation : System.Web.UI.UserControl
             {
                 mCurrentPage = 1;
             }
+            // A page that gives its rows only after this (in Page_LoadComplete) is paged by the
+            // count that the last request stored.
+            if (mDataSet != null && mDataSet.Tables.Count == 0)
+                mPageCount = Convert.ToInt32(ViewState["PageCount"]);
         }
     }
     private void SetDefaultValue()

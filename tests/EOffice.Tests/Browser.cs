@@ -84,6 +84,15 @@ public class Browser
         return Html;
     }
 
+    /// <summary>The pager's 第N页/共M页 (Controls/PageNavigation.ascx) and the grid GridView1 above it.</summary>
+    public static (int Page, int Count, string Grid) Pager(string html)
+    {
+        var m = Regex.Match(html, @"第<span[^>]*>(\d+)</span>页/共<span[^>]*>(\d+)</span>页");
+        Assert.True(m.Success, "no pager");
+        return (int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value),
+            Regex.Match(html, "<table[^>]*id=\"GridView1\".*?</table>", RegexOptions.Singleline).Value);
+    }
+
     /// <summary>The values a browser would send for the form's inputs (checkboxes only when checked).</summary>
     public static Dictionary<string, string> FormFields(string html)
     {

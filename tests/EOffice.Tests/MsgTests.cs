@@ -159,6 +159,16 @@ public class MsgTests
         Assert.Contains(text, await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司", ["txtName"] = "系统管理", ["btnSearch"] = "查询" }));
         Assert.DoesNotContain(text, await admin.Post(new Dictionary<string, string> { ["ddlUnits"] = "总公司", ["txtName"] = Unique("无人"), ["btnSearch"] = "查询" }));
 
+        // more sent messages than a page of 16 holds: the pager's postbacks go to page 2 and back
+        while (Browser.Pager(await admin.Get("Msg/MobileMsg/SmsManage.aspx")).Count < 2)
+            Assert.Contains("短信发送成功", await SendSms(admin, Number() + ",", Unique("分页")));
+        var first = Browser.Pager(admin.Html).Grid;
+        var second = Browser.Pager(await admin.Post(new Dictionary<string, string>(), "PageNavigation1$PageNext"));
+        Assert.Equal(2, second.Page);
+        Assert.NotEqual(first, second.Grid);
+        var back = Browser.Pager(await admin.Post(new Dictionary<string, string>(), "PageNavigation1$PageFirst"));
+        Assert.Equal((1, first), (back.Page, back.Grid));
+
         var answer = Unique("收到");
         File.AppendAllText(Inbox(), "10657\t" + u.Mobile + "\t" + answer + "\t" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + Environment.NewLine);
         await admin.Get("Msg/MobileMsg/SmsReceive.aspx");

@@ -173,6 +173,18 @@ public class RssTests
         lock (server.Files) server.Files["page.html"] = "<html><body>p</body></html>";
         await b.Get("Rss/Add_Html.aspx");
         Assert.Contains("添加成功", await b.Post(F("TextBox1", server.Address + "page.html", "ddlClassName", categoryId, "Button1", "添 加")));
+
+        // more feeds than a page of 4 holds: the three feed lists page with 下一页 and 末页
+        while (Browser.Pager(await b.Get("Rss/Rss_Management.aspx")).Count < 2)
+            Assert.Contains("添加成功", await AddFeed(b, server.Feed(Unique("feed") + ".xml", (Unique("条"), new DateTime(2024, 2, 1))), categoryId));
+        foreach (var list in new[] { "Rss/Rss_Management.aspx", "Rss/Rss_Update.aspx", "Rss/Rss_ManagementCategory.aspx" })
+        {
+            var (_, count, firstPage) = Browser.Pager(await b.Get(list));
+            var next = Browser.Pager(await b.Post(F(), "PageNavigation1$PageNext"));
+            Assert.Equal(2, next.Page);
+            Assert.NotEqual(firstPage, next.Grid);
+            Assert.Equal(count, Browser.Pager(await b.Post(F(), "PageNavigation1$PageEnd")).Page);
+        }
     }
 
     [Fact]
