@@ -114,6 +114,12 @@ public partial class DocumentFlow_GuiDangSearch : BasePage
     protected void btnSearch_Click(object sender, EventArgs e)
     {
         ViewState["Search"] = true;
+    }
+    // Once a search was made, this and later postbacks (the pager's) show their page of the search.
+    protected void Page_LoadComplete(object sender, EventArgs e)
+    {
+        if (ViewState["Search"] == null)
+            return;
         // The search uses only the three categories and not units, unlike the dropdown queries.
         PageNavigation1.DataSource = df.GetSearchArchivesFile(ddlOne.SelectedValue.ToString(), ddlTwo.SelectedValue.ToString(), ddlThree.SelectedValue.ToString());
         // Keys are set before binding so that DataKeys[rowIndex]["RecordID"] resolves in the row
@@ -121,12 +127,6 @@ public partial class DocumentFlow_GuiDangSearch : BasePage
         this.GridView1.DataKeyNames = new string[] { "RecordID" };
         GridView1.DataSource = PageNavigation1.GetPage();
         GridView1.DataBind();
-    }
-    // Once a search was made, later postbacks (the pager's) show their page of the same search.
-    protected void Page_LoadComplete(object sender, EventArgs e)
-    {
-        if (ViewState["Search"] != null)
-            btnSearch_Click(sender, e);
     }
     #endregion
 }
