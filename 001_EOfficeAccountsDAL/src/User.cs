@@ -76,7 +76,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return userID;
         }
@@ -109,7 +109,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return userID;
         }
@@ -148,7 +148,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return userID;
         }
@@ -293,7 +293,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return userID;
         }
@@ -329,7 +329,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return userID;
         }
@@ -705,7 +705,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return nickName;
         }
@@ -741,7 +741,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return realName;
         }
@@ -777,7 +777,7 @@ namespace EOffice.AccountsDAL
             }
             finally
             {
-                dr.Close();
+                if(dr!=null) dr.Close();
             }
             return units;
         }
@@ -813,6 +813,10 @@ namespace EOffice.AccountsDAL
             catch(SqlException e)
             {
                 SetError(e.ToString());
+            }
+            finally
+            {
+                if(dr!=null) dr.Close();
             }
             return permission_ID;
         }
