@@ -83,7 +83,7 @@ namespace EOffice.Components
                 laImg = bp.GetThumbnailImage(rwidth, rheight, callb, IntPtr.Zero);
                 bp.Dispose();
             }
-            catch { }
+            catch { throw; }
             MemoryStream mys = new MemoryStream();
             laImg.Save(mys, System.Drawing.Imaging.ImageFormat.Jpeg);
             return mys;
@@ -119,7 +119,7 @@ namespace EOffice.Components
                 laImg = bp.GetThumbnailImage(rwidth, rheight, callb, IntPtr.Zero);
                 bp.Dispose();
             }
-            catch { }
+            catch { throw; }
             MemoryStream mys = new MemoryStream();
             laImg.Save(mys, System.Drawing.Imaging.ImageFormat.Jpeg);
             return mys;
