@@ -116,7 +116,7 @@ namespace EOffice.EOfficeBLL
         --------------------------------------------------------------------*/
         private void LoadFromID()
         {
-            string ConnStr = System.Configuration.ConfigurationManager.AppSettings["SQLConnString"];
+            ConnStr = System.Configuration.ConfigurationManager.AppSettings["SQLConnString"];
 
             IArchives ia = new EOffice.EOfficeDAL.Archives(ConnStr);
             DataRow dr = ia.Retrieve(userID);
