@@ -420,7 +420,10 @@ namespace EOffice.EOfficeBLL
 					}
 					break;
 			}
-			eoffice.ModifyMsg(autoID);
+			if(folderType=="1")
+			{
+				eoffice.ModifyMsg(autoID);
+			}
 			return eoffice.DelMsg(eStr);
 		}
 		/// <summary> 获取消息列表
