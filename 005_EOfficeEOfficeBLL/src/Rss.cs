@@ -25,11 +25,6 @@ namespace EOffice.EOfficeBLL
 		private string url;
 		private int childclass;
 		private string category;
-		/// <summary>
-		/// All recursive GetChild calls on this instance append to this one buffer. Each level of
-		/// the recursion adds its IDs to the same string.
-		/// </summary>
-		StringBuilder childids=new StringBuilder();
 
 		public Rss()
 		{
@@ -526,7 +521,6 @@ namespace EOffice.EOfficeBLL
 			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
 		
 			int i=0;
-			childids.Length=0;	//清空此前GetChild留下的节点号
 			// GetChild returns IDs each followed by a comma, so nodes always ends with ",". For
 			// example, "5,8,9," splits into "5","8","9","". The loop therefore stops before the
 			// last, empty element.
@@ -710,6 +704,7 @@ namespace EOffice.EOfficeBLL
 		private string GetChild(int parendID)
 		{
 			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			StringBuilder childids=new StringBuilder();
 			SqlDataReader dr=null;
 			dr=ov_pas.GetChildID(parendID);
 			try
@@ -720,7 +715,7 @@ namespace EOffice.EOfficeBLL
 					{
 						int childID=(int)dr["ChildID"];
 						childids.Append(childID.ToString()+",");
-						this.GetChild(childID);
+						childids.Append(this.GetChild(childID));
 					}
 				}
 			}
@@ -755,7 +750,7 @@ namespace EOffice.EOfficeBLL
             System.Collections.ArrayList nodeClassName=new System.Collections.ArrayList();
 			for(int i=0;i<parentIDss.Length-1;i++)
 			{
-				nodeClassName.Add(GetClassName(int.Parse(parentIDss[i]),"ChildID"));
+				nodeClassName.Add(System.Security.SecurityElement.Escape(GetClassName(int.Parse(parentIDss[i]),"ChildID")));
 			}
 			// Reversed so the path reads from the root down to the current node, for example " → A
 			// → B → C".
