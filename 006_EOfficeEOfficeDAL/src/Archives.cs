@@ -329,9 +329,13 @@ namespace EOffice.EOfficeDAL
             using (DataSet data = RunSqlReturnDs("SELECT * FROM Archives_Mes WHERE ArchivesID IN (SELECT ArchivesID FROM Archives_UserArchives WHERE UserID = @UserID)", para, "Archives_Mes"))
             {
                 // Only the first row is returned, so a user linked to several files gets one of
-                // them. With no linked file the row lookup throws instead of returning null. This
+                // them. With no linked file null is returned. This
                 // method has no try block, so a SqlException here reaches the caller and is not
                 // logged.
+                if (data.Tables[0].Rows.Count == 0)
+                {
+                    return null;
+                }
                 return data.Tables[0].Rows[0];
             }
         }
