@@ -777,7 +777,7 @@ namespace EOffice.EOfficeDAL
 			try
 			{
 				dr =base.RunSqlReturnDr("SELECT a.Status,a.Step,b.PostilerID,b.PostilDate,b.PostilContent FROM " +
-					" Document_Status a,Document_Postil b WHERE a.DocID=@DocID and b.DocID=@DocID and a.Status=3 and a.Step=b.Step and b.PostilerID=a.ReceiveUserID",parametersDr);
+					" Document_Status a,Document_Postil b WHERE a.DocID=@DocID and b.DocID=@DocID and a.Status=3 and a.Step=b.Step and a.Step=@StepID and b.PostilerID=a.ReceiveUserID",parametersDr);
 			}
 			catch(SqlException e1)
 			{
