@@ -662,7 +662,7 @@ namespace EOffice.EOfficeDAL
 			}
 			else
 			{
-				mySql="DELETE FROM EOffice_log WHERE units=@Units AND ((indate>='"+beginDate+"') and (indate<='"+endDate.ToString("yyyy-MM-dd")+" 23:59:59'))";
+				mySql="DELETE FROM EOffice_log WHERE units=@Units AND ((indate>=@BeginDate) and (indate<='"+endDate.ToString("yyyy-MM-dd")+" 23:59:59'))";
 			}
 			int delRows=0;
 
