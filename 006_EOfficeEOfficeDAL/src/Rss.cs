@@ -533,7 +533,7 @@ namespace EOffice.EOfficeDAL
 						new SqlParameter("@ParentID",SqlDbType.Int,4)
                     };
                 paras[0].Value = parentID;
-                myList = RunSqlReturnDs("SELECT ClassName,ChildID,ParentID FROM Rss_Type WHERE ParentID=@ParentID AND ParentID=0",
+                myList = RunSqlReturnDs("SELECT ClassName,ChildID,ParentID FROM Rss_Type WHERE ParentID=@ParentID",
                     paras, "GetTwoClass");
             }
             catch (SqlException err)
