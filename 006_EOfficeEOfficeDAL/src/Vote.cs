@@ -658,7 +658,7 @@ namespace EOffice.EOfficeDAL
 			// Flags as expired only rows whose Expired_date is earlier than dateNow. Rows whose
 			// Expired_date equals '0000-00-00' are excluded and keep their flag. Already expired
 			// rows are updated again, so they add to the returned count.
-			string SqlText="UPDATE Vote_Item SET IS_Expired='是' WHERE  Convert(Datetime,Expired_date)<'"+dateNow+"' AND Expired_date!='0000-00-00'";
+			string SqlText="UPDATE Vote_Item SET IS_Expired='是' WHERE  Convert(Datetime,NULLIF(Expired_date,'0000-00-00'))<'"+dateNow+"' AND Expired_date!='0000-00-00'";
 			int lin=0;
 			try
 			{
