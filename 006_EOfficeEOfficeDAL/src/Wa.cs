@@ -44,9 +44,11 @@ namespace EOffice.EOfficeDAL
                 // caller receives.
                 using (DataSet ds = this.RunSqlReturnDs(sql, paras, "Attendance_DutyTime"))
                 {
-                    // Only the first row is kept. Only SqlException is caught, so an empty result
-                    // makes Rows[0] throw to the caller instead of returning null.
-                    dr = ds.Tables[0].Rows[0];
+                    // Only the first row is kept; an empty result leaves the row null.
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        dr = ds.Tables[0].Rows[0];
+                    }
                 }
                
             }
@@ -55,7 +57,7 @@ namespace EOffice.EOfficeDAL
                 SetError(ex.ToString());
             }
 
-            // Null only when a SqlException was logged.
+            // Null when no row is configured or a SqlException was logged.
             return dr;
         }
 
