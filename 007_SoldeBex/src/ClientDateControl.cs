@@ -31,7 +31,14 @@ namespace SoldeBex
                 string[] parts = base.Page.Request.Form[this.ID].Split(new char[] { ',' });
                 try
                 {
-                    now = DateTime.Now;
+                    int year = int.Parse(parts[0]);
+                    if (year < 1000)
+                    {
+                        // getYear() may report years since 1900
+                        year += 1900;
+                    }
+                    // getMonth() is zero-based
+                    now = new DateTime(year, int.Parse(parts[1]) + 1, int.Parse(parts[2]), int.Parse(parts[3]), int.Parse(parts[4]), int.Parse(parts[5]));
                 }
                 catch (Exception exception1)
                 {
