@@ -263,9 +263,9 @@ namespace SoldeBex
 			}
 			else
 			{
-				// On the first request only double quotes are escaped, which is just enough to
-				// keep the value attribute from closing early.
-				sb.Append(ViewStateText.Replace("\"","&quot;"));
+				// On the first request the stored text is also fully HTML-encoded before it goes
+				// into the value attribute.
+				sb.Append(Page.Server.HtmlEncode(ViewStateText));
 			}
 			sb.Append("\">");
 			//编辑器外部框架
