@@ -58,7 +58,7 @@ using EOffice.AccountsBLL;
 
         private DataSet GetSearchMes()
         {
-            string uts = Request.QueryString["units"];
+            string uts = units;
             string sname = Request.QueryString["sname"];
             string sdept = Request.QueryString["sdept"];
             return g.GetCommContactMesBySearch(uts, sname, sdept);
