@@ -55,7 +55,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
             folderPath = sStr;
             tabUp.Visible = false;
         }
-        else if (folderPath.Length < sStr.Length)
+        else if (folderPath.Length < sStr.Length || !InSharedRoot(folderPath))
         {
             folderPath = sStr;
             tabUp.Visible = false;
@@ -369,7 +369,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
                 renameLink.Text = "<img src=\"./Images/Rename.gif\" border=\"0\" height=\"16\" width=\"16\" Alt=\"重命名\">";
                 if (g.GetUserPermission(userID, 604) == 604)
                 {
-                    renameLink.NavigateUrl = "javascript:Rename('D" + sPath + "');";
+                    renameLink.NavigateUrl = "javascript:Rename('D" + JsArg(sPath) + "');";
                 }
                 tablecell.Controls.Add(renameLink);
 
@@ -377,7 +377,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
                 attribsLabel.Text = GetAttributesDescription(di.Attributes);
                 attribsLabel.Font.Name = "Courier";
                 attribsAlter.Text = "<img src=\"./Images/Edit.gif\" border=\"0\" height=\"16\" width=\"16\" Alt=\"属性编辑\">";
-                attribsAlter.NavigateUrl = "javascript:SetAttributes('" + sPath + "');";
+                attribsAlter.NavigateUrl = "javascript:SetAttributes('" + JsArg(sPath) + "');";
                 attribsCell.Controls.Add(attribsLabel);
                 attribsCell.Controls.Add(attribsAlter);
 
@@ -465,7 +465,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
                 renameLink.Text = "<img src=\"./Images/Rename.gif\" border=\"0\" height=\"16\" width=\"16\" Alt=\"重命名\">";
                 if (g.GetUserPermission(userID, 604) == 604)
                 {
-                    renameLink.NavigateUrl = "javascript:Rename('F" + sPath + "');";
+                    renameLink.NavigateUrl = "javascript:Rename('F" + JsArg(sPath) + "');";
                 }
                 editCell.Controls.Add(renameLink);
 
@@ -490,7 +490,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
                 attribsLabel.Font.Name = "Courier";
                 attribsAlter.Text = "<img src=\"./Images/Edit.gif\" border=\"0\" height=\"16\" width=\"16\" Alt=\"属性编辑\">";
 
-                attribsAlter.NavigateUrl = "javascript:SetAttributes('" + sPath + "');";
+                attribsAlter.NavigateUrl = "javascript:SetAttributes('" + JsArg(sPath) + "');";
                 attribsCell.Controls.Add(attribsLabel);
                 attribsCell.Controls.Add(attribsAlter);
 
@@ -600,6 +600,12 @@ public partial class NetHardDisk_BrowseFiles : BasePage
             else
                 targetPath = folderPath + "/" + targetPath;
         }
+        if (!InSharedRoot(targetPath))
+        {
+            StatusMessage.Text = "目标路径无效！";
+            StatusMessage.Visible = true;
+            return;
+        }
         targetPath = Server.MapPath(targetPath);
 
         foreach (TableRow tr in FoldersAndFiles.Rows)
@@ -695,6 +701,13 @@ public partial class NetHardDisk_BrowseFiles : BasePage
     protected void Rename_Click(object sender, EventArgs e)
     {
         bool isFile = funcParam.Value.StartsWith("F");
+        if (g.GetUserPermission(userID, 604) != 604 || !InSharedRoot(funcParam.Value.Substring(1))
+            || funcExtraParam.Value.IndexOfAny(Path.GetInvalidFileNameChars()) > -1 || funcExtraParam.Value.Trim('.').Length == 0)
+        {
+            StatusMessage.Text = "操作无效！";
+            StatusMessage.Visible = true;
+            return;
+        }
         string sPath = Server.MapPath(funcParam.Value.Substring(1));
         try
         {
@@ -728,6 +741,12 @@ public partial class NetHardDisk_BrowseFiles : BasePage
     protected void SetAttributes_Click(object sender, EventArgs e)
     {
 
+        if (!InSharedRoot(funcParam.Value))
+        {
+            StatusMessage.Text = "操作无效！";
+            StatusMessage.Visible = true;
+            return;
+        }
         string sPath = Server.MapPath(funcParam.Value);
         string sTemp = funcExtraParam.Value.ToUpper();
         FileAttributes fa = FileAttributes.Normal;
@@ -816,6 +835,19 @@ public partial class NetHardDisk_BrowseFiles : BasePage
             return String.Format("{0:N2} KB", fileSize / 1024);
         else
             return String.Format("{0:N2} MB", fileSize / 1048576);
+    }
+
+    private bool InSharedRoot(string virtualPath)
+    {
+        string sep = Path.DirectorySeparatorChar.ToString();
+        string root = Path.GetFullPath(Server.MapPath(sStr)).TrimEnd(Path.DirectorySeparatorChar) + sep;
+        string full = Path.GetFullPath(Server.MapPath(virtualPath)).TrimEnd(Path.DirectorySeparatorChar) + sep;
+        return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
+
+    private static string JsArg(string s)
+    {
+        return HttpUtility.JavaScriptStringEncode(s).Replace("%", "%25");
     }
 
     /// <summary>
