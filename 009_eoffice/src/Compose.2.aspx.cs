@@ -117,7 +117,7 @@ public partial class Email_ExtEmail_Compose : EOffice.Web.BasePage
         DataSet ds = em.GetEmailListByEmailName(fromWhere);
         string strLoginType = ds.Tables[0].Rows[0]["LoginType"].ToString();
         string strSmtpServer = ds.Tables[0].Rows[0]["SmtpServer"].ToString();
-        string strPassWord = ds.Tables[0].Rows[0]["Password"].ToString();
+        string strPassWord = EOffice.Components.Utility.DecryptDES(ds.Tables[0].Rows[0]["Password"].ToString(), "CHANGEME");
         string strSender = ds.Tables[0].Rows[0]["Sender"].ToString();
 
         User usr = new User();
@@ -143,7 +143,7 @@ public partial class Email_ExtEmail_Compose : EOffice.Web.BasePage
         jmail.From = fromWhere;
         jmail.FromName = strSender;
         jmail.Subject = subject;
-        jmail.MailServerUserName = fromWhere;
+        jmail.MailServerUserName = strUserName;
         jmail.MailServerPassWord = strPassWord;
         jmail.Body = body;
         jmail.AddRecipient(sendTo, "", "");
