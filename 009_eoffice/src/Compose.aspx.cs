@@ -32,6 +32,7 @@ public partial class Email_Compose : BasePage
     public String SendToUnits = "";
     public String SendToRealName = "";
     private String units;
+    private bool mailSent;
     protected ArrayList upattlist = new ArrayList();
 
     #region 页面加载事件
@@ -151,6 +152,8 @@ public partial class Email_Compose : BasePage
         string receiverStr = Request.Form["txtSendTo"].ToString();// 收件人真实姓名
         string receiverIDs = Request.Form["txtSendToUnits"].ToString();// 收件人ID
         SendMail(receiverStr, receiverIDs, 0);
+        if (!mailSent)
+            return;
         if (cbAlert.Checked)
         {
             SendMes(receiverIDs);
@@ -247,6 +250,8 @@ public partial class Email_Compose : BasePage
         if (!String.IsNullOrEmpty(receiverStr))
         {
             SendMail(receiverStr, receiverIDs, 1);
+            if (!mailSent)
+                return;
             if (cbAlert.Checked)
             {
                 SendMes(receiverIDs);
@@ -288,11 +293,13 @@ public partial class Email_Compose : BasePage
             em.AttFileSend(list, userID);
             Thread.Sleep(2000);
             ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script language=javascript>alert('邮件发送成功!');if(parent.frames.length==0) window.close();else self.location=('Default.aspx');</script>");
+            mailSent = true;
         }
         catch (Exception ex)
         {
             Error ertemp = new Error();
             ertemp.Log(ex.ToString());
+            ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('邮件发送失败!');</script>");
         }
     }
     #endregion
