@@ -81,9 +81,9 @@ public class WorkAttendance_Default : EOffice.Web.BasePage
     //定义变量
     private Wa wa;
     private string folderType;
-    private static int staffid;
-    private static string units;
-    private static bool isSel;
+    private int staffid;
+    private string units;
+    private bool isSel;
     private string onDutyAM,offDutyAM,onDutyPM,offDutyPM;
     private int onLimit,offLimit;
     private string waDateAM, onDutyTimeAM, offDutyTimeAM;
