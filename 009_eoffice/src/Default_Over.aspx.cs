@@ -29,6 +29,7 @@ public partial class Vote_DefaultOver : BasePage
         Vote_Theme = dr["Vote_Theme"].ToString();
         IS_Comments = dr["IS_Comments"].ToString();
         Vote_Way = dr["Vote_Way"].ToString();
+        dr.Close();
         DataSet ds = vb.SelectVoteItem(Vote_ID);
 
 
@@ -47,7 +48,7 @@ public partial class Vote_DefaultOver : BasePage
         SqlDataReader dr1 = vb.VoteResult(Vote_ID);
         while (dr1.Read())
         {
-            string Vote_Item = dr1["Vote_Item"].ToString();
+            string Vote_Item = HttpUtility.HtmlEncode(dr1["Vote_Item"].ToString());
             string Vote_Amount = dr1["Vote_Amount"].ToString();
             decimal decVote_Amount = Convert.ToDecimal(Vote_Amount);
             decimal result = GetPercent(decVote_Amount, decNumAll) * 100;
@@ -73,6 +74,7 @@ public partial class Vote_DefaultOver : BasePage
                 zz = zz + "<tr><td width=100 bgcolor=#e8f4ff>" + Vote_Item + "</td><td bgcolor=#e8f4ff><img src=Images/bar1.gif height=10 width=" + result1 + "%>" + result1 + "%</td><td width=50 bgcolor=#e8f4ff>" + decVote_Amount.ToString() + "票</td></tr>\n";
             }
         }
+        dr1.Close();
         zz = zz + "</table>";
         return zz;
     }
