@@ -103,8 +103,16 @@ public partial class Document_DocumentDelegateUpdate : EOffice.Web.BasePage
         ddlUserName.DataSource = dv;
         ddlUserName.DataBind();
 
-        txtDelegate.Text = this.ddlUserName.SelectedItem.Text;
-        txtUserID.Text = this.ddlUserName.SelectedItem.Value;
+        if (this.ddlUserName.SelectedItem != null)
+        {
+            txtDelegate.Text = this.ddlUserName.SelectedItem.Text;
+            txtUserID.Text = this.ddlUserName.SelectedItem.Value;
+        }
+        else
+        {
+            txtDelegate.Text = "";
+            txtUserID.Text = "";
+        }
 
     }
     protected void ddlFlowName_SelectedIndexChanged(object sender, EventArgs e)
