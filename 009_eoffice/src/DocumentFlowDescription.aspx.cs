@@ -54,8 +54,11 @@ public partial class Document_DocumentFlowDescription : EOffice.Web.BasePage
         }
 
         //绑定流程
-        GridView1.DataSource = dc.GetFlowDescription(personalUnits);
-        GridView1.DataBind();
+        if (!IsPostBack)
+        {
+            GridView1.DataSource = dc.GetFlowDescription(personalUnits);
+            GridView1.DataBind();
+        }
         PageNavigation2.DataSource = dc.GetFlowDescription(personalUnits);
         //绑定流程类别
         PageNavigation1.DataSource = dc.GetDocumentFlowTypeSet(personalUnits);
