@@ -99,11 +99,14 @@ public partial class Document_DocumentFlowReSend : EOffice.Web.BasePage
         if (reNum > 0)
         {
             tbSeal.Visible = true;
-            DataSet ds = dc.GetUserSealByUserIDRetDs(userID);
-            this.ddlSealName.DataTextField = "SealName";
-            this.ddlSealName.DataValueField = "SealID";
-            this.ddlSealName.DataSource = ds;
-            this.ddlSealName.DataBind();
+            if (!IsPostBack)
+            {
+                DataSet ds = dc.GetUserSealByUserIDRetDs(userID);
+                this.ddlSealName.DataTextField = "SealName";
+                this.ddlSealName.DataValueField = "SealID";
+                this.ddlSealName.DataSource = ds;
+                this.ddlSealName.DataBind();
+            }
         }
         else
         {
