@@ -140,11 +140,14 @@ public class Document_DocumentReSend : BasePage,System.Web.SessionState.IRequire
         if (count > 0)
         {
             tbSeal.Visible = true;
-            DataSet ds = dc.GetUserSealByUserIDRetDs(userID);
-            ddlSealName.DataTextField = "SealName";
-            ddlSealName.DataValueField = "SealID";
-            ddlSealName.DataSource = ds;
-            ddlSealName.DataBind();
+            if (!this.Page.IsPostBack)
+            {
+                DataSet ds = dc.GetUserSealByUserIDRetDs(userID);
+                ddlSealName.DataTextField = "SealName";
+                ddlSealName.DataValueField = "SealID";
+                ddlSealName.DataSource = ds;
+                ddlSealName.DataBind();
+            }
         }
         else
         {
