@@ -42,6 +42,8 @@ public partial class DocumentFlow_DocumentSave : EOffice.Web.BasePage
         mStatus = "READ";
         string str = "SELECT RecordID from  DocumentFlow Where RecordID=@RecordID";
         conn.Open();
+        try
+        {
         SqlCommand Cmd = new SqlCommand(str, conn);
         Cmd.Parameters.Add(new SqlParameter("@RecordID", SqlDbType.VarChar, 16));
         Cmd.Parameters["@RecordID"].Value = mRecordID ?? "";
@@ -78,7 +80,11 @@ public partial class DocumentFlow_DocumentSave : EOffice.Web.BasePage
         Cmd.Parameters.Add(new SqlParameter("@DepName", SqlDbType.VarChar, 50));
         Cmd.Parameters["@DepName"].Value = mDepName;
         Cmd.ExecuteNonQuery();
-        conn.Close();
+        }
+        finally
+        {
+            conn.Close();
+        }
         string str1 = Request.QueryString["Action"];
         switch (str1)
         {
