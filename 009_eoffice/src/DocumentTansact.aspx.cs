@@ -24,8 +24,8 @@ using EOffice.EOfficeBLL;
             df = new DocumentFlow();
             stype = Request.QueryString["stype"];
             recordID = Request.QueryString["RecordID"];
-            lblTitle.Text = "文件" + stype;
-            lblAdvice.Text = stype + "意见";
+            lblTitle.Text = "文件" + HttpUtility.HtmlEncode(stype);
+            lblAdvice.Text = HttpUtility.HtmlEncode(stype) + "意见";
             df.IsTransact(recordID, "4");            
             if (df.TransactContent != "")
             {
