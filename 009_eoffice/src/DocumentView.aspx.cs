@@ -64,6 +64,7 @@ public partial class Document_DocumentView : EOffice.Web.BasePage
             }
 
         }
+        dr.Close();
         this.flowIDAttach = dc.GetFlowIDAttachIDFromDocumentStyleList(this.StyleID);
         if (this.flowIDAttach == 0)
         {
@@ -86,7 +87,7 @@ public partial class Document_DocumentView : EOffice.Web.BasePage
                  if (!Convert.IsDBNull(drSeal["PublicSeal"]))
                     publicSeal = (byte[])drSeal["PublicSeal"];
              }
-            if (privateSeal.Length > 1)
+            if (privateSeal != null && privateSeal.Length > 1)
              {
                  Image1.ImageUrl = "DocumentShowSeal.ashx?Sel=0&DocID=" + DocID;
              }
@@ -95,7 +96,7 @@ public partial class Document_DocumentView : EOffice.Web.BasePage
                  Image1.Visible = false;
                  lbPrivateSeal.Visible = false;
              }
-             if (publicSeal.Length > 1)
+             if (publicSeal != null && publicSeal.Length > 1)
              {
                  Image2.ImageUrl = "DocumentShowSeal.ashx?Sel=1&DocID=" + DocID;
              }
@@ -104,7 +105,7 @@ public partial class Document_DocumentView : EOffice.Web.BasePage
                  Image2.Visible = false;
                  lbPublic.Visible = false;
              }
-             if (privateSeal.Length == 1 && publicSeal.Length == 1)
+             if ((privateSeal == null || privateSeal.Length == 1) && (publicSeal == null || publicSeal.Length == 1))
              {
                  this.tbSignature.Visible = false;
              }
@@ -301,7 +302,7 @@ public partial class Document_DocumentView : EOffice.Web.BasePage
                             tc4.Text = "办理日期:" + dtPostilMes.Rows[r]["PostilDate"].ToString() + "(<font color='red'>" + dtPostilMes.Rows[r]["DocExprieStatus"].ToString() + "</font>)";
                             tc4.Height = 28;
                             tc4.Width = 200;
-                            tc5.Text = "批办意见:" + dtPostilMes.Rows[r]["PostilContent"].ToString();
+                            tc5.Text = "批办意见:" + Server.HtmlEncode(dtPostilMes.Rows[r]["PostilContent"].ToString());
                             tc5.Height = 28;
                             byte[] pSeal = (byte[])dtPostilMes.Rows[r]["PrivateSeal"];
                             byte[] uSeal = (byte[])dtPostilMes.Rows[r]["PublicSeal"];
