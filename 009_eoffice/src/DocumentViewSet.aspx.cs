@@ -63,7 +63,7 @@ public partial class Document_DocumentViewSet : EOffice.Web.BasePage
         }
         else//指定查找条件的参数列表
         {
-            string searchUnits = Request.QueryString["sunits"];
+            string searchUnits = ismsuperanager ? Request.QueryString["sunits"] : personalUnits;
             string searchDept = Request.QueryString["sdept"];
             if (!IsPostBack)
             {
