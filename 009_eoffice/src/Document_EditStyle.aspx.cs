@@ -122,7 +122,7 @@ public partial class Document_EditStyle : EOffice.Web.BasePage
                 ddlUnits.SelectedIndex = ddlUnits.Items.IndexOf(ddlUnits.Items.FindByValue(sdr["Units"].ToString()));
                 ddlStyleType.SelectedIndex = ddlStyleType.Items.IndexOf(ddlStyleType.Items.FindByValue(sdr["StyleTypeID"].ToString()));
                 txtStyleRemark.Text = sdr["Style_Remark"].ToString();
-                lblTemplate.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(sdr["FileVisualPath"].ToString()) + "'>" + sdr["Template"].ToString().Trim() + "</a>";
+                lblTemplate.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(sdr["FileVisualPath"].ToString()) + "'>" + Server.HtmlEncode(sdr["Template"].ToString().Trim()) + "</a>";
                 if ((string)sdr["Template"] == "")
                 {
                     Template.Visible = false;
