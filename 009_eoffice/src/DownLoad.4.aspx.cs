@@ -18,9 +18,10 @@ public class Document_DownLoad : BasePage,System.Web.SessionState.IRequiresSessi
     {
         string destFileName = (Request.QueryString["destFileName"] != null) ? Request.QueryString["destFileName"] : "";
         //拼成附件的附件绝对地址
-        destFileName = Server.MapPath(".") + destFileName;
+        string baseDir = Path.GetFullPath(Server.MapPath(".")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        destFileName = Path.GetFullPath(Server.MapPath(".") + destFileName);
 
-        if (File.Exists(destFileName))
+        if (destFileName.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase) && File.Exists(destFileName))
         {
             FileInfo fi = new FileInfo(destFileName);
             Response.Clear();
