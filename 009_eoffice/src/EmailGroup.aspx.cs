@@ -24,10 +24,13 @@ public partial class Email_EmailGroup : EOffice.Web.BasePage
         d = new EOffice.AccountsBLL.Dept();
         if (IsSuperManager())
         {
-            this.ddlUnitsName.DataTextField = "Units";
-            this.ddlUnitsName.DataValueField = "Units";
-            this.ddlUnitsName.DataSource = d.GetDistinctUnits();
-            this.ddlUnitsName.DataBind();
+            if (!IsPostBack)
+            {
+                this.ddlUnitsName.DataTextField = "Units";
+                this.ddlUnitsName.DataValueField = "Units";
+                this.ddlUnitsName.DataSource = d.GetDistinctUnits();
+                this.ddlUnitsName.DataBind();
+            }
         }
         else
         {
