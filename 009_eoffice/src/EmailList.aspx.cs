@@ -109,7 +109,8 @@ public partial class Email_ExtEmail_UpdateEmailList : BasePage
         }
 
 
-        DataSet ds = em.GetEmailListByEmailName (strEmailName);
+        em.GetEmailExtListByAutoID(autoID);
+        DataSet ds = em.GetEmailListByEmailName (em.EmailName);
         string oldPassword = EOffice.Components.Utility.DecryptDES(ds.Tables[0].Rows[0]["Password"].ToString(), "CHANGEME");
         if (string.Compare(txtPwd.Text.Trim(), oldPassword) != 0)
         {
