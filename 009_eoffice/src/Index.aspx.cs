@@ -81,7 +81,7 @@ public partial class Archives_Index : BasePage
         }
         else
         {
-            string units = Request.QueryString["sunits"];
+            string units = ismsuperanager ? Request.QueryString["sunits"] : personalUnits;
             string dept = Request.QueryString["sdept"];
 
             if (!IsPostBack)
