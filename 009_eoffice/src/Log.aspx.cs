@@ -92,7 +92,7 @@ public partial class Log : EOffice.Web.BasePage
     /// <returns></returns>
     private DataSet GetSearchMes()
     {
-        string units = Request.QueryString["units"];
+        string units = u.GetUserPermission(userID, 290) == 290 ? Request.QueryString["units"] : this.units;
         string realName = Request.QueryString["realName"];
         string beginDate = Request.QueryString["beginDate"];
         string endDate = Request.QueryString["endDate"];
