@@ -23,7 +23,11 @@ public partial class Loginw : System.Web.UI.Page
         u = new User();
         er = new EOfficer();
         string today = "1900-" + DateTime.Now.Month.ToString() + "-" + DateTime.Now.Day.ToString();
-        DateTime dt = Convert.ToDateTime(today);
+        DateTime dt;
+        if (!DateTime.TryParse(today, out dt))
+        {
+            return;
+        }
         DataSet ds = er.GetLoginPicByDate(dt);
         if (ds.Tables[0].Rows.Count > 0)
         {
