@@ -23,8 +23,8 @@ public partial class Msg_NoLogin : BasePage
         DataSet ds = eoffice.GetNologin(units, begindate, enddate);
         GridView1.DataSource = ds;
         GridView1.DataBind();
-        lbBegin.Text = begindate;
-        lbEnd.Text = enddate;
+        lbBegin.Text = HttpUtility.HtmlEncode(begindate);
+        lbEnd.Text = HttpUtility.HtmlEncode(enddate);
         lbCount.Text = ds.Tables[0].Rows.Count.ToString();
     }
 
