@@ -68,7 +68,7 @@ public partial class News_NewsDetails : BasePage
                 num++;
                 TableRow tr = new TableRow();
                 TableCell td = new TableCell();
-                td.Text = "附件:&nbsp;<a href='Download.aspx?destFileName=" + Server.UrlEncode((string)reader["FileVisualPath"]) + "'><font color='red'>" + num + "、</font>" + (string)reader["FileName"] + "(" + ((int)reader["FileSize"] / 1024) + "KB)</a>&nbsp;&nbsp;";
+                td.Text = "附件:&nbsp;<a href='Download.aspx?destFileName=" + Server.UrlEncode((string)reader["FileVisualPath"]) + "'><font color='red'>" + num + "、</font>" + Server.HtmlEncode((string)reader["FileName"]) + "(" + ((int)reader["FileSize"] / 1024) + "KB)</a>&nbsp;&nbsp;";
 
                 td.HorizontalAlign = HorizontalAlign.Left;
                 tr.Cells.Add(td);
