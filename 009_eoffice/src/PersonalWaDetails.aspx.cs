@@ -11,7 +11,7 @@ using EOffice.AccountsBLL;
 
 public partial class WorkAttendance_PersonalWaDetails : EOffice.Web.BasePage, System.Web.SessionState.IRequiresSessionState
 {
-    private static int staffid;
+    private int staffid;
     string a;
     string b;
     DateTime begindate;
