@@ -148,11 +148,15 @@ public partial class Rss_RSS_Management : BasePage
                         time = "";
                     }
 
-                    DateTime dt = DateTime.Parse(time);
+                    DateTime dt = time == "" ? DateTime.Now : DateTime.Parse(time);
                     string shortTime = dt.ToShortDateString();
                     DateTime date = DateTime.Parse(shortTime);
 
 
+                    if (!IsWebUrl(itemLink))
+                    {
+                        continue;
+                    }
                     CDO.Message msg = new CDO.Message();
                     CDO.Configuration conf = new CDO.Configuration();
                     msg.Configuration = conf;
@@ -200,5 +204,11 @@ public partial class Rss_RSS_Management : BasePage
         ddlClassName.DataTextField = "ClassName";
         ddlClassName.DataValueField = "ChildID";
         ddlClassName.DataBind();
+    }
+    private static bool IsWebUrl(string url)
+    {
+        Uri uri;
+        return Uri.TryCreate(url, UriKind.Absolute, out uri)
+            && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
     }
 }
