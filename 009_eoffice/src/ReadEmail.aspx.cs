@@ -41,11 +41,15 @@ public partial class Email_ReadEmail : EOffice.Web.BasePage
         }
         em = new EOffice.EOfficeBLL.Email();
         em.GetEmailDetails(mailID);
-        lblSenderName.Text = em.Sender;
-        lblReceiverStr.Text = em.ReceiverStr;
-        lblSubject.Text = em.Subject;
-        lblSendDate.Text = em.SendDate;
-        lblBody.Text = em.Body;
+        if (string.Compare(em.Sender, realName) != 0 && string.Compare(em.Receiver, realName) != 0)
+        {
+            Response.Redirect("Default.aspx");
+        }
+        lblSenderName.Text = Server.HtmlEncode(em.Sender);
+        lblReceiverStr.Text = Server.HtmlEncode(em.ReceiverStr);
+        lblSubject.Text = Server.HtmlEncode(em.Subject);
+        lblSendDate.Text = Server.HtmlEncode(em.SendDate);
+        lblBody.Text = Server.HtmlEncode(em.Body).Replace("&lt;br/&gt;", "<br/>");
         GetPartUserMes();
         if (string.Compare(em.Receiver, RealName) == 0)
         {
@@ -59,7 +63,7 @@ public partial class Email_ReadEmail : EOffice.Web.BasePage
             {
                 i++;
                 lblAttachFile.Text = lblAttachFile.Text + "<a href='Download.aspx?destFileName=" + Server.UrlEncode((string)reader["FileVisualPath"])
-                    +"'><font color='red'>" + i.ToString() + "、</font>" + (string)reader["FileName"] + "(" + (((int)reader["FileSize"]) / 1024 ).ToString() + "KB)</a>&nbsp;&nbsp;";
+                    +"'><font color='red'>" + i.ToString() + "、</font>" + Server.HtmlEncode((string)reader["FileName"]) + "(" + (((int)reader["FileSize"]) / 1024 ).ToString() + "KB)</a>&nbsp;&nbsp;";
             }
         }
         finally
