@@ -193,7 +193,7 @@ public partial class News_Release : BasePage
                 this.tbTitle.Text = "";
                 this.txtContent.Text = "";
                 this.listUp.Items.Clear();
-                Session.Remove("upattlist");
+                Session["upattlist"] = new ArrayList();
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('信息发布成功!!')</script>");
             }
             catch (Exception exc)
