@@ -50,7 +50,7 @@ public partial class Resource_ResourceBrowse : BasePage
           i++;
           TableRow tr = new TableRow();
           TableCell td = new TableCell();
-          td.Text = "附件:&nbsp;<a href='Download.aspx?destFileName=" + Server.UrlEncode((string)ret["FileVisualPath"]) + "'><font color='red'>" + i + "、</font>" + (string)ret["FileName"] + "(" + (int)ret["FileSize"] / 1024 + "KB)</a>&nbsp;&nbsp;";
+          td.Text = "附件:&nbsp;<a href='Download.aspx?destFileName=" + Server.UrlEncode((string)ret["FileVisualPath"]) + "'><font color='red'>" + i + "、</font>" + Server.HtmlEncode((string)ret["FileName"]) + "(" + (int)ret["FileSize"] / 1024 + "KB)</a>&nbsp;&nbsp;";
           td.HorizontalAlign = HorizontalAlign.Left;
           tr.Cells.Add(td);
           tabAttFile.Rows.Add
