@@ -91,7 +91,7 @@ public partial class Resource_ResourceManageLeft : BasePage
         string classname = dr["ClassName"].ToString();
         TreeNode tn = new TreeNode();
         tn.Value = classid;
-        tn.Text = "<span onmousemove=javascript:title='" + classname + "'>"+ classname.ToString()+"</span>";
+        tn.Text = "<span onmousemove=\"javascript:title='" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(classname)) + "'\">"+ HttpUtility.HtmlEncode(classname.ToString())+"</span>";
         tn.Target = "ResourceManageMain";
         tn.SelectAction = TreeNodeSelectAction.Expand;
         tn.NavigateUrl = "ResourceManageMain.aspx?ChildID=" + classid;
@@ -124,7 +124,7 @@ public partial class Resource_ResourceManageLeft : BasePage
         string classname = dr["ClassName"].ToString(); //显示的字段
         // 设置TreeNode属性
         tn.Value = classid;
-        tn.Text = "<span onmousemove=javascript:title='" + classname + "'>" + classname.ToString() + "</span>";
+        tn.Text = "<span onmousemove=\"javascript:title='" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(classname)) + "'\">" + HttpUtility.HtmlEncode(classname.ToString()) + "</span>";
         tn.Target = "ResourceManageMain";
         tn.SelectAction = TreeNodeSelectAction.Expand;
         tn.NavigateUrl = "ResourceManageMain.aspx?ChildID=" + classid;
