@@ -167,7 +167,7 @@ public partial class Resource_ResourceRelease : EOffice.Web.BasePage, IRequiresS
                     txtSummary.Text = "";
                     cbAll.Checked = false;
                     listUp.Items.Clear();
-                    Session.Remove("upattlist");
+                    Session["upattlist"] = new ArrayList();
 
                 }
             }
