@@ -92,7 +92,7 @@ using System.Data.SqlClient;
                 string classname = dataRowView["ClassName"].ToString();
                 TreeNode mtnRoot = new TreeNode();
                 mtnRoot.Value = dataKeyValue;
-                mtnRoot.Text = "<span onmousemove=javascript:title='" + classname + "'>" + classname.ToString() + "</span>";
+                mtnRoot.Text = "<span title=\"" + HttpUtility.HtmlAttributeEncode(classname) + "\">" + HttpUtility.HtmlEncode(classname) + "</span>";
 
                 mtnRoot.Target = "ResourceMain";//目标窗口为Right
                 mtnRoot.SelectAction = TreeNodeSelectAction.Expand;//当点击文本时展开节点                                                    
@@ -128,7 +128,7 @@ using System.Data.SqlClient;
 
 
                 mtnChild.Value = dataKeyValue;
-                mtnChild.Text = "<span onmousemove=javascript:title='" + classname + "'>" + classname + "</span>";
+                mtnChild.Text = "<span title=\"" + HttpUtility.HtmlAttributeEncode(classname) + "\">" + HttpUtility.HtmlEncode(classname) + "</span>";
 
                 
                 
