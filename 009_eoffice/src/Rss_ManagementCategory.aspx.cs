@@ -86,16 +86,12 @@ public partial class Rss_Rss_ManagementCategory : BasePage
     }
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
-       DataSet ds = rb.GetAllTreeNode(Units);
        string x = ((LinkButton)sender).CommandArgument.ToString();
        this.TextBox2.Text = x;
 
        rb.Select_Rss(x);
-       DataView dv1 = ds.Tables[0].DefaultView;
        int dvt =Convert.ToInt32(rb.ChildClass);
-       dv1.RowFilter = "ChildID=" + dvt; 
-       DataTable dtr1 = dv1.ToTable(); //使用了DataView的ToTable方法，把DataView转成DataTable
-       ddlClassName.SelectedItem.Text = dtr1.Rows[0]["ClassName"].ToString();
+       ddlClassName.ClearSelection();
        ddlClassName.SelectedValue = dvt.ToString();
        
         TextBox1.Text = rb.URL;       
