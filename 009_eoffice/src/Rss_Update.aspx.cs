@@ -139,11 +139,12 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
                 else
                 {
                     _date = "";
+                    continue;
                 }
                 DateTime dtDate = System.DateTime.Parse(_date);
                 string dt = dtDate.ToShortDateString();
                 DateTime _dtDate = System.DateTime.Parse(dt);
-                if (RssDatetime == _dtDate)
+                if (RssDatetime >= _dtDate)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('更新成功！')</script>");
                     return;
