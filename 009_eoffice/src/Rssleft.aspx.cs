@@ -89,7 +89,7 @@ public partial class Rss_Rssleft : EOffice.Web.BasePage
 
             TreeNode tn = new TreeNode();
             tn.Value = classId;
-            tn.Text ="<span onmousemove=javascript:title='"+className+"'>"+ className.ToString() + "</span>";
+            tn.Text = "<span title=\"" + HttpUtility.HtmlEncode(className) + "\">" + HttpUtility.HtmlEncode(className) + "</span>";
             tn.Target = "ResourceMain";
             tn.SelectAction = TreeNodeSelectAction.Expand;
             tn.NavigateUrl = "Rss.aspx?ChildID=" + classId;
@@ -121,7 +121,7 @@ public partial class Rss_Rssleft : EOffice.Web.BasePage
             string groupName = drvtmp["ClassName"].ToString();
 
             tn.Value = groupId;
-            tn.Text = "<span onmousemove=javascript:title='" + groupName + "'>" + groupName + "</span>";
+            tn.Text = "<span title=\"" + HttpUtility.HtmlEncode(groupName) + "\">" + HttpUtility.HtmlEncode(groupName) + "</span>";
             tn.Target = "ResourceMain";
             tn.SelectAction = TreeNodeSelectAction.Expand;
             tn.NavigateUrl = "Rss.aspx?ChildID="+groupId;
