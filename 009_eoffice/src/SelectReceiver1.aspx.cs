@@ -67,6 +67,8 @@ public partial class Email_SelectReceiver1 : EOffice.Web.BasePage
         }
         else
         {
+            ddlDept.Items.Clear();
+            listAccount.Items.Clear();
             ListItem l = new ListItem("请选择", "请选择");
             ddlDept.Items.Add(l);
         }
