@@ -155,11 +155,18 @@ public partial class WorkAttendance_Set : EOffice.Web.BasePage
             sign = (byte)0;
         }
 
-        if (wa.UpdateDutyTimeSet(DateTime.Parse(tbx_OnDutyTime.Text.Trim()), DateTime.Parse(tbx_OffDutyTime.Text.Trim()), DateTime.Parse(txtOnDuty.Text.Trim()), DateTime.Parse(txtOffDuty.Text.Trim()), int.Parse(txtOnDutyLimit.Text.Trim()), int.Parse(txtOffDutyLimit.Text.Trim()), this.ddlUnits.Text, sign) > 0)
+        try
         {
-            Literal1.Text = "<font color='red'>您的修改已经保存</font>";
+            if (wa.UpdateDutyTimeSet(DateTime.Parse(tbx_OnDutyTime.Text.Trim()), DateTime.Parse(tbx_OffDutyTime.Text.Trim()), DateTime.Parse(txtOnDuty.Text.Trim()), DateTime.Parse(txtOffDuty.Text.Trim()), int.Parse(txtOnDutyLimit.Text.Trim()), int.Parse(txtOffDutyLimit.Text.Trim()), this.ddlUnits.Text, sign) > 0)
+            {
+                Literal1.Text = "<font color='red'>您的修改已经保存</font>";
+            }
+            else
+            {
+                this.ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('您的修改发生错误!')</script>");
+            }
         }
-        else
+        catch (FormatException)
         {
             this.ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('您的修改发生错误!')</script>");
         }
