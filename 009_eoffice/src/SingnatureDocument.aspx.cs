@@ -144,11 +144,14 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
         if (dtrows > 0)
         {
             tbSeal.Visible = true;
-            DataSet ds = dc.GetUserSealByUserIDRetDs(userID);
-            ddlSealName.DataTextField = "SealName";
-            ddlSealName.DataValueField = "SealID";
-            ddlSealName.DataSource = ds;
-            ddlSealName.DataBind();
+            if (!IsPostBack)
+            {
+                DataSet ds = dc.GetUserSealByUserIDRetDs(userID);
+                ddlSealName.DataTextField = "SealName";
+                ddlSealName.DataValueField = "SealID";
+                ddlSealName.DataSource = ds;
+                ddlSealName.DataBind();
+            }
         }
         else
         {
@@ -454,6 +457,13 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
 
         if (iRow > 0)
         {
+            InputFile newFile = (InputFile)this.Page.FindControl("SingnatureDocument").FindControl("fileSource");
+            if (newFile == null || newFile.FileName == null || newFile.FileName.Trim() == "" || IsScriptFile(newFile.FileName))
+            {
+                ClientScript.RegisterStartupScript(this.GetType(), "msg",
+                    "<script>alert('请选择一个文件！')</script>");
+                return;
+            }
             //删除原里文件
             try
             {
@@ -534,6 +544,12 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
                 if (yourFile.FileName.Trim() != "")
                 {
                     s = Path.GetFileName(yourFile.FileName);  //取只有文件名的部分
+                    if (IsScriptFile(s))
+                    {
+                        ClientScript.RegisterStartupScript(this.GetType(), "msg",
+                        "<script>alert('不允许上传此类型文件！')</script>");
+                        return;
+                    }
 
                     //生成所属文档文件的目录
                     //生成用户的附件目录
@@ -587,6 +603,12 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
         }
     }
 
+
+    private bool IsScriptFile(string fileName)
+    {
+        string ext = Path.GetExtension(fileName.TrimEnd('.', ' ')).ToLower();
+        return Array.IndexOf(new string[] { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".axd", ".asa", ".cer", ".cdx", ".config", ".cshtml", ".vbhtml", ".svc", ".rem", ".soap", ".shtm", ".shtml", ".stm" }, ext) >= 0;
+    }
 
     protected void cmdSend_Click(object sender, EventArgs e)
     {
