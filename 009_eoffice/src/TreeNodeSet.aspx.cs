@@ -84,6 +84,7 @@ public partial class Roles_TreeNodeSet : EOffice.Web.BasePage
 
         if (Type == "0")
         {
+            TreeView1.Nodes.Clear();
             InitRootNodeDataTable();
             InitTreeRootNode(TreeView1.Nodes, 0);
         }
@@ -247,6 +248,16 @@ public partial class Roles_TreeNodeSet : EOffice.Web.BasePage
         }
         return IconImage;
     }
+    private bool CanManageRole(int roleID)
+    {
+        if (ismanage == "1") return true;
+        DataSet ds = r.GetUnitsRole(sunits);
+        foreach (DataRow row in ds.Tables[0].Rows)
+        {
+            if (Convert.ToInt32(row["RoleID"]) == roleID) return true;
+        }
+        return false;
+    }
     protected void Button1_Click(object sender, EventArgs e)
     {
         if (lblRoleName.Text == "没有选择角色")
@@ -256,6 +267,7 @@ public partial class Roles_TreeNodeSet : EOffice.Web.BasePage
         else
         {
             iRoleID = System.Convert.ToInt32(txtRoleID.Text);
+            if (!CanManageRole(iRoleID)) return;
             er.DelRoleClass(iRoleID);
             this.GetCheckBoxChecked(TreeView1.Nodes);
             Server.Transfer("TreeNodeSet.aspx?GetRoleID=" + this.txtRoleID.Text + "&GetRoleName=" + GetRoleName + "&Type=1");
@@ -303,6 +315,7 @@ public partial class Roles_TreeNodeSet : EOffice.Web.BasePage
         else
         {
             iRoleID = System.Convert.ToInt32(txtRoleID.Text);
+            if (!CanManageRole(iRoleID)) return;
             er.DelRoleClass(iRoleID);
             this.GetCheckBoxChecked(TreeView1.Nodes);            
             Server.Transfer("TreeNodeSet.aspx?GetRoleID=" + this.txtRoleID.Text + "&GetRoleName=" + GetRoleName + "&Type=1");        }
