@@ -118,15 +118,16 @@ public partial class Users_UserMesCommModify :BasePage
     }
 
     /**///<summary>
-    /// 初始化用户的密码为aaaaaa
+    /// 初始化用户的密码为设置中的初始密码
     ///</summary>
     protected void btnSetPwd_Click(object sender, EventArgs e)
     {
         //形成密码二进制
-        byte[] pwd = Utility.EncryptPassword("aaaaaa");
+        string newPwd = System.Configuration.ConfigurationManager.AppSettings["InitialPassword"];
+        byte[] pwd = Utility.EncryptPassword(newPwd);
         if (newUser.InitPwd(userid, pwd) > 0)
         {
-            ClientScript.RegisterStartupScript(this.GetType(),"msg","<script>alert('密码已更新为aaaaaa!');</script>");
+            ClientScript.RegisterStartupScript(this.GetType(),"msg","<script>alert('密码已更新为" + newPwd + "!');</script>");
         }
         else
         {
