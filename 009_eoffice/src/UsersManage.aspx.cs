@@ -91,7 +91,7 @@ public partial class Users_UsersManage : EOffice.Web.BasePage
         else
         {
 
-            string unitsOne = Request.QueryString["sunits"];
+            string unitsOne = ismsuperanager ? Request.QueryString["sunits"] : personalUnits;
             string deptOne = Request.QueryString["sdept"];
 
 
@@ -317,7 +317,7 @@ public partial class Users_UsersManage : EOffice.Web.BasePage
             {
 
 
-                string sunitsOne = Request.QueryString["sunits"];
+                string sunitsOne = ismsuperanager ? Request.QueryString["sunits"] : personalUnits;
                 string sdeptOne = Request.QueryString["sdept"];
                 ds = u.GetUserMesByUnitsDeptImportExcel(sunitsOne, sdeptOne);
 
