@@ -95,7 +95,12 @@ public partial class Vote_Add_Vote : BasePage
                     DateTime nowtime = new DateTime();
                     nowtime = System.DateTime.Now;
                     Expired_date = date_txt.Text.ToString();
-                    DateTime endtime = DateTime.Parse(Expired_date);
+                    DateTime endtime;
+                    if (!DateTime.TryParse(Expired_date, out endtime))
+                    {
+                        ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('结束日期格式不正确！')</script>");
+                        return;
+                    }
                     if (!(DateTime.Compare(nowtime, endtime) < 0))
                     {
                         ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('结束日期必须晚于当前日期！')</script>");
