@@ -14,8 +14,9 @@ namespace eoffice.Resource
         protected void Page_Load(object sender, EventArgs e)
         {
             string strFileName = Request.QueryString["destFileName"] != null ? Request.QueryString["destFileName"] : "";                                                                    //要下载的文件名
+            string strBaseDir = Server.MapPath(".").TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             strFileName = Server.MapPath(".") + strFileName;
-            if (System.IO.File.Exists(strFileName))
+            if (System.IO.File.Exists(strFileName) && Path.GetFullPath(strFileName).StartsWith(strBaseDir, StringComparison.OrdinalIgnoreCase))
             {
                 FileInfo fileObj = new FileInfo(strFileName);
                 Response.Clear();
