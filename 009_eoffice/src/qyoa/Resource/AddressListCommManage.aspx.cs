@@ -28,7 +28,7 @@ namespace qyoa.Resource
                 r.ShareContacter(autoid, 0);   //设置共享状态为0
             else
                 r.ShareContacter(autoid, 1);    //设置共享状态为1
-            PageNavigation1.DataSource = r.GetCommContactMes(units);
+            PageNavigation1.DataSource = r.GetCommContactMesByManage(units);
         }
         protected void lbDel_Command(object sender, CommandEventArgs e)
         {
