@@ -85,7 +85,7 @@ public class ReminderTests
         var watcher = await NewUser(admin, unit);
         Assert.Contains(idle.RealName, await watcher.B.Get("OnlineUsers.aspx"));
         var leave = DocumentsTests.Sql($"UPDATE EOffice_OnlineUsers SET ActiveTime = NOW() - INTERVAL 31 MINUTE WHERE UserID = {idle.Id};"
-            + $" SELECT DATE_FORMAT(ActiveTime, '%H:%i:%s') FROM EOffice_OnlineUsers WHERE UserID = {idle.Id}");
+            + $" SELECT DATE_FORMAT(ActiveTime, '%k:%i:%s') FROM EOffice_OnlineUsers WHERE UserID = {idle.Id}");
 
         // The site sweeps at most once a minute, at the start of a request.
         var deadline = DateTime.Now.AddSeconds(90);
