@@ -221,7 +221,7 @@ public partial class Resource_ResourceTypeSet : EOffice.Web.BasePage, IRequiresS
             TreeNode node = new TreeNode
             {
                 Value = value,
-                Text = "<span onmousemove=javascript:title='" + childdClassName + "'>" + childdClassName.ToString() + "</span>",
+                Text = "<span title=\"" + HttpUtility.HtmlAttributeEncode(childdClassName) + "\">" + HttpUtility.HtmlEncode(childdClassName) + "</span>",
                 NavigateUrl = "ResourceTypeSet.aspx?className=" + Server.UrlEncode(childdClassName) + "&classID=" + value,
             };
             TNC.Add(node);
@@ -247,7 +247,7 @@ public partial class Resource_ResourceTypeSet : EOffice.Web.BasePage, IRequiresS
             string childdClassName = dr["ClassName"].ToString();
 
             node.Value = value;
-            node.Text = "<span onmousemove=javascript:title='" + childdClassName + "'>" + childdClassName + "</span>";
+            node.Text = "<span title=\"" + HttpUtility.HtmlAttributeEncode(childdClassName) + "\">" + HttpUtility.HtmlEncode(childdClassName) + "</span>";
             node.Target = "main";
             node.NavigateUrl = "ResourceTypeSet.aspx?className=" + Server.UrlEncode(childdClassName) + "&classID=" + value;
             TNC.Add(node);

@@ -192,7 +192,7 @@ public partial class Rss_RssTypeSet : BasePage
             string className = dr["ClassName"].ToString();
             TreeNode child = new TreeNode();
             child.Value = childID;
-            child.Text = "<span onmousemove=javascript:title='" + className + "'>" + className.ToString() + "</span>";
+            child.Text = "<span title=\"" + HttpUtility.HtmlEncode(className) + "\">" + HttpUtility.HtmlEncode(className) + "</span>";
             child.NavigateUrl = "RssTypeSet.aspx?className=" + Server.UrlEncode(className) + "&classID=" + childID;
             TNC.Add(child);
             InitChildNodeDataTable(int.Parse(child.Value.ToString()));
@@ -216,7 +216,7 @@ public partial class Rss_RssTypeSet : BasePage
             string childID = dr["ChildID"].ToString();
             string className = dr["ClassName"].ToString();
             child.Value = childID;
-            child.Text = "<span onmousemove=javascript:title='" + className + "'>" + className + "</span>";
+            child.Text = "<span title=\"" + HttpUtility.HtmlEncode(className) + "\">" + HttpUtility.HtmlEncode(className) + "</span>";
             child.Target = "main";
             child.NavigateUrl = "RssTypeSet.aspx?className=" + Server.UrlEncode(className) + "&classID=" + childID;
             TNC.Add(child);
