@@ -483,7 +483,7 @@ namespace EOffice.EOfficeBLL
                 {
                     dr.Close();
                 }
-                nodeTypes = " <font color='black'>→</font> " + className + nodeTypes;
+                nodeTypes = " <font color='black'>→</font> " + System.Security.SecurityElement.Escape(className) + nodeTypes;
                 childID = parentID;
             }
             return nodeTypes;
