@@ -213,7 +213,7 @@ public partial class Document_DocumentView : EOffice.Web.BasePage
             tdLeft.Text = "附件:";
             tdLeft.HorizontalAlign = HorizontalAlign.Right;
             string sourceName = dtAtach.Rows[i]["FileVisualPath"].ToString() + dtAtach.Rows[i]["FileName"].ToString();
-            tdRight.Text = "&nbsp;<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(sourceName) + "'>" + dtAtach.Rows[i]["FileName"].ToString() + "</a>&nbsp;&nbsp;(最后编辑:<font color='red'>" + u.GetRealNameByUserID(Convert.ToInt32(dtAtach.Rows[i]["FileAuthor"])) + "</font>)";
+            tdRight.Text = "&nbsp;<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(sourceName) + "'>" + Server.HtmlEncode(dtAtach.Rows[i]["FileName"].ToString()) + "</a>&nbsp;&nbsp;(最后编辑:<font color='red'>" + u.GetRealNameByUserID(Convert.ToInt32(dtAtach.Rows[i]["FileAuthor"])) + "</font>)";
             tdRight.HorizontalAlign = HorizontalAlign.Left;
             tr.Cells.Add(tdLeft);
             tr.Cells.Add(tdRight);

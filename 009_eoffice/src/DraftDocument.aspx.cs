@@ -221,7 +221,7 @@ public partial class Document_DraftDocument : BasePage, IRequiresSessionState
                 td1.Text = "附件:";
                 td1.HorizontalAlign=HorizontalAlign.Right;
                 String destFileName = dt.Rows[i]["FileVisualPath"].ToString() + dt.Rows[i]["FileName"].ToString();
-                td2.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(destFileName) + "'>" + dt.Rows[i]["FileName"].ToString() + "</a>";
+                td2.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(destFileName) + "'>" + Server.HtmlEncode(dt.Rows[i]["FileName"].ToString()) + "</a>";
                 td2.HorizontalAlign=HorizontalAlign.Left;
                 tr.Cells.Add(td1);
                 tr.Cells.Add(td2);  

@@ -302,7 +302,7 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
 
                 string fileName = dt.Rows[i]["FileVisualPath"].ToString() + dt.Rows[i]["FileName"].ToString();
  
-                tcel.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(fileName) + "'>" + dt.Rows[i]["FileName"].ToString() + "</a>&nbsp;&nbsp;(最后编辑:<font color='red'>" + u.GetRealNameByUserID(Convert.ToInt32(dt.Rows[i]["FileAuthor"])) + "</font>)";
+                tcel.Text = "<a href='DownLoad.aspx?destFileName=" + Server.UrlEncode(fileName) + "'>" + Server.HtmlEncode(dt.Rows[i]["FileName"].ToString()) + "</a>&nbsp;&nbsp;(最后编辑:<font color='red'>" + u.GetRealNameByUserID(Convert.ToInt32(dt.Rows[i]["FileAuthor"])) + "</font>)";
                 
                 tcel.HorizontalAlign = HorizontalAlign.Left;
 
