@@ -81,7 +81,7 @@ public partial class Document_DocumentSignatureSet : EOffice.Web.BasePage
         }
         else
         {
-            string units = Request.QueryString["sunits"];
+            string units = this.ismsuperanager ? Request.QueryString["sunits"] : personalUnits;
             string dept = Request.QueryString["sdept"];
             if (!this.IsPostBack)
             {

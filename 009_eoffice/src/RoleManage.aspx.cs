@@ -70,7 +70,7 @@ public partial class Roles_RoleManage : EOffice.Web.BasePage
         }
         else
         {
-            string units = Request.QueryString["sunits"];
+            string units = ismsuperanager ? Request.QueryString["sunits"] : personalUnits;
             string dept = Request.QueryString["sdept"];
             string seltype = Request.QueryString["sel"];
             if (!IsPostBack)
