@@ -14,7 +14,7 @@ using EOffice.Web;
 public partial class Rss_Add_Html :  EOffice.Web.BasePage
 {
     EOffice.EOfficeBLL.Rss rb;
-    static string Uints;//单位信息
+    string Uints;//单位信息
     string link;
     DateTime PubDate;
     protected void Page_Load(object sender, EventArgs e)

@@ -21,7 +21,7 @@ public partial class Rss_RSS_Management : BasePage
     private Rss rb;
     private DataSet ds;
     private string RssID;
-    private static string Uints;
+    private string Uints;
     protected void Page_Load(object sender, EventArgs e)
     {
         rb = new Rss();

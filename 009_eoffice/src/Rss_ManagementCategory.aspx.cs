@@ -16,7 +16,7 @@ public partial class Rss_Rss_ManagementCategory : BasePage
 {
     private Rss rb;
     private DataSet ds;
-    private static string Uints;
+    private string Uints;
     protected void Page_Load(object sender, EventArgs e)
     {
         rb = new Rss();

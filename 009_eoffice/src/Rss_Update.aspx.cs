@@ -18,7 +18,7 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
 {
     EOffice.EOfficeBLL.Rss rb;
     DataSet ds;
-    static string Uints;//单位信息
+    string Uints;//单位信息
     public string ID;
     DateTime RssDatetime;
     public string RssURL;
