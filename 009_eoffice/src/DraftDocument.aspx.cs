@@ -75,11 +75,14 @@ public partial class Document_DraftDocument : BasePage, IRequiresSessionState
         {
             tbSeal.Visible = true;
             //载入按钮下拉列表 
-            DataSet myds = dc.GetUserSealByUserIDRetDs(userID);
-            ddlSealName.DataTextField = "SealName";
-            ddlSealName.DataValueField = "SealID";
-            ddlSealName.DataSource = myds;
-            ddlSealName.DataBind();
+            if (!IsPostBack)
+            {
+                DataSet myds = dc.GetUserSealByUserIDRetDs(userID);
+                ddlSealName.DataTextField = "SealName";
+                ddlSealName.DataValueField = "SealID";
+                ddlSealName.DataSource = myds;
+                ddlSealName.DataBind();
+            }
         }
         else
         {
