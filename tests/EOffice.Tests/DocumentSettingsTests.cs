@@ -153,6 +153,16 @@ public class DocumentSettingsTests
         await admin.Get("Document/DocumentFlowDescription.aspx");
         await Click(admin, title + "改", "lbDel");
         Assert.DoesNotContain(title, admin.Html);
+
+        // 16 newer flows put this one on the second page.
+        var later = Unique("后页");
+        DocumentsTests.Sql("INSERT INTO Document_FlowDescription (Title, Units) VALUES ('" + later + "', '总公司')"
+            + string.Concat(Enumerable.Range(0, 16).Select(i => ", ('" + later + "前" + i + "', '总公司')")));
+        await admin.Get("Document/DocumentFlowDescription.aspx");
+        await admin.Post(new Dictionary<string, string> { ["PageNavigation2$GoPage"] = "第2页" }, "PageNavigation2$GoPage");
+        await Click(admin, later + "<", "lbDel");
+        Assert.Equal("16", DocumentsTests.Sql("SELECT COUNT(*) FROM Document_FlowDescription WHERE Title LIKE '" + later + "%'"));
+        Assert.Equal("", DocumentsTests.Sql("SELECT AutoID FROM Document_FlowDescription WHERE Title = '" + later + "'"));
     }
 
     [Fact]

@@ -72,6 +72,13 @@ public class MsgTests
         Assert.DoesNotContain(text, await Click(r.B, text, "lblDel"));
         Assert.Contains(text, await a.B.Get("Msg/MsgList.aspx?FolderType=2"));
         Assert.DoesNotContain(text, await Click(a.B, text, "lblDel"));
+
+        // Deleting the sent copy before it is read leaves the receiver's copy unread.
+        var unread = Unique("未看");
+        await Send(a.B, r.RealName + ",", r.Id + ",", unread);
+        await a.B.Get("Msg/MsgList.aspx?FolderType=2");
+        await Click(a.B, unread, "lblDel");
+        Assert.Contains("未读", Row(await r.B.Get("Msg/MsgList.aspx"), unread));
     }
 
     [Fact]

@@ -51,6 +51,11 @@ public class NewsTests
         var title = Unique("新闻");
         await Release(b, title, body: "<p>正文<img src=" + img + " border=0></p>", attach: true);
         Assert.Contains("信息发布成功!!", b.Html);
+        await b.Post(new Dictionary<string, string>
+        {
+            ["tbTitle"] = Unique("新闻"), ["txtContent"] = "<p>二</p>", ["ddlType"] = "新闻", ["ddlImportance"] = "重要", ["txtSendTo"] = "总公司,", ["btnSend"] = "发 布"
+        });
+        Assert.Contains("信息发布成功!!", b.Html);
 
         await b.Get("News/NewsManage.aspx");
         var id = ArticleId(b.Html, title);

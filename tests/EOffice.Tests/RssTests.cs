@@ -243,6 +243,12 @@ public class RssTests
         await Update(b, url);
         var html = await b.Get("Rss/Rss.aspx?ChildID=" + categoryId);
         Assert.Single(Regex.Matches(html, fresh));
+        var newer = Unique("更新");
+        server.Feed("a.xml", (newer, new DateTime(2024, 1, 9, 12, 0, 0)), (old, new DateTime(2024, 1, 1, 12, 0, 0)));
+        await Update(b, url);
+        html = await b.Get("Rss/Rss.aspx?ChildID=" + categoryId);
+        Assert.Contains(newer, html);
+        Assert.Single(Regex.Matches(html, old));
 
         lock (server.Files) server.Files.Remove("a.xml");
         Assert.Contains("更新失败", await Update(b, url));

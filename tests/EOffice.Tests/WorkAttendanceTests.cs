@@ -119,6 +119,8 @@ public class WorkAttendanceTests
         var admin = await As("admin", "admin");
         await SetTimes(admin, "8:15", "11:45", "13:15", "17:45");
         Assert.Equal("8:15", Browser.FormFields(await SetPage(admin))["tbx_OnDutyTime"]);
+        await admin.Post(new Dictionary<string, string> { ["tbx_OnDutyTime"] = "8点", ["btn_SetTime"] = "保存" });
+        Assert.Contains("您的修改发生错误!", admin.Html);
 
         var type = Unique("假");
         await admin.Post(new Dictionary<string, string> { ["tbName"] = type, ["btnAppend"] = "添加" });
