@@ -1,1 +1,1 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DownLoad.4.aspx.cs" Inherits="Document_DownLoad" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Document_DownLoad.aspx.cs" Inherits="Document_DownLoad" %>

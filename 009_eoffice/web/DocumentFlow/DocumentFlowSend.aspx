@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="App_Web_DocumentFlowSend.aspx.faece858.cs" Inherits="DocumentFlow_DocumentFlowSend" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DocumentFlow_DocumentFlowSend.aspx.cs" Inherits="DocumentFlow_DocumentFlowSend" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">

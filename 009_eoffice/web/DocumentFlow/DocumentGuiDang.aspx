@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="App_Web_DocumentGuiDang.aspx.faece858.cs" Inherits="DocumentFlow_DocumentGuiDang" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DocumentFlow_DocumentGuiDang.aspx.cs" Inherits="DocumentFlow_DocumentGuiDang" %>
 <%@ Register Src="~/Controls/Advice.ascx" TagName="Advice" TagPrefix="uc1" %>
 <%@ Register Src="~/Controls/FpAdvice.ascx" TagName="FpAdvice" TagPrefix="uc1" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="App_Web_DocumentSearch.aspx.faece858.cs" Inherits="DocumentFlow_DocumentSearch" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DocumentFlow_DocumentSearch.aspx.cs" Inherits="DocumentFlow_DocumentSearch" %>
 <%@ Register Src="~/Controls/Advice.ascx" TagName="Advice" TagPrefix="uc1" %>
 <%@ Register Src="~/Controls/FpAdvice.ascx" TagName="FpAdvice" TagPrefix="uc1" %>
 <%@ Register TagPrefix="wcl" Namespace="WebControlLibrary" Assembly="WebControlLibrary" %>

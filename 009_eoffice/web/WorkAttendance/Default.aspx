@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Default.5.aspx.cs" Inherits="WorkAttendance_Default" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="WorkAttendance_Default.aspx.cs" Inherits="WorkAttendance_Default" %>
 <%@ Register TagPrefix="cc1" Namespace="WebControlLibrary" Assembly="WebControlLibrary" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Compose.2.aspx.cs" Inherits="Email_ExtEmail_Compose" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Email_ExtEmail_Compose.aspx.cs" Inherits="Email_ExtEmail_Compose" %>
 <%@ Register TagPrefix="Upload" Namespace="Brettle.Web.NeatUpload" Assembly="Brettle.Web.NeatUpload" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Default.4.aspx.cs" Inherits="Email_ExtEmail_Default" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Email_ExtEmail_Default.aspx.cs" Inherits="Email_ExtEmail_Default" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">

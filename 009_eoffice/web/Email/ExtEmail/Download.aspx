@@ -1,1 +1,1 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DownLoad.3.aspx.cs" Inherits="Email_ExtEmail_DownLoad" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Email_ExtEmail_DownLoad.aspx.cs" Inherits="Email_ExtEmail_DownLoad" %>

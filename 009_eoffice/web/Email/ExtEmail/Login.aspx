@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Login.2.aspx.cs" Inherits="Email_ExtEmail_Login" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Email_ExtEmail_Login.aspx.cs" Inherits="Email_ExtEmail_Login" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
