@@ -9,7 +9,7 @@
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=/tmp/eoffice-run
-WEB="$ROOT/009_eoffice/web"
+WEB="$ROOT/EOfficeWeb/web"
 PORT=${EOFFICE_PORT:-8088}
 SQLPORT=1433
 FCGIPORT=9000

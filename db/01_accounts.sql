@@ -1,5 +1,5 @@
 -- Accounts: users, units/departments, duties, roles and permissions.
--- Tables and stored procedures of 001_EOfficeAccountsDAL (User.cs, Role.cs, Dept.cs).
+-- Tables and stored procedures of EOfficeAccountsDAL (User.cs, Role.cs, Dept.cs).
 -- MariaDB dialect; the SQL Server stand-in calls the procedures as CALL name(...), sets
 -- @ReturnValue = 0 before each call and reads it back as the procedure's return status.
 -- Every column inside a procedure body is qualified, because a parameter shadows a column
@@ -75,7 +75,7 @@ CREATE TABLE Accounts_PermissionCategorys (
     Belongs     INT NOT NULL DEFAULT 0                -- 1 = first-level category (only for units with UnitsPower)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_general_ci;
 
--- PermissionID is the permission code itself (002_EOfficeCommon Enums.cs)
+-- PermissionID is the permission code itself (EOfficeCommon Enums.cs)
 DROP TABLE IF EXISTS Accounts_Permissions;
 CREATE TABLE Accounts_Permissions (
     PermissionID INT NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- System tables of 006_EOfficeEOfficeDAL/src/EOfficer.cs and its BLL: the log, online users,
+-- System tables of EOfficeEOfficeDAL/src/EOfficer.cs and its BLL: the log, online users,
 -- the navigation tree and which roles see which node, short messages between users,
 -- temporary attachments and login pictures.
 -- The navigation rows themselves are in 09_seed.sql.

@@ -1,5 +1,5 @@
 -- Seed rows: the administrator account with its unit, department, duty and role, the
--- permission codes (002_EOfficeCommon/src/Enums.cs) and the navigation tree (Switch.aspx.cs).
+-- permission codes (EOfficeCommon/src/Enums.cs) and the navigation tree (Switch.aspx.cs).
 
 -- Unit 总公司 with its department, duty and UnitsPower (its manager may grant every category)
 INSERT INTO Accounts_UserDepartment (AutoID, Units, Dept) VALUES (1, '总公司', '办公室');

@@ -129,8 +129,8 @@ public class MsgTests
     private static string Inbox()
     {
         var dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!Directory.Exists(Path.Combine(dir.FullName, "009_eoffice", "web"))) dir = dir.Parent;
-        var folder = Path.Combine(dir.FullName, "009_eoffice", "web", "App_Data", "VBSDK");
+        while (!Directory.Exists(Path.Combine(dir.FullName, "EOfficeWeb", "web"))) dir = dir.Parent;
+        var folder = Path.Combine(dir.FullName, "EOfficeWeb", "web", "App_Data", "VBSDK");
         Directory.CreateDirectory(folder);
         return Path.Combine(folder, "inbox.txt");
     }
