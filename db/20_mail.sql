@@ -1,4 +1,4 @@
--- 内部邮件 (issue 5): the tables and procedures of EOffice.EOfficeDAL.Email (internal mail).
+-- 内部邮件: the tables and procedures of EOffice.EOfficeDAL.Email (internal mail).
 -- Email_List (03_desktop.sql) and EOffice_TmpAttachFiles (02_eofficer.sql) come from the start.
 -- Re-runnable.
 

@@ -1,4 +1,4 @@
--- 外部邮件 (issue 6): the tables and procedures of EOffice.EOfficeDAL.Email for external mail
+-- 外部邮件: the tables and procedures of EOffice.EOfficeDAL.Email for external mail
 -- accounts (POP3/SMTP). Re-runnable.
 
 -- 外部邮箱设置 (密码以 DES 加密保存)

@@ -1,4 +1,4 @@
--- 新闻、公告（issue 10）：发布新闻的存储过程。
+-- 新闻、公告：发布新闻的存储过程。
 -- 表 EOffice_News、EOffice_NewsAttachFiles、EOffice_NewsComment 由 03_desktop.sql 建立。
 
 DELIMITER $$

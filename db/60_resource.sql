@@ -1,4 +1,4 @@
--- Resource (issue 11): address lists, web addresses, resources with their types, attachments,
+-- Resource: address lists, web addresses, resources with their types, attachments,
 -- replies and the users who may manage each type.
 
 DROP TABLE IF EXISTS EOffice_Contact;

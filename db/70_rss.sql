@@ -1,4 +1,4 @@
--- Rss (issue 12): feed categories (a tree), feeds, and the pages saved from them as .mht files.
+-- Rss: feed categories (a tree), feeds, and the pages saved from them as .mht files.
 
 -- ChildID is the category's own number, ParentID that of its parent (0 for a top category).
 DROP TABLE IF EXISTS Rss_Type;

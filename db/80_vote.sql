@@ -1,4 +1,4 @@
--- 投票 (issue 13): the tables of EOffice.EOfficeDAL.Vote. Re-runnable.
+-- 投票: the tables of EOffice.EOfficeDAL.Vote. Re-runnable.
 
 -- 投票主题. Expired_date is text: 'yyyy-MM-dd', or '0000-00-00' for no end date.
 -- Units is 'all' or the voters' ids with a comma on both sides of each (",4,9,").

@@ -1,4 +1,4 @@
--- 考勤 (issue 14): the tables and procedures of EOffice.EOfficeDAL.Wa, and sp_WA_HolidayAgree of
+-- 考勤: the tables and procedures of EOffice.EOfficeDAL.Wa, and sp_WA_HolidayAgree of
 -- EOffice.EOfficeDAL.Document (the manager's answer to a leave request). Re-runnable.
 
 -- 单位的上下班时间 (only the time of day counts), the minutes around them in which one may

@@ -1,4 +1,4 @@
--- Msg + SMS (issue 15): text messages sent through the SMS modem, the replies it hands back,
+-- Msg + SMS: text messages sent through the SMS modem, the replies it hands back,
 -- the modem's registration code, and the provinces and cities of the registration form.
 -- (Short messages between users live in EOffice_Msg of 02_eofficer.sql.)
 

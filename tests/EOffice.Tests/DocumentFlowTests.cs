@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Incoming and outgoing document flow, filing, and personnel archives (issue 9).</summary>
+/// <summary>Incoming and outgoing document flow, filing, and personnel archives.</summary>
 public class DocumentFlowTests
 {
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);

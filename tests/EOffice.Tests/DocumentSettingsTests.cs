@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Official documents' settings: templates, flows, seals and signatures, watching, delegation (issue 7).</summary>
+/// <summary>Official documents' settings: templates, flows, seals and signatures, watching, delegation.</summary>
 public class DocumentSettingsTests
 {
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);

@@ -4,12 +4,12 @@ using ZenmeVio;
 
 namespace EOffice.Tests;
 
-/// <summary>Official documents: draft, send through a flow or to free receivers, sign, view (issue 8).</summary>
+/// <summary>Official documents: draft, send through a flow or to free receivers, sign, view.</summary>
 public class DocumentsTests
 {
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
 
-    /// <summary>Setup rows (styles, flows, signatures) that the settings pages of issue 7 would make.</summary>
+    /// <summary>Setup rows (styles, flows, signatures) that the settings pages would make.</summary>
     internal static string Sql(string sql)
     {
         var p = Process.Start(new ProcessStartInfo("mysql", new[] { "-uroot", "-N", "--default-character-set=utf8mb4", "eoffice", "-e", sql })

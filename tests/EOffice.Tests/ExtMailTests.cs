@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 namespace EOffice.Tests;
 
 /// <summary>
-/// External mail (issue 6): mail accounts, receiving over POP3 and sending over SMTP, against the
+/// External mail: mail accounts, receiving over POP3 and sending over SMTP, against the
 /// local mail server that `start.sh --mail` starts (mailbox eofficetest@eoffice.test).
 /// </summary>
 public class ExtMailTests

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Internal mail (issue 5): compose and send, the mailbox folders, search and mail groups.</summary>
+/// <summary>Internal mail: compose and send, the mailbox folders, search and mail groups.</summary>
 public class MailTests
 {
     private record User(string Nick, string RealName, string Units, string Dept);

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Msg + SMS (issue 15): short messages between users, and text messages through the SMS modem (its stand-in).</summary>
+/// <summary>Msg + SMS: short messages between users, and text messages through the SMS modem (its stand-in).</summary>
 public class MsgTests
 {
     private record User(Browser B, string RealName, string Id, string Mobile, string Units, string Dept);

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Reminders in the top frame (GetReferenceNum.aspx) and the sweep of idle online users (issue 19).</summary>
+/// <summary>Reminders in the top frame (GetReferenceNum.aspx) and the sweep of idle online users.</summary>
 public class ReminderTests
 {
     private record User(Browser B, string RealName, string Id);

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Resource (issue 11): address lists, web addresses, resources with their types, the network drive.</summary>
+/// <summary>Resource: address lists, web addresses, resources with their types, the network drive.</summary>
 public class ResourceTests
 {
     private record User(Browser B, string Nick, string RealName, string Id);

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Rss (issue 12): feed categories, feeds fetched and stored as .mht pages, saved pages, search.
+/// <summary>Rss: feed categories, feeds fetched and stored as .mht pages, saved pages, search.
 /// Feeds and pages come from a small HTTP server of the test on 127.0.0.1.</summary>
 public class RssTests
 {

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace EOffice.Tests;
 
-/// <summary>Work attendance (issue 14): registering, the unit's settings, leave requests and the search.</summary>
+/// <summary>Work attendance: registering, the unit's settings, leave requests and the search.</summary>
 public class WorkAttendanceTests
 {
     private static string Unique(string prefix) => prefix + Random.Shared.Next(100000, 999999);
