@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using EOffice.EOfficeBLL;
 using EOffice;
 using EOffice.AccountsBLL;
+using EOffice.Common;
 
     public partial class Modules_Resource_AddressListComm : EOffice.Web.BasePage
     {
@@ -37,7 +38,7 @@ using EOffice.AccountsBLL;
             }
             PageNavigation1.DataSource = ds;
 
-            if ((u.GetUserPermission(userid, 300)) != 300)
+            if ((u.GetUserPermission(userid, (int)Enums.AddressList.AllowRelease)) != (int)Enums.AddressList.AllowRelease)
             {
                 btnNew.Visible = false;
             }
@@ -46,7 +47,7 @@ using EOffice.AccountsBLL;
                 btnNew.Visible = true;
             }
 
-            if ((u.GetUserPermission(userid, 301)) != 301)
+            if ((u.GetUserPermission(userid, (int)Enums.AddressList.AllowManage)) != (int)Enums.AddressList.AllowManage)
             {
                 btnManage.Visible = false;
             }

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Configuration;
 using EOffice.AccountsBLL;
 using EOffice.Web;
+using EOffice.Common;
 
 public partial class NetHardDisk_BrowseFiles : BasePage
 {
@@ -115,7 +116,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
             //共享目录中权限判断
             if(noShare > 0)
             {
-                if (g.GetUserPermission(userID, 601) != 601)
+                if (g.GetUserPermission(userID, (int)Enums.NetHd.isDel) != (int)Enums.NetHd.isDel)
                 {
                     //删除
                     tabDel.Visible = false; 
@@ -126,7 +127,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
                     tabDel.Visible = true; 
                 }
 
-                if (g.GetUserPermission(userID, 602) != 602)
+                if (g.GetUserPermission(userID, (int)Enums.NetHd.isUpload) != (int)Enums.NetHd.isUpload)
                 {
 
                     tabUp.Visible = false; 
@@ -135,7 +136,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
                     tabUp.Visible = true; 
                 }
 
-                if (g.GetUserPermission(userID, 603) != 603)
+                if (g.GetUserPermission(userID, (int)Enums.NetHd.isCreatFolder) != (int)Enums.NetHd.isCreatFolder)
                 {
                     //新建文件夹
                     tabCreatFolder.Visible = false; 
@@ -367,7 +368,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
 
 
                 renameLink.Text = "<img src=\"./Images/Rename.gif\" border=\"0\" height=\"16\" width=\"16\" Alt=\"重命名\">";
-                if (g.GetUserPermission(userID, 604) == 604)
+                if (g.GetUserPermission(userID, (int)Enums.NetHd.isRename) == (int)Enums.NetHd.isRename)
                 {
                     renameLink.NavigateUrl = "javascript:Rename('D" + JsArg(sPath) + "');";
                 }
@@ -463,7 +464,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
 
                 // Add the Edit cell
                 renameLink.Text = "<img src=\"./Images/Rename.gif\" border=\"0\" height=\"16\" width=\"16\" Alt=\"重命名\">";
-                if (g.GetUserPermission(userID, 604) == 604)
+                if (g.GetUserPermission(userID, (int)Enums.NetHd.isRename) == (int)Enums.NetHd.isRename)
                 {
                     renameLink.NavigateUrl = "javascript:Rename('F" + JsArg(sPath) + "');";
                 }
@@ -701,7 +702,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
     protected void Rename_Click(object sender, EventArgs e)
     {
         bool isFile = funcParam.Value.StartsWith("F");
-        if (g.GetUserPermission(userID, 604) != 604 || !InSharedRoot(funcParam.Value.Substring(1))
+        if (g.GetUserPermission(userID, (int)Enums.NetHd.isRename) != (int)Enums.NetHd.isRename || !InSharedRoot(funcParam.Value.Substring(1))
             || funcExtraParam.Value.IndexOfAny(Path.GetInvalidFileNameChars()) > -1 || funcExtraParam.Value.Trim('.').Length == 0)
         {
             StatusMessage.Text = "操作无效！";

@@ -59,7 +59,7 @@ public partial class Email_Compose : BasePage
             }
         }
         User u = new User();
-        if (u.GetUserPermission(userID, 281) == 281)
+        if (u.GetUserPermission(userID, (int)Enums.MailToOthers.DisplaySendAll) == (int)Enums.MailToOthers.DisplaySendAll)
         {
             btnAll.Visible = true;
         }
@@ -67,7 +67,7 @@ public partial class Email_Compose : BasePage
         {
             btnAll.Visible = false;
         }
-        if (u.GetUserPermission(userID, 282) == 282)
+        if (u.GetUserPermission(userID, (int)Enums.MailToOthers.AllowAlertByMobilePhone) == (int)Enums.MailToOthers.AllowAlertByMobilePhone)
         {
             cbMobile.Visible = true;
             lbMobile.Visible = true;

@@ -11,6 +11,7 @@ using WebControlLibrary;
 using EOffice;
 using EOffice.Components;
 using EOffice.EOfficeBLL;
+using EOffice.Common;
 
 public partial class Document_DocumentFlowReSend : EOffice.Web.BasePage
 {
@@ -62,7 +63,7 @@ public partial class Document_DocumentFlowReSend : EOffice.Web.BasePage
             }
         }   
 
-        if (u.GetUserPermission(userID, 820) == 820)
+        if (u.GetUserPermission(userID, (int)Enums.Document.AllowAlertByMobilePhone) == (int)Enums.Document.AllowAlertByMobilePhone)
         {
             cbMobile.Visible = true;
         }

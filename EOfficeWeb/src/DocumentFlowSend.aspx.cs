@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using EOffice;
 using EOffice.EOfficeBLL;
+using EOffice.Common;
 
 
 public partial class Document_DocumentFlowSend : EOffice.Web.BasePage
@@ -38,7 +39,7 @@ public partial class Document_DocumentFlowSend : EOffice.Web.BasePage
         titleTable = dc.GetDocumentInfo(docID);
         lbTitle.Text = titleTable.Rows[0]["a"].ToString();
 
-        if (u.GetUserPermission(userID, 820) == 820)
+        if (u.GetUserPermission(userID, (int)Enums.Document.AllowAlertByMobilePhone) == (int)Enums.Document.AllowAlertByMobilePhone)
         {
             cbMobile.Visible = true;
         }

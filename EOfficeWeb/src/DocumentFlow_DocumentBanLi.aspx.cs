@@ -1,4 +1,5 @@
 using System;
+using EOffice.Common;
 
 public class DocumentFlow_DocumentBanLi: EOffice.Web.BasePage
 {
@@ -51,7 +52,7 @@ public class DocumentFlow_DocumentBanLi: EOffice.Web.BasePage
         base.GetPartUserMes();
         userID=UserID;
         EOffice.AccountsBLL.User user=new EOffice.AccountsBLL.User();
-        if(user.GetUserPermission(userID,801)!=801)
+        if(user.GetUserPermission(userID,(int)Enums.DocumentFlow.AllowJiaoDui)!=(int)Enums.DocumentFlow.AllowJiaoDui)
         {
             jiaodui="hidden";
         }
@@ -59,7 +60,7 @@ public class DocumentFlow_DocumentBanLi: EOffice.Web.BasePage
         {
             jiaodui="button";
         }		
-        if(user.GetUserPermission(userID,802)!=802)
+        if(user.GetUserPermission(userID,(int)Enums.DocumentFlow.AllowHeGao)!=(int)Enums.DocumentFlow.AllowHeGao)
         {
             hegao="hidden";
         }
@@ -67,7 +68,7 @@ public class DocumentFlow_DocumentBanLi: EOffice.Web.BasePage
         {
             hegao="button";
         }		
-        if(user.GetUserPermission(userID,803)!=803)
+        if(user.GetUserPermission(userID,(int)Enums.DocumentFlow.AllowShenHe)!=(int)Enums.DocumentFlow.AllowShenHe)
         {
             shenhe="hidden";
         }
@@ -75,7 +76,7 @@ public class DocumentFlow_DocumentBanLi: EOffice.Web.BasePage
         {
             shenhe="button";
         }		
-        if(user.GetUserPermission(userID,804)!=804)
+        if(user.GetUserPermission(userID,(int)Enums.DocumentFlow.AllowQianFa)!=(int)Enums.DocumentFlow.AllowQianFa)
         {
             qianfa="hidden";
         }

@@ -1,6 +1,7 @@
 using System;
 using EOffice.AccountsBLL;
 using EOffice.EOfficeBLL;
+using EOffice.Common;
 
 public class DocumentFlow_DocumentFlowSend:EOffice.Web.BasePage
 {
@@ -75,7 +76,7 @@ public class DocumentFlow_DocumentFlowSend:EOffice.Web.BasePage
         
          if(!Page.IsPostBack)
          {
-             if(u.GetUserPermission(userID,280)==280)
+             if(u.GetUserPermission(userID,(int)Enums.MailToOthers.DisplayDep)==(int)Enums.MailToOthers.DisplayDep)
              {
                 ddlUnits.DataTextField ="Units";
                 ddlUnits.DataValueField ="Units";

@@ -12,6 +12,7 @@ using EOffice.Web;
 using EOffice.Components;
 using Brettle.Web.NeatUpload;
 using VBSDK;
+using EOffice.Common;
 
 /// <summary>
 /// 再次发送
@@ -82,7 +83,7 @@ public class Document_DocumentReSend : BasePage,System.Web.SessionState.IRequire
 
         if (!this.Page.IsPostBack)
         {
-            if (user.GetUserPermission(userID, 280) == 280)
+            if (user.GetUserPermission(userID, (int)Enums.MailToOthers.DisplayDep) == (int)Enums.MailToOthers.DisplayDep)
             {
                 ddlUnits.DataTextField = "Units";
                 ddlUnits.DataValueField = "Units";
@@ -101,7 +102,7 @@ public class Document_DocumentReSend : BasePage,System.Web.SessionState.IRequire
             }
         }
 
-        if (user.GetUserPermission(userID, 820) == 820)
+        if (user.GetUserPermission(userID, (int)Enums.Document.AllowAlertByMobilePhone) == (int)Enums.Document.AllowAlertByMobilePhone)
         {
             cbMobile.Visible = true;
         }

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using EOffice.AccountsBLL;
 using EOffice.Web;
 using EOffice.EOfficeBLL;
+using EOffice.Common;
 
 public partial class Email_SelectReceiver : BasePage
 {
@@ -20,7 +21,7 @@ public partial class Email_SelectReceiver : BasePage
         User us = new User();
         if (!Page.IsPostBack)
         {
-            if (us.GetUserPermission(userID, 280) == 280)
+            if (us.GetUserPermission(userID, (int)Enums.MailToOthers.DisplayDep) == (int)Enums.MailToOthers.DisplayDep)
             {
                 ddlUnits.DataTextField = "Units";
                 ddlUnits.DataValueField = "Units";

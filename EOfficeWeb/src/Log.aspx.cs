@@ -12,6 +12,7 @@ using EOffice.EOfficeBLL;
 using EOffice.Web;
 using EOffice.AccountsBLL;
 using System.Data.SqlClient;
+using EOffice.Common;
 
 public partial class Log : EOffice.Web.BasePage
 {
@@ -32,7 +33,7 @@ public partial class Log : EOffice.Web.BasePage
         d = new Dept();
         //判断种类
         sel = Request.QueryString["sel"] != null ? Request.QueryString["sel"].ToString() : "0";
-        if (u.GetUserPermission(userID, 290) == 290)
+        if (u.GetUserPermission(userID, (int)Enums.ShowOthersLog.DisplayDep) == (int)Enums.ShowOthersLog.DisplayDep)
         {
             if (!IsPostBack)
             {
@@ -66,7 +67,7 @@ public partial class Log : EOffice.Web.BasePage
             }
         }
         //是否可以删除
-        if (u.GetUserPermission(userID, 291) == 291)
+        if (u.GetUserPermission(userID, (int)Enums.ShowOthersLog.DisplayDel) == (int)Enums.ShowOthersLog.DisplayDel)
         {
             this.btnDel.Visible = true;
         }
@@ -75,7 +76,7 @@ public partial class Log : EOffice.Web.BasePage
             this.btnDel.Visible = false;
         }
         //是否可以导出
-        if (u.GetUserPermission(userID, 292) == 292)
+        if (u.GetUserPermission(userID, (int)Enums.ShowOthersLog.DisplayExport) == (int)Enums.ShowOthersLog.DisplayExport)
         {
             this.btnExport.Visible = true;
         }
@@ -92,7 +93,7 @@ public partial class Log : EOffice.Web.BasePage
     /// <returns></returns>
     private DataSet GetSearchMes()
     {
-        string units = u.GetUserPermission(userID, 290) == 290 ? Request.QueryString["units"] : this.units;
+        string units = u.GetUserPermission(userID, (int)Enums.ShowOthersLog.DisplayDep) == (int)Enums.ShowOthersLog.DisplayDep ? Request.QueryString["units"] : this.units;
         string realName = Request.QueryString["realName"];
         string beginDate = Request.QueryString["beginDate"];
         string endDate = Request.QueryString["endDate"];

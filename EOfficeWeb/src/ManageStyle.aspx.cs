@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using EOffice.EOfficeBLL;
 using EOffice.AccountsBLL;
 using EOffice.Components;
+using EOffice.Common;
 
 public partial class Document_ManageStyle : EOffice.Web.BasePage, IRequiresSessionState
 {
@@ -22,12 +23,12 @@ public partial class Document_ManageStyle : EOffice.Web.BasePage, IRequiresSessi
         units = this.Units;
         u = new User();
         dc = new EOffice.EOfficeBLL.Document();
-        if (u.GetUserPermission(userID, 221) != 221)
+        if (u.GetUserPermission(userID, (int)Enums.DisplayUnits.SetStytle) != (int)Enums.DisplayUnits.SetStytle)
         {
             cmdNewStyle.Visible = false;
             cmdNewStyle.Enabled = false;
         }
-        if (u.GetUserPermission(userID, 222) != 222)
+        if (u.GetUserPermission(userID, (int)Enums.DisplayUnits.SetStytleDel) != (int)Enums.DisplayUnits.SetStytleDel)
         {
             gvStyleList.Columns[4].Visible = false;
         }
@@ -35,7 +36,7 @@ public partial class Document_ManageStyle : EOffice.Web.BasePage, IRequiresSessi
         {
             gvStyleList.Columns[4].Visible = true;
         }
-        if (u.GetUserPermission(userID, 223) != 223)
+        if (u.GetUserPermission(userID, (int)Enums.DisplayUnits.SetStytleModify) != (int)Enums.DisplayUnits.SetStytleModify)
         {
             gvStyleList.Columns[5].Visible = false;
         }

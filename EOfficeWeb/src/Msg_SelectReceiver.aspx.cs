@@ -8,6 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using EOffice.EOfficeBLL;
 using EOffice.AccountsBLL;
 using EOffice.Web;
+using EOffice.Common;
 
 
 public partial class Msg_SelectReceiver : BasePage
@@ -23,7 +24,7 @@ public partial class Msg_SelectReceiver : BasePage
         User u = new User();
         if (!this.Page.IsPostBack)
         {
-            if (u.GetUserPermission(userID, 280) == 280)
+            if (u.GetUserPermission(userID, (int)Enums.MailToOthers.DisplayDep) == (int)Enums.MailToOthers.DisplayDep)
             {
                 ddlUnits.DataTextField = "Units";
                 ddlUnits.DataValueField = "Units";

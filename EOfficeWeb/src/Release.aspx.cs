@@ -75,7 +75,7 @@ public partial class News_Release : BasePage
             Session["upattlist"] = upattlist;
          
         }
-        if (g.GetUserPermission(userID, 250) != 250)//不具有全厂范围新闻发布权限则显示前设定发送范围
+        if (g.GetUserPermission(userID, (int)Enums.ReleaseToOthers.DisplayDep) != (int)Enums.ReleaseToOthers.DisplayDep)//不具有全厂范围新闻发布权限则显示前设定发送范围
         {
            isVisible = "hidden";
           

@@ -10,6 +10,7 @@ using EOffice.Web;
 using EOffice.EOfficeBLL;
 using EOffice.Components;
 using EOffice.AccountsBLL;
+using EOffice.Common;
 
 public partial class Resource_ResourceBrowse : BasePage
 {
@@ -33,7 +34,7 @@ public partial class Resource_ResourceBrowse : BasePage
       content = r.RContent;
       releasename = r.RReleaseName;
       User u = new User();
-      if (u.GetUserPermission(this.UserID, 701) == 701) 
+      if (u.GetUserPermission(this.UserID, (int)Enums.Others.AllowReleaseResourceMes) == (int)Enums.Others.AllowReleaseResourceMes) 
       {
         tabreplay.Visible = true;
       }

@@ -43,7 +43,7 @@ public partial class Resource_SelectReceiver : EOffice.Web.BasePage, IRequiresSe
 
         if (!this.IsPostBack)
         {
-            if (u.GetUserPermission(userID, 280) == 280)
+            if (u.GetUserPermission(userID, (int)Enums.MailToOthers.DisplayDep) == (int)Enums.MailToOthers.DisplayDep)
             {
                 ddlUnits.DataTextField = "Units";
                 ddlUnits.DataValueField = "Units";

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using EOffice.AccountsBLL;
 using EOffice.EOfficeBLL;
+using EOffice.Common;
 
 public partial class Email_SelectReceiver1 : EOffice.Web.BasePage
 {
@@ -27,7 +28,7 @@ public partial class Email_SelectReceiver1 : EOffice.Web.BasePage
         em = new EOffice.EOfficeBLL.Email();
         if (!this.Page.IsPostBack)
         {
-            if (u.GetUserPermission(userID, 280) == 280)
+            if (u.GetUserPermission(userID, (int)Enums.MailToOthers.DisplayDep) == (int)Enums.MailToOthers.DisplayDep)
             {
                 this.ddlUnits.DataTextField = "Units";
                 this.ddlUnits.DataValueField = "Units";

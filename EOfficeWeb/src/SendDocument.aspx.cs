@@ -43,7 +43,7 @@ public partial class Document_DocumentSend : EOffice.Web.BasePage
 
         if (!Page.IsPostBack)
         {
-            if (u.GetUserPermission(this.userID, 280) == 280)
+            if (u.GetUserPermission(this.userID, (int)Enums.MailToOthers.DisplayDep) == (int)Enums.MailToOthers.DisplayDep)
             {
                 //绑定单位数据
                 ddlUnits.DataTextField = "Units";
@@ -66,7 +66,7 @@ public partial class Document_DocumentSend : EOffice.Web.BasePage
             
         }
 
-        if (u.GetUserPermission(this.userID, 820) == 820)
+        if (u.GetUserPermission(this.userID, (int)Enums.Document.AllowAlertByMobilePhone) == (int)Enums.Document.AllowAlertByMobilePhone)
         {
             this.cbMobile.Visible = true;
         }

@@ -97,7 +97,7 @@ public partial class Document_DocumentSingnature : EOffice.Web.BasePage
         }
 
         //判断是否文件转存
-        if (u.GetUserPermission(UserID, 270) != 270)
+        if (u.GetUserPermission(UserID, (int)Enums.ReceiveFile.AllowTerminate) != (int)Enums.ReceiveFile.AllowTerminate)
         {
             cbSel.Visible = false;
         }

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using EOffice.AccountsBLL;
+using EOffice.Common;
 namespace eoffice.Resource
 {
     public partial class Resource_ResourceManageMain : EOffice.Web.BasePage
@@ -29,7 +30,7 @@ namespace eoffice.Resource
             condition = Request.QueryString["condition"] != null ? Request.QueryString["condition"] : "";
             if (childid == 0)
             {
-                if (u.GetUserPermission(userID, 702) == 702)  //if user have permission of charging resource
+                if (u.GetUserPermission(userID, (int)Enums.Resource.AllowManageOthersResourceMes) == (int)Enums.Resource.AllowManageOthersResourceMes)  //if user have permission of charging resource
                 {
                     ds = zr.GetResourceMes(units, userID, 1);
                 }
@@ -41,7 +42,7 @@ namespace eoffice.Resource
             }
             else
             {
-                if (u.GetUserPermission(userID, 702) == 702)
+                if (u.GetUserPermission(userID, (int)Enums.Resource.AllowManageOthersResourceMes) == (int)Enums.Resource.AllowManageOthersResourceMes)
                 {
                     ds = zr.GetResourceMesBySearch(units, userID, childid, 1);  //if user have permission of charging resource
                 }
