@@ -58,32 +58,28 @@ namespace EOffice.Components
             int ImageHeight;
             System.Drawing.Image laImg = null;
             System.Drawing.Bitmap bp;
-            try
+            bp = new System.Drawing.Bitmap(myMap);
+
+            ImageWidth = bp.Width;
+            ImageHeight = bp.Height;
+            decimal yb = (decimal)ImageWidth / (decimal)ImageHeight;
+            decimal ys = (decimal)Width / (decimal)Height;
+
+            System.Drawing.Image.GetThumbnailImageAbort callb = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallBack);
+            int rheight;
+            int rwidth;
+            if (ys > yb)
             {
-                bp = new System.Drawing.Bitmap(myMap);
-
-                ImageWidth = bp.Width;
-                ImageHeight = bp.Height;
-                decimal yb = (decimal)ImageWidth / (decimal)ImageHeight;
-                decimal ys = (decimal)Width / (decimal)Height;
-
-                System.Drawing.Image.GetThumbnailImageAbort callb = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallBack);
-                int rheight;
-                int rwidth;
-                if (ys > yb)
-                {
-                    rheight = Height;
-                    rwidth = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(rheight) * yb, 0, System.MidpointRounding.AwayFromZero));
-                }
-                else
-                {
-                    rwidth = Width;
-                    rheight = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(Width) / yb, 0, System.MidpointRounding.AwayFromZero));
-                }
-                laImg = bp.GetThumbnailImage(rwidth, rheight, callb, IntPtr.Zero);
-                bp.Dispose();
+                rheight = Height;
+                rwidth = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(rheight) * yb, 0, System.MidpointRounding.AwayFromZero));
             }
-            catch { throw; }
+            else
+            {
+                rwidth = Width;
+                rheight = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(Width) / yb, 0, System.MidpointRounding.AwayFromZero));
+            }
+            laImg = bp.GetThumbnailImage(rwidth, rheight, callb, IntPtr.Zero);
+            bp.Dispose();
             MemoryStream mys = new MemoryStream();
             laImg.Save(mys, System.Drawing.Imaging.ImageFormat.Jpeg);
             return mys;
@@ -94,32 +90,28 @@ namespace EOffice.Components
             int ImageHeight;
             System.Drawing.Image laImg = null;
             System.Drawing.Bitmap bp;
-            try
+            bp = new System.Drawing.Bitmap(path);
+
+            ImageWidth = bp.Width;
+            ImageHeight = bp.Height;
+            decimal yb = (decimal)ImageWidth / (decimal)ImageHeight;
+            decimal ys = (decimal)Width / (decimal)Height;
+
+            System.Drawing.Image.GetThumbnailImageAbort callb = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallBack);
+            int rheight;
+            int rwidth;
+            if (ys > yb)
             {
-                bp = new System.Drawing.Bitmap(path);
-
-                ImageWidth = bp.Width;
-                ImageHeight = bp.Height;
-                decimal yb = (decimal)ImageWidth / (decimal)ImageHeight;
-                decimal ys = (decimal)Width / (decimal)Height;
-
-                System.Drawing.Image.GetThumbnailImageAbort callb = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallBack);
-                int rheight;
-                int rwidth;
-                if (ys > yb)
-                {
-                    rheight = Height;
-                    rwidth = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(rheight) * yb, 0, System.MidpointRounding.AwayFromZero));
-                }
-                else
-                {
-                    rwidth = Width;
-                    rheight = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(Width) / yb, 0, System.MidpointRounding.AwayFromZero));
-                }
-                laImg = bp.GetThumbnailImage(rwidth, rheight, callb, IntPtr.Zero);
-                bp.Dispose();
+                rheight = Height;
+                rwidth = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(rheight) * yb, 0, System.MidpointRounding.AwayFromZero));
             }
-            catch { throw; }
+            else
+            {
+                rwidth = Width;
+                rheight = Decimal.ToInt32(decimal.Round(Convert.ToDecimal(Width) / yb, 0, System.MidpointRounding.AwayFromZero));
+            }
+            laImg = bp.GetThumbnailImage(rwidth, rheight, callb, IntPtr.Zero);
+            bp.Dispose();
             MemoryStream mys = new MemoryStream();
             laImg.Save(mys, System.Drawing.Imaging.ImageFormat.Jpeg);
             return mys;
