@@ -34,8 +34,8 @@ namespace EOffice.EOfficeDAL
 			DataSet ds=null;
 			try
 			{
-                SqlParameter[] ToDo ={ };
-				ds = base.RunSqlReturnDs(mySql, ToDo, "myTable");
+                SqlParameter[] noParameters ={ };
+				ds = base.RunSqlReturnDs(mySql, noParameters, "myTable");
 
 			}
 			catch(SqlException e1)
@@ -58,8 +58,8 @@ namespace EOffice.EOfficeDAL
 			SqlDataReader dr = null;
 			try
 			{
-                SqlParameter[] ToDo = { };
-				dr = base.RunSqlReturnDr(mySql, ToDo);
+                SqlParameter[] noParameters = { };
+				dr = base.RunSqlReturnDr(mySql, noParameters);
 
 			}
 			catch(SqlException e1)
@@ -79,8 +79,8 @@ namespace EOffice.EOfficeDAL
 			int i = 0;
 			try
 			{
-                SqlParameter[] ToDo = { };
-				i = base.RunSqlRowsAffected(mySql, ToDo);
+                SqlParameter[] noParameters = { };
+				i = base.RunSqlRowsAffected(mySql, noParameters);
 			}
 			catch(SqlException e1)
 			{
@@ -749,8 +749,8 @@ namespace EOffice.EOfficeDAL
 
 			try
 			{
-                SqlParameter[] ToDo ={ };
-				ds = base.RunSqlReturnDs(mySql, ToDo, "Document_File");
+                SqlParameter[] noParameters ={ };
+				ds = base.RunSqlReturnDs(mySql, noParameters, "Document_File");
 
 			}
 			catch(SqlException e1)
