@@ -48,8 +48,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet SelectRss(string Units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ds=ov_pas.SelectRss(Units);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return ds=_rss.SelectRss(Units);
 		}
 		/// <summary>
 		/// 修改Rss
@@ -60,8 +60,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int UpdateRss(string RssID,string Category,int ChildClass)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.UpdateRss(RssID,Category,ChildClass);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.UpdateRss(RssID,Category,ChildClass);
 		}
 
 		/// <summary>
@@ -74,8 +74,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int InsertRss(string RssURL,string Category,int ChildClass,string Units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.InsertRss(RssURL,Category,ChildClass,Units);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.InsertRss(RssURL,Category,ChildClass,Units);
 		}
 
 		/// <summary>
@@ -85,8 +85,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int DeleteRss(string RssID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.DeleteRss(RssID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.DeleteRss(RssID);
 		}
 		/// <summary>
 		/// 查询所有分类信息
@@ -94,8 +94,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet SelectCategory_Name()
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.SelectCategory_Name();
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.SelectCategory_Name();
 		}
 		/// <summary>
 		/// 增加分类信息
@@ -104,8 +104,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int InsertCategory_Name(string Category_Name)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.InsertCategory_Name(Category_Name);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.InsertCategory_Name(Category_Name);
 		}
 		/// <summary>
 		/// 添加分类
@@ -115,8 +115,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int InsertCategory(string Category_Name,string Category)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.InsertCategory(Category,Category_Name);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.InsertCategory(Category,Category_Name);
 		}
 
 		/// <summary>
@@ -126,8 +126,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int DeleteCategory_Name(string Category_Name)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.DeleteCategory_Name(Category_Name);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.DeleteCategory_Name(Category_Name);
 		}
 		/// <summary>
 		/// 查询记录数
@@ -136,8 +136,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int SelectCategory_Name(string Category_Name)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			ds=ov_pas.SelectCategory_Name(Category_Name);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			ds=_rss.SelectCategory_Name(Category_Name);
 			// Returns the number of categories matching the name, which callers can use as a
 			// duplicate check. Zero means the name is not in use.
 			return ds.Tables[0].Rows.Count;
@@ -156,8 +156,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int InsertRss_Details(string RssID,string RssName,string Title,DateTime PubDate,string RssURL,int ChildClass,string Units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.InsertRss_Details(RssID,RssName,Title,PubDate,RssURL,ChildClass,Units);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.InsertRss_Details(RssID,RssName,Title,PubDate,RssURL,ChildClass,Units);
 		}
 
 		/// <summary>
@@ -166,8 +166,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public string SelectRssID()
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			ds= ov_pas.SelectRssID();
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			ds= _rss.SelectRssID();
 			// Takes the first column of the first row. This throws if the query returns no rows.
 			string Graph_ID = ds.Tables[0].Rows[0][0].ToString();
 			return Graph_ID;
@@ -179,8 +179,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet SelectRss_Details(string Units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ds=ov_pas.SelectRss_Details(Units);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return ds=_rss.SelectRss_Details(Units);
 		}
 
 		/// <summary>
@@ -190,8 +190,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int DeleteRssDetails(string Str)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.DeleteRssDetails(Str);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.DeleteRssDetails(Str);
 		}
 		/// <summary>
 		/// 查询RSS地址
@@ -199,11 +199,11 @@ namespace EOffice.EOfficeBLL
 		/// <param name="RssDetails_ID"></param>
 		public void SelectRssDetails(string RssDetails_ID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			SqlDataReader dr=null;
 			try 
 			{
-				dr=ov_pas.SelectRssDetails(RssDetails_ID);
+				dr=_rss.SelectRssDetails(RssDetails_ID);
 				if (dr.Read())
 				{
 					if(!Convert.IsDBNull(dr["RssName"]))
@@ -235,9 +235,9 @@ namespace EOffice.EOfficeBLL
 
 		public int DeleteRss_Details(string RssDetails_ID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			
-			return ov_pas.DeleteRss_Details(RssDetails_ID);
+			return _rss.DeleteRss_Details(RssDetails_ID);
 			
 		}
 
@@ -245,18 +245,18 @@ namespace EOffice.EOfficeBLL
 
 		public int RssMesInsert(string className,string parentID,string units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			int classChildID=0;
             // An empty or null parentID means a top-level class, stored with parent 0. Any other
             // value must parse as an int or int.Parse throws.
             if(string.IsNullOrEmpty(parentID))
 			{
-				classChildID=ov_pas.InsertRssType(className,0,units);
+				classChildID=_rss.InsertRssType(className,0,units);
             
 			}
 			else
 			{
-				classChildID=ov_pas.InsertRssType(className,int.Parse(parentID),units);
+				classChildID=_rss.InsertRssType(className,int.Parse(parentID),units);
 			}
 			return classChildID;
 		}
@@ -268,9 +268,9 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		private int GetOneClassParentID()
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			int nodeID=1;
-			DataSet ds=ov_pas.GetOneClassMaxParentID();
+			DataSet ds=_rss.GetOneClassMaxParentID();
 			try
 			{
 				if(ds.Tables[0].Rows.Count>0)
@@ -293,8 +293,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		private int GetOneClassMaxChildID(int parentID)
 		{		
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			SqlDataReader er=ov_pas.GetMaxChildID(parentID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			SqlDataReader er=_rss.GetMaxChildID(parentID);
 			int childID=0;
 			try
 			{
@@ -328,8 +328,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		private int GetTwoClassMaxChildID(int parentID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			SqlDataReader er=ov_pas.GetMaxChildID(parentID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			SqlDataReader er=_rss.GetMaxChildID(parentID);
 			int childID=0;
 			try
 			{
@@ -362,10 +362,10 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public string GetClassName(int nodeID,string fieldName)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			// fieldName selects the column that nodeID is matched against. GetNodeCurrentType
 			// passes "ChildID". An empty name is returned when no row is found.
-			SqlDataReader sr=ov_pas.GetClassName(nodeID,fieldName);
+			SqlDataReader sr=_rss.GetClassName(nodeID,fieldName);
 			string nodeName="";
 			try
 			{
@@ -389,8 +389,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet GetOneClass(string units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.GetOneClass(units);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.GetOneClass(units);
 		}
 		/// <summary>
 		/// 查询所有子类
@@ -399,8 +399,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public SqlDataReader GetShowClass(string units)
 		{
-				EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.GetShowClass(units);
+				EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.GetShowClass(units);
 		}
 
 		/// <summary>
@@ -410,8 +410,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public SqlDataReader  GetChildClass(int classParentID)
 		{		
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.GetChildClass(classParentID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.GetChildClass(classParentID);
 		}
 
 		/// <summary>
@@ -421,8 +421,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet GetTwoClass(int classParentID)
 		{		
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.GetTwoClass(classParentID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.GetTwoClass(classParentID);
 		}
 
 		/// <summary>
@@ -432,8 +432,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet GetThreeClass(int classParentID )
 		{		
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.GetThreeClass(classParentID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.GetThreeClass(classParentID);
 		}
 	
 
@@ -445,8 +445,8 @@ namespace EOffice.EOfficeBLL
 		public int UpdataClass(string className,int classChildID)
 		{		
 			
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			return ov_pas.UpdataClass(className,classChildID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			return _rss.UpdataClass(className,classChildID);
 			
 		}
 
@@ -457,14 +457,14 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet GetAllTreeNode(string units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			DataSet ds=new DataSet();
 			DataTable dtClone;
 			DataSet dt=new DataSet();
 			string dept="";
 			// Top-level nodes (parent 0) are imported without a prefix. Only their descendants get
 			// box-drawing characters.
-			dt=ov_pas.GetTreeNode(0,units);
+			dt=_rss.GetTreeNode(0,units);
 			// Clone copies only the schema, so rows are imported in tree order instead of query
 			// order.
 			dtClone=dt.Tables[0].Clone();
@@ -488,8 +488,8 @@ namespace EOffice.EOfficeBLL
 		/// <param name="t"></param>
 		private void GetListTreeProc(int childID,ref DataTable t,string dept,string units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			DataSet ds=ov_pas.GetTreeNode(childID,units);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			DataSet ds=_rss.GetTreeNode(childID,units);
 			int n=0;
 			foreach(DataRow dr in ds.Tables[0].Rows)
 			{
@@ -518,7 +518,7 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int DelTreeNodes(int childID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 		
 			int i=0;
 			// GetChild returns IDs each followed by a comma, so nodes always ends with ",". For
@@ -530,7 +530,7 @@ namespace EOffice.EOfficeBLL
 			{
 				// The node itself is deleted first, then its descendants in depth-first order.
 				// Only the result of the last delete is returned.
-				i=ov_pas.DelTreeNodes(Convert.ToInt32(node[j]));
+				i=_rss.DelTreeNodes(Convert.ToInt32(node[j]));
 			}
 			return i;
 		}
@@ -541,10 +541,10 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public System.Collections.ArrayList GetChildID(int parentID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			System.Collections.ArrayList list=new System.Collections.ArrayList();
 
-			SqlDataReader sr=ov_pas.GetChildID(parentID);
+			SqlDataReader sr=_rss.GetChildID(parentID);
 			try
 			{
 				while(sr.Read())
@@ -572,18 +572,18 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int IsHaveClassName(string className,string units,string parentID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			int classParentID=0;
 			SqlDataReader sr=null;
 			// Uses the same parent rule as RssMesInsert, with empty meaning top level (0). The
 			// result is the ChildID of the matching class, or 0 when none matches or it is null.
 			if(string.IsNullOrEmpty(parentID))
 			{
-				sr=ov_pas.IsHaveClassName(className,units,0);
+				sr=_rss.IsHaveClassName(className,units,0);
 			}
 			else
 			{
-				sr=ov_pas.IsHaveClassName(className,units,int.Parse(parentID));
+				sr=_rss.IsHaveClassName(className,units,int.Parse(parentID));
 			}
 			try
 			{
@@ -610,9 +610,9 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public int IsHaveParentClassName(string className,string units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			int classParentID=0;
-			SqlDataReader sr=ov_pas.IsHaveParentClassName(className,units);
+			SqlDataReader sr=_rss.IsHaveParentClassName(className,units);
 			try
 			{
 				if(sr.Read())
@@ -636,11 +636,11 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public string GetClassName(int classID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			string className="";
 			// Reads ClassName from the same query GetParentID uses, so classID is matched the same
 			// way there.
-			SqlDataReader sr=ov_pas.GetParentID(classID);
+			SqlDataReader sr=_rss.GetParentID(classID);
 			try
 			{
 				if(sr.Read())
@@ -667,10 +667,10 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>		
 		public DataSet GetResourceMesBySearch(string units,int childClass)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 		
 			string sql="SELECT * FROM Rss_Details WHERE Units='"+EscapeSql(units)+"' AND ChildClass="+childClass+"  ORDER BY RssDetails_ID DESC";
-			ds=ov_pas.execSqlReturnDs(sql);
+			ds=_rss.execSqlReturnDs(sql);
 			//取出所有子类
 			string[] childClasses=Regex.Split(this.GetChild(childClass),",");
 			// Length-1 skips the empty string that follows GetChild's trailing comma.
@@ -679,7 +679,7 @@ namespace EOffice.EOfficeBLL
 				int child=Convert.ToInt32(childClasses[i]);
 				string sql1="SELECT * FROM Rss_Details WHERE Units='"+EscapeSql(units)+"' AND ChildClass="+child+" ORDER BY RssDetails_ID DESC";
 				DataSet ds1=new DataSet();
-				ds1=ov_pas.execSqlReturnDs(sql1);
+				ds1=_rss.execSqlReturnDs(sql1);
 				ds=Components.DbTools.CombineDataSet(ds, ds1);
 			}
 
@@ -703,10 +703,10 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		private string GetChild(int parendID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			StringBuilder childids=new StringBuilder();
 			SqlDataReader dr=null;
-			dr=ov_pas.GetChildID(parendID);
+			dr=_rss.GetChildID(parendID);
 			try
 			{
 				while(dr.Read())
@@ -734,7 +734,7 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public string GetNodeCurrentType(int childID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 		
 			StringBuilder parentIDs=new StringBuilder();
 			// Climbs the parent chain until GetParentID yields 0, which it returns both for a root
@@ -769,9 +769,9 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		private int GetParentID(int classID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			int parentID=0;
-			SqlDataReader sr=ov_pas.GetParentID(classID);
+			SqlDataReader sr=_rss.GetParentID(classID);
 			try
 			{
 				if(sr.Read())
@@ -796,9 +796,9 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet GetResourceMes(string units)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			string sql="SELECT *  FROM Rss_Details WHERE Units='"+EscapeSql(units)+"' ORDER BY RssDetails_ID DESC";
-			return ov_pas.execSqlReturnDs(sql);
+			return _rss.execSqlReturnDs(sql);
 		}
 
 		
@@ -809,8 +809,8 @@ namespace EOffice.EOfficeBLL
         /// <returns></returns>
         public string SelectClassName(int ChildID)
         {
-            EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-            this.ds = ov_pas.SelectClassName(ChildID);
+            EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+            this.ds = _rss.SelectClassName(ChildID);
             // Trimmed because the stored name may carry padding. Row 0 must exist or this throws.
             string ClassName = ds.Tables[0].Rows[0]["ClassName"].ToString().Trim();
             return ClassName;
@@ -824,7 +824,7 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DataSet GetResourceMesByChildID(int childID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			StringBuilder idsb=new StringBuilder();
 		
 			string str="";
@@ -834,7 +834,7 @@ namespace EOffice.EOfficeBLL
 			str=childID.ToString()+","+str;
 			str=str.TrimEnd(',');
 			string sql="SELECT RssDetails_ID FROM Rss_Details WHERE ChildClass IN ("+str+")";
-			return ov_pas.execSqlReturnDs(sql);			
+			return _rss.execSqlReturnDs(sql);			
 		}
 		#endregion
 
@@ -844,11 +844,11 @@ namespace EOffice.EOfficeBLL
 		/// <param name="RssID"></param>
 		public void Select_Rss(string RssID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
 			SqlDataReader dr=null;
 			try 
 			{
-				dr=ov_pas.Select_Rss(RssID);
+				dr=_rss.Select_Rss(RssID);
 				if (dr.Read())
 				{
 					if(!Convert.IsDBNull(dr["RssURL"]))
@@ -883,8 +883,8 @@ namespace EOffice.EOfficeBLL
 		/// <returns></returns>
 		public DateTime Selectdatetime(string RssID)
 		{
-			EOffice.IEOfficeDAL.IRss ov_pas = new EOffice.EOfficeDAL.Rss(ConnStr);
-			ds= ov_pas.Selectdatetime(RssID);
+			EOffice.IEOfficeDAL.IRss _rss = new EOffice.EOfficeDAL.Rss(ConnStr);
+			ds= _rss.Selectdatetime(RssID);
 			// The value goes through ToString and then Convert.ToDateTime, so it is parsed with
 			// the current culture. This throws if there is no row.
 			string datetime = ds.Tables[0].Rows[0][0].ToString();
