@@ -191,10 +191,10 @@ namespace EOffice.EOfficeBLL
 		#region 发布附件
 		public void AttSend(int articleID, NewsAttachFile att)
 		{
-			EOffice.IEOfficeDAL.INews School = new EOffice.EOfficeDAL.News(ConnStr);
+			EOffice.IEOfficeDAL.INews News = new EOffice.EOfficeDAL.News(ConnStr);
 			// att must not be null. Only its name, size, visual path and author are sent; the
 			// article comes from the articleID argument.
-			School.AttSend(articleID, att.FileName, att.FileSize, att.FileVisualPath, att.FileAuthor);
+			News.AttSend(articleID, att.FileName, att.FileSize, att.FileVisualPath, att.FileAuthor);
 		}
 		#endregion
 
@@ -205,8 +205,8 @@ namespace EOffice.EOfficeBLL
 		 /// </summary>
 		 public SqlDataReader GetNewsAttachFile(int articleID)
 		{
-			EOffice.IEOfficeDAL.INews School = new EOffice.EOfficeDAL.News(ConnStr);
-			return School.GetNewsAttachFile(articleID);
+			EOffice.IEOfficeDAL.INews News = new EOffice.EOfficeDAL.News(ConnStr);
+			return News.GetNewsAttachFile(articleID);
 		}
 
 		#endregion
@@ -214,8 +214,8 @@ namespace EOffice.EOfficeBLL
 		#region 删除附件
 		public int DelAttachFile(int articleID)
 		{
-			EOffice.IEOfficeDAL.INews School = new EOffice.EOfficeDAL.News(ConnStr);
-			return School.DelAttachFile(articleID);
+			EOffice.IEOfficeDAL.INews News = new EOffice.EOfficeDAL.News(ConnStr);
+			return News.DelAttachFile(articleID);
 		}
 		#endregion
 
