@@ -251,22 +251,8 @@ namespace SoldeBex
 			System.Text.StringBuilder sb=new System.Text.StringBuilder();
 			sb.Append("<!--test11111111111111111111111111111111111111111111111111111111111111111111111111-->");
 			sb.Append("<input type=\"hidden\" name=\""+hiddenid+"\" id=\""+hiddenid+"\" value=\"");
-			// b is true only on the first request. The branch below therefore runs on postbacks.
-			bool b=!Page.IsPostBack;
-			if(!b)
-			{
-				
-
-				// On postback the stored text is fully HTML-encoded before it goes into the value
-				// attribute.
-				sb.Append(Page.Server.HtmlEncode(ViewStateText));
-			}
-			else
-			{
-				// On the first request the stored text is also fully HTML-encoded before it goes
-				// into the value attribute.
-				sb.Append(Page.Server.HtmlEncode(ViewStateText));
-			}
+			// The stored text is fully HTML-encoded before it goes into the value attribute.
+			sb.Append(Page.Server.HtmlEncode(ViewStateText));
 			sb.Append("\">");
 			//编辑器外部框架
 			sb.Append("<table ID='TALVADOR_Container' class=\"TALVADOR_Body\" width=650 height=400 cellpadding=3 cellspacing=0 border=0>\n");
