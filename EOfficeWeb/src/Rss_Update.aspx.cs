@@ -138,7 +138,6 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
                 }
                 else
                 {
-                    _date = "";
                     continue;
                 }
                 DateTime dtDate = System.DateTime.Parse(_date);
