@@ -22,5 +22,15 @@ namespace EOffice.Components
         {
             return text != null && Regex.IsMatch(text, @"^\d+$");
         }
+
+        /// <summary>
+        /// 是否为网页地址（http或https）
+        /// </summary>
+        public bool isWebUrl(string text)
+        {
+            System.Uri uri;
+            return System.Uri.TryCreate(text, System.UriKind.Absolute, out uri)
+                && (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps);
+        }
     }
 }

@@ -44,7 +44,7 @@ public partial class Rss_Add_Html :  EOffice.Web.BasePage
         try
         {
             link = this.TextBox1.Text.Trim();
-            if (!IsWebUrl(link))
+            if (!new EOffice.Components.RegTools().isWebUrl(link))
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('对不起，此页面不支持下载，请重新添加！')</script>");
                 this.TextBox1.Text = "";
@@ -77,12 +77,5 @@ public partial class Rss_Add_Html :  EOffice.Web.BasePage
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
-    }
-
-    private static bool IsWebUrl(string url)
-    {
-        Uri uri;
-        return Uri.TryCreate(url, UriKind.Absolute, out uri)
-            && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
     }
 }

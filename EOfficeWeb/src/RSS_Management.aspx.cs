@@ -153,7 +153,7 @@ public partial class Rss_RSS_Management : BasePage
                     DateTime date = DateTime.Parse(shortTime);
 
 
-                    if (!IsWebUrl(itemLink))
+                    if (!new EOffice.Components.RegTools().isWebUrl(itemLink))
                     {
                         continue;
                     }
@@ -204,11 +204,5 @@ public partial class Rss_RSS_Management : BasePage
         ddlClassName.DataTextField = "ClassName";
         ddlClassName.DataValueField = "ChildID";
         ddlClassName.DataBind();
-    }
-    private static bool IsWebUrl(string url)
-    {
-        Uri uri;
-        return Uri.TryCreate(url, UriKind.Absolute, out uri)
-            && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
     }
 }

@@ -69,13 +69,6 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
     {
     }
 
-    private static bool IsWebUrl(string url)
-    {
-        Uri uri;
-        return Uri.TryCreate(url, UriKind.Absolute, out uri)
-            && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
-    }
-
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
         ID = ((LinkButton)sender).CommandArgument.ToString();
@@ -148,7 +141,7 @@ public partial class Rss_Rss_Update :  EOffice.Web.BasePage
                     ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('更新成功！')</script>");
                     return;
                 }
-                if (!IsWebUrl(_link))
+                if (!new EOffice.Components.RegTools().isWebUrl(_link))
                 {
                     continue;
                 }
