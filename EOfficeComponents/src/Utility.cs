@@ -11,6 +11,23 @@ namespace EOffice.Components
 	{
         static byte[] Keys = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
 
+        /// <summary>
+        /// 路径是否在文件夹之内（含文件夹本身）；路径无效时为否
+        /// </summary>
+        public static bool IsInsideFolder(string path, string folder)
+        {
+            try
+            {
+                string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                string full = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
         public static string GetClientIP(System.Web.UI.Page page)
         {
             String ClientIP="";

@@ -840,10 +840,7 @@ public partial class NetHardDisk_BrowseFiles : BasePage
 
     private bool InSharedRoot(string virtualPath)
     {
-        string sep = Path.DirectorySeparatorChar.ToString();
-        string root = Path.GetFullPath(Server.MapPath(sStr)).TrimEnd(Path.DirectorySeparatorChar) + sep;
-        string full = Path.GetFullPath(Server.MapPath(virtualPath)).TrimEnd(Path.DirectorySeparatorChar) + sep;
-        return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+        return EOffice.Components.Utility.IsInsideFolder(Server.MapPath(virtualPath), Server.MapPath(sStr));
     }
 
     private static string JsArg(string s)

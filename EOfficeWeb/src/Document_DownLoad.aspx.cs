@@ -18,10 +18,9 @@ public class Document_DownLoad : BasePage,System.Web.SessionState.IRequiresSessi
     {
         string destFileName = (Request.QueryString["destFileName"] != null) ? Request.QueryString["destFileName"] : "";
         //拼成附件的附件绝对地址
-        string baseDir = Path.GetFullPath(Server.MapPath(".")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        destFileName = Path.GetFullPath(Server.MapPath(".") + destFileName);
+        destFileName = Server.MapPath(".") + destFileName;
 
-        if (destFileName.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase) && File.Exists(destFileName))
+        if (EOffice.Components.Utility.IsInsideFolder(destFileName, Server.MapPath(".")) && File.Exists(destFileName))
         {
             FileInfo fi = new FileInfo(destFileName);
             Response.Clear();

@@ -9,9 +9,7 @@ public partial class NetHardDisk_DownLoad : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string sPath = Path.GetFullPath(Server.MapPath(Request.Params["File"]));
-        string basePath = Path.GetFullPath(Server.MapPath(Request.ApplicationPath.ToString() + ConfigurationManager.AppSettings["HardDiskPath"]));
-        basePath = basePath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        if (!sPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
+        if (!EOffice.Components.Utility.IsInsideFolder(sPath, Server.MapPath(Request.ApplicationPath.ToString() + ConfigurationManager.AppSettings["HardDiskPath"])))
         {
             Response.Clear();
             Response.StatusCode = 404;

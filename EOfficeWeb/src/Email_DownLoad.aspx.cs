@@ -10,9 +10,8 @@ public partial class Email_DownLoad : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string destFileName = Request.QueryString["destFileName"] != null ? Request.QueryString["destFileName"] : "" ;
-        string basePath = Path.GetFullPath(Server.MapPath(".")).TrimEnd(Path.DirectorySeparatorChar);
-        destFileName = Path.GetFullPath(Server.MapPath(".") + destFileName);
-        if (destFileName.StartsWith(basePath + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase) && File.Exists(destFileName))
+        destFileName = Server.MapPath(".") + destFileName;
+        if (EOffice.Components.Utility.IsInsideFolder(destFileName, Server.MapPath(".")) && File.Exists(destFileName))
         {
             FileInfo fileInfo = new FileInfo(destFileName);
             Response.Clear();

@@ -10,15 +10,7 @@ public partial class News_DownLoad : System.Web.UI.Page
 
         string basePath = Server.MapPath(".");
         fileName = basePath + fileName;
-        bool insideBase = false;
-        try
-        {
-            insideBase = System.IO.Path.GetFullPath(fileName).StartsWith(basePath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
-        }
-        catch (Exception)
-        {
-        }
-        if (insideBase && System.IO.File.Exists(fileName) == true)
+        if (Utility.IsInsideFolder(fileName, basePath) && System.IO.File.Exists(fileName) == true)
         {
             System.IO.FileInfo f = new System.IO.FileInfo(fileName);
             Response.Clear();

@@ -14,9 +14,8 @@ namespace eoffice.Resource
         protected void Page_Load(object sender, EventArgs e)
         {
             string strFileName = Request.QueryString["destFileName"] != null ? Request.QueryString["destFileName"] : "";                                                                    //要下载的文件名
-            string strBaseDir = Server.MapPath(".").TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             strFileName = Server.MapPath(".") + strFileName;
-            if (System.IO.File.Exists(strFileName) && Path.GetFullPath(strFileName).StartsWith(strBaseDir, StringComparison.OrdinalIgnoreCase))
+            if (System.IO.File.Exists(strFileName) && EOffice.Components.Utility.IsInsideFolder(strFileName, Server.MapPath(".")))
             {
                 FileInfo fileObj = new FileInfo(strFileName);
                 Response.Clear();
