@@ -22,7 +22,15 @@ public partial class Document_DocumentWatch : EOffice.Web.BasePage
         this.units = Units;
         dc = new EOffice.EOfficeBLL.Document();
 
-        this.PageNavigation1.DataSource = dc.GetMyDelegateWatchMes(userID, units, (byte)((this.ddlWatch.SelectedItem != null && this.ddlWatch.SelectedItem.Text != "未结束的工作") ? 1 : 0));
+        if (!IsPostBack)
+        {
+            this.PageNavigation1.DataSource = dc.GetMyDelegateWatchMes(userID, units, 0);
+        }
+        else
+        {
+            // The pager needs the chosen list's rows on its postbacks too.
+            ddlWatch_SelectedIndexChanged(sender, e);
+        }
     }
     protected void Page_LoadComplete(object sender, EventArgs e)
     {

@@ -6,7 +6,7 @@
 </head>
 <body style="font-size:12px">
     <form id="form1" runat="server">
-    <asp:DropDownList ID="ddlDelegate" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlDelegate_SelectedIndexChanged">
+    <asp:DropDownList ID="ddlDelegate" runat="server" AutoPostBack="true">
         <asp:ListItem>未办理的委托</asp:ListItem>
         <asp:ListItem>已办理的委托</asp:ListItem>
     </asp:DropDownList>

@@ -6,7 +6,7 @@
 </head>
 <body style="font-size:12px">
     <form id="form1" runat="server">
-    <asp:DropDownList ID="ddlWatch" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlWatch_SelectedIndexChanged">
+    <asp:DropDownList ID="ddlWatch" runat="server" AutoPostBack="true">
         <asp:ListItem>未结束的工作</asp:ListItem>
         <asp:ListItem>已结束的工作</asp:ListItem>
     </asp:DropDownList>
