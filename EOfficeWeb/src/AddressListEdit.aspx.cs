@@ -42,6 +42,7 @@ public partial class Resource_AddressListEdit : BasePage
         }
 
         autoid = Convert.ToInt32(Request.QueryString["AutoID"]);
+        if (rr.GetUserIDByAutoID(autoid) != userid) btnCancel_Click(sender, e);//只能修改自己的联系人
         if (!IsPostBack)
         {
 

@@ -43,6 +43,8 @@ public partial class Document_DraftDocument : BasePage, IRequiresSessionState
 
         StyleID = Request.QueryString["StyleID"] != null ? int.Parse(Request.QueryString["StyleID"]) : 0;
         DocID =  Request.QueryString["DocID"] != null ?  int.Parse(Request.QueryString["DocID"]) : 0;
+        if (DocID > 0 && dc.GetDraftList(userID).Tables[0].Select("Doc_ID=" + DocID).Length == 0)
+            Response.Redirect("DraftList.aspx");//只能编辑自己的草稿
         Bangding(DocID);//数据绑定
 
         //签名
@@ -311,9 +313,9 @@ public partial class Document_DraftDocument : BasePage, IRequiresSessionState
     }
     protected void cmdDelete_Click(object sender, EventArgs e)
     {
-            this.DelAttachFile(DocID);
         if (dc.DeleteDraft(userID, DocID) > 0)
         {
+            this.DelAttachFile(DocID);
             Response.Redirect("DraftList.aspx");
         }
         else

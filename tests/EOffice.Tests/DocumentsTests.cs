@@ -113,6 +113,11 @@ public class DocumentsTests
         await Click(user, title, "lbView");
         var link = Regex.Match(user.Html, "href='(DownLoad.aspx\\?destFileName=[^']*)'").Groups[1].Value;
         Assert.Equal(bytes, await user.GetBytes("Document/" + link));
+        var doc = Sql($"SELECT Doc_ID FROM Document_StyleDetails WHERE a = '{title}'");
+        await admin.Get($"Document/DraftDocument.aspx?DocID={doc}&StyleID={style}");
+        Assert.DoesNotContain(title, admin.Html); // another user's draft is neither shown nor deleted
+        await Press(admin, "cmdDelete");
+        Assert.Equal(bytes, await user.GetBytes("Document/" + link));
         await Press(user, "cmdSave", new Dictionary<string, string> { ["txta"] = title + "改" });
         await user.Get("Document/DraftList.aspx");
         Assert.Contains(title + "改", user.Html);

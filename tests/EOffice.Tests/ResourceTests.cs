@@ -102,12 +102,18 @@ public class ResourceTests
         await b.Post(F("ddltype", group + "改", "txtName", name, "ddlSex", "女", "txtDepName", "某单位", "btnSave", "保 存"));
         Assert.Contains(name, b.Html);
         await Click(b, name, "lbEdit");
+        var edit = b.Url.PathAndQuery.TrimStart('/');
         await b.Post(F("txtMobilePhone", "13900000001", "btnModify", "保 存"));
         await Click(b, name, "lbDetails");
         Assert.Equal("13900000001", Browser.FormFields(b.Html)["txtMobilePhone"]);
         await b.Get("Resource/AddressListPersonal.aspx");
         Assert.Contains(name, await b.Post(F("txtName", name, "txtDep", "某单", "btnSearch", "查 询")));
         Assert.DoesNotContain(">" + name + "<", await b.Post(F("txtName", name, "txtDep", "无此单位", "btnSearch", "查 询")));
+        var other = (await NewUser(b)).B; // another user of the unit neither edits nor sees the personal contact
+        await other.Get(edit);
+        Assert.EndsWith("/AddressListPersonal.aspx", other.Url.AbsolutePath);
+        await other.Get(edit.Replace("AddressListEdit.aspx?", "AddressListDetails.aspx?Sel=0&"));
+        Assert.EndsWith("/AddressListPersonal.aspx", other.Url.AbsolutePath);
         await b.Get("Resource/AddressListPersonal.aspx");
         Assert.DoesNotContain(name, await Click(b, name, "lbDel"));
 

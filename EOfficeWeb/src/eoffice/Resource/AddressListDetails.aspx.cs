@@ -18,6 +18,11 @@ namespace eoffice.Resource
             r = new EOffice.EOfficeBLL.Resource();
             autoid = Convert.ToInt32(Request.QueryString["AutoID"]);   //取得记录编号
             r.GetContacterMes(autoid);  //取值
+            GetPartUserMes();
+            //只能查看自己的、本单位公共的、共享的联系人，管理者另可查看本单位的全部联系人
+            if (r.UserID != UserID && r._IsRelease != 1 && !(r.BelongsDep == Units && (r.IsPublic == 1
+                || new User().GetUserPermission(UserID, (int)EOffice.Common.Enums.AddressList.AllowManage) == (int)EOffice.Common.Enums.AddressList.AllowManage)))
+                btnCancel_Click(sender, e);
             txtName.Text = r.Name;
             txtSex.Text = r.Sex;
             txtDuty.Text = r.Duty;
