@@ -22,6 +22,8 @@ public partial class Email_EmailGroupUsers : EOffice.Web.BasePage
         em = new EOffice.EOfficeBLL.Email();
         groupId = (Request.QueryString["groupId"]==null)? 0 : Convert.ToInt32(Request.QueryString["groupId"]);
         DataSet ds = em.GetEmailGroupByGroupID(groupId);
+        GetPartUserMes();
+        if (!IsSuperManager() && ds.Tables[0].Rows[0]["Units"].ToString() != Units) Response.Redirect("EmailGroup.aspx");//只能设置本单位分组的人员
         
         if (!IsPostBack)
         {

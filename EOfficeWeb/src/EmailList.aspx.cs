@@ -17,6 +17,8 @@ public partial class Email_ExtEmail_UpdateEmailList : BasePage
     {
         autoID = Convert.ToInt32(Request.QueryString["autoid"]);
         em = new Email();
+        GetPartUserMes();
+        if (em.GetEmailExtListTableByUserID(UserID).Select("AutoID=" + autoID).Length == 0) Response.Redirect("EmailListExt.aspx");//只能修改自己的帐户
         if (!IsPostBack)
         {
             em.GetEmailExtListByAutoID(autoID);

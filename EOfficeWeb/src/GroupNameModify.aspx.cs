@@ -11,7 +11,7 @@ using System.Web.Profile;
 using System.Web.SessionState;
 using EOffice.Web;
 
-public partial class Modules_Resource_GroupNameModify : System.Web.UI.Page, IRequiresSessionState
+public partial class Modules_Resource_GroupNameModify : BasePage, IRequiresSessionState
 {
 
     protected DefaultProfile Profile
@@ -36,6 +36,8 @@ public partial class Modules_Resource_GroupNameModify : System.Web.UI.Page, IReq
     {
         g = new Resource();
         id = Convert.ToInt32(Request.QueryString["id"].ToString());
+        GetPartUserMes();
+        if (g.GetContactTypeByUserID(UserID).Tables[0].Select("AutoID=" + id).Length == 0) Response.Redirect("GroupManage.aspx");//只能修改自己的分组
         if (!IsPostBack)
         {
             txtGroupName.Text = g.GetContactTypeByAutoID(id).ToString();

@@ -92,6 +92,7 @@ public class ExtMailTests
         await AccountCommand(b, address, "lbEdit");
         Assert.Contains("UpdateEmailList.aspx", b.Url.AbsolutePath);
         Assert.Equal(address, Browser.FormFields(b.Html)["txtEmailName"]);
+        var editPath = b.Url.PathAndQuery.TrimStart('/');
         var edit = new Dictionary<string, string>
         { ["txtSender"] = "改过的发件人", ["txtPwd"] = "wrong", ["txtNewPwd"] = "new-pass", ["txtCompareNewPwd"] = "new-pass", ["btnsubmint"] = "确定" };
         await b.Post(edit);
@@ -101,6 +102,10 @@ public class ExtMailTests
         Assert.Equal("帐户更新成功！", Alert(b.Html));
         await b.Get("Email/ExtEmail/EmailListExt.aspx");
         Assert.Contains("改过的发件人", b.Html);
+        var nick = Unique("em"); // another user does not open the account
+        await AccountsTests.NewUser(b, "总公司", nick);
+        Assert.DoesNotContain(address, await (await As(nick, "aaaaaa")).Get(editPath));
+        await b.Get("Email/ExtEmail/EmailListExt.aspx");
 
         await AccountCommand(b, address, "lbDel");
         Assert.DoesNotContain(address, b.Html);

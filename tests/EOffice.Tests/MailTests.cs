@@ -214,5 +214,11 @@ public class MailTests
         await Send(admin, user.RealName + ",", picked[user.RealName] + ",", subject);
         var b = await As(user.Nick, "aaaaaa");
         Assert.Contains(subject, await b.Get("Email/Default.aspx"));
+
+        var nick = Unique("mg"); // a user of another unit neither renames the group nor edits its users
+        await AccountsTests.NewUser(admin, await AccountsTests.NewUnit(admin), nick);
+        var other = await As(nick, "aaaaaa");
+        Assert.DoesNotContain(group, await other.Get("Email/EmailGroup.aspx?groupId=" + groupId));
+        Assert.DoesNotContain(group, await other.Get("Email/EmailGroupUsers.aspx?groupId=" + groupId));
     }
 }

@@ -94,6 +94,7 @@ public class ResourceTests
         await b.Post(F("txtGroupName", group, "btnSave", "添 加"));
         Assert.Contains("类别入库错误", await b.Post(F("txtGroupName", group, "btnSave", "添 加")));
         await Click(b, group, "lbModify");
+        var modify = b.Url.PathAndQuery.TrimStart('/');
         await b.Post(F("txtGroupName", group + "改", "btnSave", "保 存"));
         Assert.Contains(group + "改", b.Html);
 
@@ -109,7 +110,8 @@ public class ResourceTests
         await b.Get("Resource/AddressListPersonal.aspx");
         Assert.Contains(name, await b.Post(F("txtName", name, "txtDep", "某单", "btnSearch", "查 询")));
         Assert.DoesNotContain(">" + name + "<", await b.Post(F("txtName", name, "txtDep", "无此单位", "btnSearch", "查 询")));
-        var other = (await NewUser(b)).B; // another user of the unit neither edits nor sees the personal contact
+        var other = (await NewUser(b)).B; // another user of the unit neither renames the group nor edits or sees the contact
+        Assert.DoesNotContain(group, await other.Get(modify));
         await other.Get(edit);
         Assert.EndsWith("/AddressListPersonal.aspx", other.Url.AbsolutePath);
         await other.Get(edit.Replace("AddressListEdit.aspx?", "AddressListDetails.aspx?Sel=0&"));
