@@ -262,6 +262,10 @@ public class ResourceTests
         await b.PostFiles(F("btnUpload", "上传文件"), new Dictionary<string, (string, byte[])> { ["UploadedFile"] = (file, bytes) });
         var link = WebUtility.HtmlDecode(Regex.Match(Row(b.Html, file), "href=\"(Download.aspx\\?File=[^\"]*)\"").Groups[1].Value);
         Assert.Equal(bytes, await b.GetBytes("NetHardDisk/" + link));
+        var page = Unique("page") + ".aspx"; // an uploaded page is sent back as it is, not run
+        var source = System.Text.Encoding.UTF8.GetBytes("<%= 6 * 7 %>");
+        await b.PostFiles(F("btnUpload", "上传文件"), new Dictionary<string, (string, byte[])> { ["UploadedFile"] = (page, source) });
+        Assert.Equal(source, await b.GetBytes("NetHardDisk/FilesPath/个人目录/admin/" + page));
 
         var path = Regex.Match(WebUtility.HtmlDecode(Row(b.Html, file)), @"Rename\('(F[^']*)'\)").Groups[1].Value;
         await b.Post(F("funcParam", path, "funcExtraParam", "改" + file, "btnRename", ""));
