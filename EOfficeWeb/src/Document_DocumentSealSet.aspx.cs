@@ -155,6 +155,7 @@ public partial class Document_DocumentSealSet : EOffice.Web.BasePage
                 dc.UpdateUnitsSeal(sealID, ImageContent);
             }
 
+            System.Data.DataTable oldUserSeals = DbTools.ConvertDataReaderToDataTable(dc.GetUserSeal(sealID));//原有人员保留其签章密码
             if (dc.DelUserSeal(sealID))
             {
                 string userIDs = Request.Form["txtUserID"].ToString();
@@ -166,7 +167,8 @@ public partial class Document_DocumentSealSet : EOffice.Web.BasePage
                     string userID=objUsers[i].ToString();
                     if (!sealUserIDs.Contains("," + userID + ","))
                     {
-                        dc.AppendUserSeal(Convert.ToInt32(userID), sealID, pwd);
+                        System.Data.DataRow[] oldUserSeal = oldUserSeals.Select("UserID=" + Convert.ToInt32(userID));
+                        dc.AppendUserSeal(Convert.ToInt32(userID), sealID, oldUserSeal.Length > 0 ? oldUserSeal[0]["SealPwd"].ToString() : pwd);
                     }               
                 }
             }

@@ -194,6 +194,12 @@ public class DocumentSettingsTests
         await admin.PostFiles(new Dictionary<string, string> { ["txtSealName"] = seal, ["txtUserID"] = "1,", ["btnSubmint"] = "添加印章" },
             new Dictionary<string, (string, byte[])> { ["File1"] = ("seal.bmp", Bmp()) });
         Assert.Equal("签章已经存在！", Alert(admin.Html));
+        var sealID = DocumentsTests.Sql($"SELECT SealID FROM EOffice_UnitsSeal WHERE SealName = '{seal}'");
+        DocumentsTests.Sql($"UPDATE EOffice_UserSeal SET SealPwd = 'own' WHERE SealID = {sealID}"); // updating the seal keeps its users' passwords
+        await admin.Get("Document/DocumentSealSet.aspx?SealID=" + sealID);
+        await admin.PostFiles(new Dictionary<string, string> { ["txtUserID"] = "1,", ["btnUpdate"] = "更新印章" },
+            new Dictionary<string, (string, byte[])> { ["File1"] = ("none.bmp", Array.Empty<byte>()) });
+        Assert.Equal("own", DocumentsTests.Sql($"SELECT SealPwd FROM EOffice_UserSeal WHERE SealID = {sealID} AND UserID = 1"));
 
         await Click(admin, seal, "lbView");
         Assert.Contains("系统管理员", Row(admin.Html, "lbDel"));
