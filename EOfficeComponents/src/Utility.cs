@@ -28,6 +28,14 @@ namespace EOffice.Components
             }
         }
 
+        /// <summary>
+        /// DES密钥，取自配置DesKey
+        /// </summary>
+        public static string DesKey
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["DesKey"]; }
+        }
+
         public static string GetClientIP(System.Web.UI.Page page)
         {
             String ClientIP="";

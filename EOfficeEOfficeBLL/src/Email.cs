@@ -563,7 +563,7 @@ namespace EOffice.EOfficeBLL
 			}
 			else
 			{
-				string pswd = Utility.EncryptDES(password,"CHANGEME");
+				string pswd = Utility.EncryptDES(password,Utility.DesKey);
 				ret = email.AddEmailExtList(userID,emailName,popServer,smtpServer,loginType,pswd,popPort,smtpPort,sender,isDel);
 			}
 
@@ -618,7 +618,7 @@ namespace EOffice.EOfficeBLL
 					}
 					if(!Convert.IsDBNull(dr["Password"]))
 					{
-                        this.password = Utility.DecryptDES((string)dr["Password"], "CHANGEME");
+                        this.password = Utility.DecryptDES((string)dr["Password"], Utility.DesKey);
 					}
 					else
 					{
@@ -708,7 +708,7 @@ namespace EOffice.EOfficeBLL
 					}
 					if(!Convert.IsDBNull(dr["Password"]))
 					{
-                        this.password = Utility.DecryptDES((string)dr["Password"], "CHANGEME");
+                        this.password = Utility.DecryptDES((string)dr["Password"], Utility.DesKey);
 					}
 					else
 					{

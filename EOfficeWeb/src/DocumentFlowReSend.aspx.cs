@@ -215,7 +215,7 @@ public partial class Document_DocumentFlowReSend : EOffice.Web.BasePage
                 dc.GetSignaturePic(userID);  //通过UserID获取签名图片
                 sing1 = dc.SingnaturePic;
                 dc.GetSignaturePic(userID);
-                string str = Utility.DecryptDES(dc.UserSetPwd, "CHANGEME");
+                string str = Utility.DecryptDES(dc.UserSetPwd, Utility.DesKey);
                 if (txtPrivatePwd.Text.Trim() != str)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('签名密码错误！');</script>");
@@ -230,7 +230,7 @@ public partial class Document_DocumentFlowReSend : EOffice.Web.BasePage
                 sing2 = dc.SealImg;
                 int sealID = Convert.ToInt32(this.ddlSealName.SelectedItem.Value);
                 dc.GetUserSealRetVoid(sealID, userID);
-                string str = Utility.DecryptDES(dc.UserSealPwd, "CHANGEME");
+                string str = Utility.DecryptDES(dc.UserSealPwd, Utility.DesKey);
                 if (txtPublicPwd.Text.Trim() != str)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('签章密码错误！');</script>");

@@ -19,7 +19,7 @@ using EOffice.Common;
 /// </summary>
 public class Document_DocumentReSend : BasePage,System.Web.SessionState.IRequiresSessionState
 {
-    private const string DesKey = "CHANGEME";
+    private static readonly string DesKey = Utility.DesKey;
 
     private int userID;
     private int styleID;

@@ -350,7 +350,7 @@ public partial class Document_DraftDocument : BasePage, IRequiresSessionState
             dc.GetSignaturePic(userID);
             DocSignaturePic = dc.SingnaturePic;
             dc.GetSignaturePic(userID);
-            string userpwd = Utility.DecryptDES(dc.UserSetPwd, "CHANGEME");
+            string userpwd = Utility.DecryptDES(dc.UserSetPwd, Utility.DesKey);
             if (txtPrivatePwd.Text.Trim() != userpwd)
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('签名密码错误！');</script>");
@@ -365,7 +365,7 @@ public partial class Document_DraftDocument : BasePage, IRequiresSessionState
             int SealID = Convert.ToInt32(ddlSealName.SelectedItem.Value);
             dc.GetUserSealRetVoid(SealID, userID);
 
-            string userpwd = Utility.DecryptDES(dc.UserSealPwd, "CHANGEME");
+            string userpwd = Utility.DecryptDES(dc.UserSealPwd, Utility.DesKey);
             if (txtPublicPwd.Text.Trim() != userpwd)
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('签章密码错误！');</script>");

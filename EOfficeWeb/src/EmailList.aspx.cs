@@ -113,7 +113,7 @@ public partial class Email_ExtEmail_UpdateEmailList : BasePage
 
         em.GetEmailExtListByAutoID(autoID);
         DataSet ds = em.GetEmailListByEmailName (em.EmailName);
-        string oldPassword = EOffice.Components.Utility.DecryptDES(ds.Tables[0].Rows[0]["Password"].ToString(), "CHANGEME");
+        string oldPassword = EOffice.Components.Utility.DecryptDES(ds.Tables[0].Rows[0]["Password"].ToString(), EOffice.Components.Utility.DesKey);
         if (string.Compare(txtPwd.Text.Trim(), oldPassword) != 0)
         {
             this.ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('原密码错误！');</script>");
@@ -130,7 +130,7 @@ public partial class Email_ExtEmail_UpdateEmailList : BasePage
             this.ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('新密码不一致！');</script>");
             return;
         }
-        string newPassword = EOffice.Components.Utility.EncryptDES(txtNewPwd.Text.Trim(), "CHANGEME");
+        string newPassword = EOffice.Components.Utility.EncryptDES(txtNewPwd.Text.Trim(), EOffice.Components.Utility.DesKey);
         if (em.UpdateEmailExtListByAutoID(autoID, strEmailName, strpop, strsmtp, loginType, newPassword, Convert.ToInt32(strPopPort), Convert.ToInt32(strSmtpPort), strSender, isdel) > 0)
         {
             this.ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('帐户更新成功！');</script>");

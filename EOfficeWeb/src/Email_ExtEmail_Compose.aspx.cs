@@ -117,7 +117,7 @@ public partial class Email_ExtEmail_Compose : EOffice.Web.BasePage
         DataSet ds = em.GetEmailListByEmailName(fromWhere);
         string strLoginType = ds.Tables[0].Rows[0]["LoginType"].ToString();
         string strSmtpServer = ds.Tables[0].Rows[0]["SmtpServer"].ToString();
-        string strPassWord = EOffice.Components.Utility.DecryptDES(ds.Tables[0].Rows[0]["Password"].ToString(), "CHANGEME");
+        string strPassWord = EOffice.Components.Utility.DecryptDES(ds.Tables[0].Rows[0]["Password"].ToString(), EOffice.Components.Utility.DesKey);
         string strSender = ds.Tables[0].Rows[0]["Sender"].ToString();
 
         User usr = new User();

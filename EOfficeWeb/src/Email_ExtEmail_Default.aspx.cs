@@ -247,7 +247,7 @@ public partial class Email_ExtEmail_Default : EOffice.Web.BasePage
         //获取收件服务器并设置登录方式
         string popserver = emailDS.Tables[0].Rows[0]["PoPServer"].ToString();
         int popPort = Convert.ToInt32(emailDS.Tables[0].Rows[0]["PopPort"]);
-        string pwd = EOffice.Components.Utility.DecryptDES(emailDS.Tables[0].Rows[0]["Password"].ToString(), "CHANGEME");
+        string pwd = EOffice.Components.Utility.DecryptDES(emailDS.Tables[0].Rows[0]["Password"].ToString(), EOffice.Components.Utility.DesKey);
         bool isdel = Convert.ToBoolean(emailDS.Tables[0].Rows[0]["IsDel"].ToString());
         //判断密码是否为空
         if (string.IsNullOrEmpty(pwd))

@@ -71,7 +71,7 @@ public partial class Users_UserSealPwdModify : BasePage
         {
             //取出数据库中的密码
             dc.GetUserSealRetVoid(sealID, userID);
-            string userSealPwd = Utility.DecryptDES(dc.UserSealPwd, "CHANGEME");
+            string userSealPwd = Utility.DecryptDES(dc.UserSealPwd, Utility.DesKey);
             //判断用户输入的密码是否和数据库中一致
             if (txtOldPwd.Text.Trim() == userSealPwd)
             {
@@ -87,7 +87,7 @@ public partial class Users_UserSealPwdModify : BasePage
                 else
                 {
                     //对用户的新的签章密码进行加密操作
-                    string newUserSealPwd = Utility.EncryptDES(txtNewPwd.Text.Trim(), "CHANGEME");
+                    string newUserSealPwd = Utility.EncryptDES(txtNewPwd.Text.Trim(), Utility.DesKey);
                     //更新密码
                     if (dc.UpdateUserSealPwd(userID, sealID, newUserSealPwd))
                     {

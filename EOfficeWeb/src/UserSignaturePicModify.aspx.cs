@@ -47,7 +47,7 @@ public partial class Users_UserSignaturePicModify : BasePage
         {
             //取出数据库中的密码
             dc.GetSignaturePic(userID);
-            string userSetPwd = Utility.DecryptDES(dc.UserSetPwd, "CHANGEME");
+            string userSetPwd = Utility.DecryptDES(dc.UserSetPwd, Utility.DesKey);
             //判断用户输入的密码是否和数据库中一致
             if (txtOldPwd.Text == userSetPwd)
             {
@@ -63,7 +63,7 @@ public partial class Users_UserSignaturePicModify : BasePage
                 else
                 {
                     //对用户的新的签名密码进行加密操作
-                    string newSetPwd = Utility.EncryptDES(txtNewPwd.Text.Trim(), "CHANGEME");
+                    string newSetPwd = Utility.EncryptDES(txtNewPwd.Text.Trim(), Utility.DesKey);
                     //更新密码
                     if (dc.UpdateSignaturePicPwd(userSetID, newSetPwd) > 0)
                     {
