@@ -56,7 +56,7 @@ public class CheckCode : System.Web.UI.Page
             }
         }
 
-        Response.Cookies.Add(new HttpCookie("CheckCode", checkCode));
+        Session["CheckCode"] = checkCode;//验证码只存在服务器端
 
         return checkCode;
     }

@@ -40,12 +40,14 @@ public partial class Loginw : System.Web.UI.Page
     //登陆按钮
     protected void btnLogin_Click(object sender, EventArgs e)
     {
-        if (Request.Cookies["CheckCode"] == null)//判断浏览器cookie是否禁用
+        if (Session["CheckCode"] == null)//判断浏览器cookie是否禁用（会话随cookie保持）
         {
             ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('您的浏览器设置已被禁用 Cookies，您必须设置浏览器允许使用 Cookies 选项后才能使用本系统。');</script>");
             return;
         }
-        if (string.Compare(Request.Cookies["CheckCode"].Value, txtCheckCode.Text, true) != 0)//判断是否输入验证码
+        string checkCode = Session["CheckCode"].ToString();
+        Session.Remove("CheckCode");//验证码只用一次
+        if (string.Compare(checkCode, txtCheckCode.Text, true) != 0)//判断是否输入验证码
         {
             ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('请输入正确的验证码！');</script>");
             return;

@@ -63,14 +63,26 @@ public class Browser
         return b;
     }
 
-    /// <summary>Logs in through Login.aspx with the check code that CheckCode.aspx set in its cookie.</summary>
+    /// <summary>The page through which the tests read the check code that CheckCode.aspx keeps in their session, as a
+    /// person reads its picture: put in the web root while the tests run, removed when they end.</summary>
+    private static readonly Lazy<string> CheckCodePage = new Lazy<string>(() =>
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "EOfficeWeb", "web"))) dir = dir.Parent;
+        var page = Path.Combine(dir.FullName, "EOfficeWeb", "web", "TestCheckCode.aspx");
+        File.WriteAllText(page, "<%@ Page Language=\"C#\" %><%= Session[\"CheckCode\"] %>");
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => File.Delete(page);
+        return "TestCheckCode.aspx";
+    });
+
+    /// <summary>Logs in through Login.aspx with the check code of the picture that CheckCode.aspx drew.</summary>
     public async Task<string> Login(string name, string password, string checkCode = null)
     {
         await Get("Login.aspx");
         var login = Html;
         await client.GetByteArrayAsync("CheckCode.aspx");
         Html = login;
-        var code = checkCode ?? Cookies.GetCookies(new Uri(Site))["CheckCode"].Value;
+        var code = checkCode ?? (await client.GetStringAsync(CheckCodePage.Value)).Trim();
         return await Post(new Dictionary<string, string>
         { ["txtName"] = name, ["txtPassword"] = password, ["txtCheckCode"] = code, ["btnLogin"] = "登 录" });
     }

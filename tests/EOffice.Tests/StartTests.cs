@@ -22,6 +22,9 @@ public class StartTests
         var b = new Browser();
         await b.Login("admin", "wrong");
         Assert.Contains("用户名或者密码错误", b.Html);
+        Assert.DoesNotContain(FormFields(b.Html)["txtCheckCode"], b.Cookies.GetCookieHeader(new Uri(Site))); // the code stays on the server
+        await b.Post(new Dictionary<string, string> { ["txtPassword"] = "admin", ["btnLogin"] = "登 录" }); // and is good for one try
+        Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
         await b.Login("admin", "admin", "?????");
         Assert.Contains("请输入正确的验证码", b.Html);
         Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
