@@ -22,7 +22,8 @@ public partial class Email_EmailGroup : EOffice.Web.BasePage
         userID = UserID;
         em = new EOffice.EOfficeBLL.Email();
         d = new EOffice.AccountsBLL.Dept();
-        if (IsSuperManager())
+        bool isSuperManager = IsSuperManager();
+        if (isSuperManager)
         {
             if (!IsPostBack)
             {
@@ -45,7 +46,7 @@ public partial class Email_EmailGroup : EOffice.Web.BasePage
             this.btnAppend.Visible = false;
             this.btnModify.Visible = true;
             DataSet ds = em.GetEmailGroupByGroupID(groupid);
-            if (!IsSuperManager() && ds.Tables[0].Rows[0]["Units"].ToString() != this.Units) Response.Redirect("EmailGroup.aspx");//只能修改本单位的分组
+            if (!isSuperManager && ds.Tables[0].Rows[0]["Units"].ToString() != this.Units) Response.Redirect("EmailGroup.aspx");//只能修改本单位的分组
             if (!IsPostBack)
             {
                 txtGroupName.Text = ds.Tables[0].Rows[0]["GroupName"].ToString();
