@@ -36,6 +36,14 @@ namespace EOffice.Components
             get { return System.Configuration.ConfigurationManager.AppSettings["DesKey"]; }
         }
 
+        /// <summary>
+        /// 初始密码，取自配置InitialPassword
+        /// </summary>
+        public static string InitialPassword
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["InitialPassword"]; }
+        }
+
         public static string GetClientIP(System.Web.UI.Page page)
         {
             String ClientIP="";

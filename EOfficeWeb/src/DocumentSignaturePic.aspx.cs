@@ -71,7 +71,7 @@ public partial class Document_DocumentSignaturePicSet : EOffice.Web.BasePage, IR
                     }
                     else
                     {
-                        string password = EOffice.Components.Utility.EncryptDES(System.Configuration.ConfigurationManager.AppSettings["InitialPassword"], EOffice.Components.Utility.DesKey);
+                        string password = EOffice.Components.Utility.EncryptDES(EOffice.Components.Utility.InitialPassword, EOffice.Components.Utility.DesKey);
                         if (dc.AppendSignaturePic(Convert.ToInt32(Request.QueryString["userid"]), password, mybyte) > 0)
                         {
                             ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('签名保存成功！')</script>");

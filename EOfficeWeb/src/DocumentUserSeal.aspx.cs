@@ -86,7 +86,7 @@ public partial class Document_DocumentUserSeal : EOffice.Web.BasePage
         int userID = Convert.ToInt32(ddlUser.SelectedItem.Value);
         if (!dc.IsHaveUserSeal(userID, sealID))
         {
-            string enPassword = Utility.EncryptDES(System.Configuration.ConfigurationManager.AppSettings["InitialPassword"], Utility.DesKey);
+            string enPassword = Utility.EncryptDES(Utility.InitialPassword, Utility.DesKey);
             dc.AppendUserSeal(userID, sealID, enPassword);
             gvDatabind();
         }

@@ -91,7 +91,7 @@ public partial class Document_DocumentSealSet : EOffice.Web.BasePage
                         string userIDs = Request.Form["txtUserID"].ToString();
                         string sealUserIDs=dc.GetUserIDsFromUserSeal (sealID);                        
                         string[] objUsers = Regex.Split(userIDs, ",");
-                        string pwd = Utility.EncryptDES(System.Configuration.ConfigurationManager.AppSettings["InitialPassword"], Utility.DesKey);
+                        string pwd = Utility.EncryptDES(Utility.InitialPassword, Utility.DesKey);
                         for (int i = 0; i < objUsers.Length-1; i++)
                         {
                             string userID=objUsers[i].ToString();
@@ -161,7 +161,7 @@ public partial class Document_DocumentSealSet : EOffice.Web.BasePage
                 string userIDs = Request.Form["txtUserID"].ToString();
                 string sealUserIDs = dc.GetUserIDsFromUserSeal(sealID);
                 string[] objUsers = Regex.Split(userIDs, ",");
-                string pwd = Utility.EncryptDES(System.Configuration.ConfigurationManager.AppSettings["InitialPassword"], Utility.DesKey);
+                string pwd = Utility.EncryptDES(Utility.InitialPassword, Utility.DesKey);
                 for (int i = 0; i < objUsers.Length-1; i++)
                 {
                     string userID=objUsers[i].ToString();

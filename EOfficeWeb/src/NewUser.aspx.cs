@@ -153,7 +153,7 @@ public partial class Users_NewUser : EOffice.Web.BasePage
 
 
         newUser.NickName = usernameOne;
-        newUser.Password = EOffice.Components.Utility.EncryptPassword(System.Configuration.ConfigurationManager.AppSettings["InitialPassword"]);
+        newUser.Password = EOffice.Components.Utility.EncryptPassword(EOffice.Components.Utility.InitialPassword);
         newUser.RealName = realnameOne;
         newUser.Email = StringTools.InputText(emailOne, 255);
         newUser.Sex = ddlsex.Items[ddlsex.SelectedIndex].Value;

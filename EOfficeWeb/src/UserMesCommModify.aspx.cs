@@ -123,7 +123,7 @@ public partial class Users_UserMesCommModify :BasePage
     protected void btnSetPwd_Click(object sender, EventArgs e)
     {
         //形成密码二进制
-        string newPwd = System.Configuration.ConfigurationManager.AppSettings["InitialPassword"];
+        string newPwd = EOffice.Components.Utility.InitialPassword;
         byte[] pwd = Utility.EncryptPassword(newPwd);
         if (newUser.InitPwd(userid, pwd) > 0)
         {
