@@ -982,6 +982,7 @@ namespace EOffice.EOfficeBLL
 			{
 				if(dr.Read())
 				{
+					this.userIDExt				=	(int)dr["UserID"];
 					if(!Convert.IsDBNull(dr["Subject"]))
 					{
 						this.subjectExt				=	(string)dr["Subject"];

@@ -66,6 +66,7 @@ public partial class Email_ExtEmail_Compose : EOffice.Web.BasePage
     private void ReplySet()
     {
         em.GetEmailExtDetails(mailID);
+        if (em.UserIDExt != userID) Response.Redirect("Default.aspx");
         string strBody = "<br/>" + em.BodyExt;
         strBody = strBody.Replace("<br/>", "\r\n>");
         this.txtSubject.Text = "回:" + em.SubjectExt;
@@ -78,6 +79,7 @@ public partial class Email_ExtEmail_Compose : EOffice.Web.BasePage
     private void ForwardSet()
     {
         em.GetEmailExtDetails(mailID);
+        if (em.UserIDExt != userID) Response.Redirect("Default.aspx");
         string strBody = "<br/>" + em.BodyExt;
         strBody = strBody.Replace("<br/>", "\r\n>");
         this.txtSubject.Text = "转:" + em.SubjectExt;

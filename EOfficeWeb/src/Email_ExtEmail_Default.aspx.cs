@@ -400,9 +400,13 @@ public partial class Email_ExtEmail_Default : EOffice.Web.BasePage
                 oPOP3.Disconnect();
                 Response.Redirect("Default.aspx?floderType=1");
             }
-            catch
+            catch (System.Net.Sockets.SocketException)
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('连接邮件服务器超时，请重新连接！');</script>");
+            }
+            catch (Exception ex)
+            {
+                ClientScript.RegisterStartupScript(this.GetType(), "msg", "<script>alert('收取邮件失败：" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
             }
         }
     }

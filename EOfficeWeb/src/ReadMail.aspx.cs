@@ -36,6 +36,8 @@ public partial class Email_ExtEmail_ReadMail : EOffice.Web.BasePage
         EOffice.EOfficeBLL.Email em = new EOffice.EOfficeBLL.Email();
 
         em.GetEmailExtDetails(mailID);
+        GetPartUserMes();
+        if (em.UserIDExt != UserID) Response.Redirect("Default.aspx");
         lblSenderName.Text = Server.HtmlEncode(em.SenderExt);
         lblReceiverStr.Text = Server.HtmlEncode(em.ReceiverExt);
         lbSender.Text = Server.HtmlEncode(em.FromWhereExt);

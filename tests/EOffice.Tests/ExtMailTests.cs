@@ -157,6 +157,11 @@ public class ExtMailTests
         Assert.Contains("zhangsan@ext.eoffice.test", b.Html);
         var link = WebUtility.HtmlDecode(Regex.Match(b.Html, "href='(Download.aspx[^']*)'>.*?说明.txt").Groups[1].Value);
         Assert.Equal(content, await b.GetBytes("Email/ExtEmail/" + link));
+        var nick = Unique("em"); // another user does not read or reply to the mail
+        await AccountsTests.NewUser(b, "总公司", nick);
+        var other = await As(nick, "aaaaaa");
+        Assert.DoesNotContain("外部来信正文", await other.Get("Email/ExtEmail/ReadMail.aspx?mailid=" + mailId));
+        Assert.DoesNotContain(subject, await other.Get("Email/ExtEmail/Compose.aspx?action=1&mailID=" + mailId));
     }
 
     [Fact]
@@ -180,7 +185,7 @@ public class ExtMailTests
         var address = await NewAccount(b);
         await AccountCommand(b, address, "lbLogin");
         await b.Post(new Dictionary<string, string> { ["txtPwd"] = "not-the-password", ["btnsubmint"] = "登录" });
-        Assert.Equal("连接邮件服务器超时，请重新连接！", Alert(b.Html));
+        Assert.Equal("收取邮件失败：Authentication failed.", Alert(b.Html));
         Assert.EndsWith("/Email/ExtEmail/Login.aspx", b.Url.AbsolutePath);
     }
 
