@@ -124,6 +124,7 @@ public partial class Management_All_Vote : BasePage
         receiverUserIDs = dr["Units"].ToString();
         receiverRealNames= GetRealNamesByUserIDs(dr["Units"].ToString());
         string Vote_Way = dr["Vote_Way"].ToString();
+        dr.Close();
 
         if (Vote_Pattern == "多选模式")
         {
@@ -413,6 +414,7 @@ public partial class Management_All_Vote : BasePage
         receiverUserIDs = dr["Units"].ToString();
         receiverRealNames = GetRealNamesByUserIDs(dr["Units"].ToString());
         string Vote_Way = dr["Vote_Way"].ToString();
+        dr.Close();
         
 
         if (Vote_Pattern == "多选模式")
@@ -444,7 +446,7 @@ public partial class Management_All_Vote : BasePage
             NoRadiobutton.Checked = true;
             YesRadioButton.Checked = false;
         }
-        if (Expired_date == "不限制日期")
+        if (Expired_date == "0000-00-00")
         {
             CheckBox1.Checked = true;
 

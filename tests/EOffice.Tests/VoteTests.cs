@@ -138,6 +138,10 @@ public class VoteTests
         var renamed = theme + "改";
         Assert.Contains("更新成功", await b.Post(new Dictionary<string, string> { ["Theme_text"] = renamed, ["ListBox1"] = "", ["CheckBox1"] = "on", ["Update_bt"] = "更新投票" }));
         Assert.Contains(renamed, await b.Get("Vote/All_Vote.aspx"));
+        DocumentsTests.Sql($"UPDATE Vote_Item SET IS_Expired='是' WHERE Vote_Theme='{renamed}'"); // ended, with no end date
+        manage = await b.Get("Vote/Management_Vote.aspx");
+        await b.Post(new Dictionary<string, string>(), Target(manage, renamed, "LinkButton1"));
+        Assert.Contains("更新成功", await b.Post(new Dictionary<string, string> { ["ListBox1"] = "", ["Update_bt"] = "更新投票" }));
 
         manage = await b.Get("Vote/Management_Vote.aspx");
         Assert.Contains("删除成功", await b.Post(new Dictionary<string, string>(), Target(manage, renamed, "LinkButton3")));
