@@ -118,8 +118,11 @@ public class Document_DocumentDelegate : BasePage ,System.Web.SessionState.IRequ
         }
         else
         {
+            this.ddlUserName.Items.Clear();
             System.Web.UI.WebControls.ListItem li = new System.Web.UI.WebControls.ListItem("无人员可选择", "0");
             this.ddlUserName.Items.Add(li);
+            txtDelegate.Text = "";
+            txtUserID.Text = "";
         }
 
     }
@@ -163,7 +166,8 @@ public class Document_DocumentDelegate : BasePage ,System.Web.SessionState.IRequ
         }
         else
         {
-            if ((beginDareStr == "") || (endDateStr == ""))
+            DateTime beginCheck, endCheck;
+            if ((beginDareStr == "") || (endDateStr == "") || !DateTime.TryParse(beginDareStr, out beginCheck) || !DateTime.TryParse(endDateStr, out endCheck))
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "msng", "<script>"
                     + "alert('请填写有效期！');</script>");

@@ -160,7 +160,8 @@ public partial class Document_DocumentDelegateUpdate : EOffice.Web.BasePage
             }
             else
             {
-                if (beginDateTime == "" || endDateTime == "")
+                DateTime beginCheck, endCheck;
+                if (beginDateTime == "" || endDateTime == "" || !DateTime.TryParse(beginDateTime, out beginCheck) || !DateTime.TryParse(endDateTime, out endCheck))
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "msng", "<script>alert('请填写有效期！');</script>");
                     return;

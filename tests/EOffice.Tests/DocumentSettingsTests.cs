@@ -343,12 +343,16 @@ public class DocumentSettingsTests
         var (owner, _, _, _, flow) = await Delegation(admin);
         await owner.Post(new Dictionary<string, string> { ["beginDate"] = Today(5), ["endDate"] = Today(1), ["btnSave"] = "委托" });
         Assert.Equal("开始时间不能大于结束时间！", Alert(owner.Html));
+        await owner.Post(new Dictionary<string, string> { ["beginDate"] = "2026-02-30", ["endDate"] = Today(1), ["btnSave"] = "委托" });
+        Assert.Equal("请填写有效期！", Alert(owner.Html));
         await owner.Post(new Dictionary<string, string> { ["beginDate"] = Today(-30), ["endDate"] = Today(-2), ["btnSave"] = "委托" });
         Assert.Contains("失效", Row(owner.Html, flow));
         await Click(owner, flow, "lbset");
         Assert.Equal("已经超期，不能进行状态设置！", Alert(owner.Html));
 
         await Click(owner, flow, "lbEdit");
+        await owner.Post(new Dictionary<string, string> { ["beginDate"] = "2026-02-30", ["endDate"] = Today(10), ["btnUPdate"] = "修改" });
+        Assert.Equal("请填写有效期！", Alert(owner.Html));
         await owner.Post(new Dictionary<string, string> { ["beginDate"] = Today(-2), ["endDate"] = Today(10), ["btnUPdate"] = "修改" });
         await owner.Get("Document/DocumentDelegate.aspx");
         await Click(owner, flow, "lbset");
