@@ -766,9 +766,9 @@ namespace ZenmeVio
             String strText;
 
             String FName = FieldName + "=";
-            // This matches the first occurrence of "Name=" anywhere in the text, including inside
-            // a longer name or a value. A field with no trailing "\r\n" returns an empty string.
-            vPos1 = FMsgText.IndexOf(FName);
+            // This matches "Name=" only at the start of a line, so not inside a longer name. A field
+            // with no trailing "\r\n" returns an empty string.
+            vPos1 = ("\r\n" + FMsgText).IndexOf("\r\n" + FName);
 
             if (vPos1 != -1)
             {
@@ -809,7 +809,7 @@ namespace ZenmeVio
             String EncodeValue = EncodeBase64(FieldValue);
 
             strText = FieldName1 + EncodeValue + "\r\n";
-            vPos1 = FMsgText.IndexOf(FieldName1);
+            vPos1 = ("\r\n" + FMsgText).IndexOf("\r\n" + FieldName1);
 
             if (vPos1 != -1)
             {
@@ -1015,7 +1015,7 @@ namespace ZenmeVio
             // finished.
             DelFile(strText);
 
-            FileStream TempFStream1 = new FileStream(FileName, FileMode.OpenOrCreate);
+            FileStream TempFStream1 = new FileStream(FileName, FileMode.Create);
             // Chunks are named FileName.0 through FileName.FileCount inclusive, so FileCount + 1
             // parts are appended in order. Each part is deleted once copied, and a missing part
             // throws out of this method.
@@ -1110,7 +1110,7 @@ namespace ZenmeVio
                     }
                 }
 
-                FileStream TempFStream1 = new FileStream(FileName, FileMode.OpenOrCreate);
+                FileStream TempFStream1 = new FileStream(FileName, FileMode.Create);
                 TempStream.Position = 0;
                 // GetBuffer can be larger than the data, so only Length bytes are written.
                 TempFStream1.Write(TempStream.GetBuffer(), 0, (int)TempStream.Length);
