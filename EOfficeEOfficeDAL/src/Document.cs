@@ -938,7 +938,7 @@ namespace EOffice.EOfficeDAL
 		public bool isHaveHolidayList(int userID,byte type)
 		{
 			int Num;//不起作用的变量
-            SqlParameter[] parametersDr ={ new SqlParameter("@IsTrue",SqlDbType.Bit,1), new SqlParameter("@UserID", SqlDbType.Int, 4), new SqlParameter("@Type", SqlDbType.Bit, 1) };
+            SqlParameter[] parametersDr ={ new SqlParameter("@IsTrue",SqlDbType.Bit,1), new SqlParameter("@UserID", SqlDbType.Int, 4), new SqlParameter("@Type", SqlDbType.TinyInt, 1) };
 			parametersDr[0].Direction=ParameterDirection.Output;
 			parametersDr[1].Value= userID;
 			parametersDr[2].Value=type;
