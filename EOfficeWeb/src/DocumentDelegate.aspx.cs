@@ -173,7 +173,7 @@ public class Document_DocumentDelegate : BasePage ,System.Web.SessionState.IRequ
                     + "alert('请填写有效期！');</script>");
                 return;
             }
-            else if (System.DateTime.Compare(System.Convert.ToDateTime(beginDareStr), System.Convert.ToDateTime(endDateStr)) > 0)
+            else if (System.DateTime.Compare(beginCheck, endCheck) > 0)
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "msng", "<script>"
                     + "alert('开始时间不能大于结束时间！');</script>");

@@ -166,7 +166,7 @@ public partial class Document_DocumentDelegateUpdate : EOffice.Web.BasePage
                     ClientScript.RegisterStartupScript(this.GetType(), "msng", "<script>alert('请填写有效期！');</script>");
                     return;
                 }
-                if (DateTime.Compare(Convert.ToDateTime(beginDateTime), Convert.ToDateTime(endDateTime)) > 0)
+                if (DateTime.Compare(beginCheck, endCheck) > 0)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "msng", "<script>alert('开始时间不能大于结束时间！');</script>");
                     return;
